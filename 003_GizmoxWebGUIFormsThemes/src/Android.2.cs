@@ -1,0 +1,34 @@
+using System.ComponentModel;
+using System.Windows.Forms;
+
+using Gizmox.WebGUI.Common;
+using Gizmox.WebGUI.Forms;
+using Gizmox.WebGUI.Forms.Skins;
+using Gizmox.WebGUI.Common.Resources;
+using Gizmox.WebGUI.Common.Renderer;
+
+
+namespace Gizmox.WebGUI.Forms.Themes
+{
+    /// <summary>
+    /// Derives from Vista and adds nothing; LiveOffice, Graphite and AndroidMobile build on this
+    /// class in turn.
+    /// </summary>
+    public class Android : Vista
+    {
+        #region Component Designer generated code
+
+        private void InitializeComponent()
+		{
+		}
+		#endregion		
+        /// <summary>
+        /// The base Vista constructor and its InitializeComponent run before this body.
+        /// </summary>
+        public Android()
+        {
+            //the method required to support the Designer.
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+
+namespace Gizmox.WebGUI.Silverlight.Controls
+{
+	public partial class BindableListBox : BindableListBoxBase
+	{
+
+	}
+}

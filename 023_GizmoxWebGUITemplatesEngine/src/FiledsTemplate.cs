@@ -1,0 +1,34 @@
+using System;
+using System.Reflection;
+using System.Reflection.Emit;
+using Gizmox.WebGUI.Templates.Engine.Resolvers;
+using System.ComponentModel.Design;
+using Gizmox.WebGUI.Templates.Engine.Generators;
+
+namespace Gizmox.WebGUI.Templates.Engine
+{
+  /// <summary>
+  /// Field member template. Its default sub-template name is "Filed".
+  /// </summary>
+  public class FiledTemplate : MemberTemplate
+  {
+    public FiledTemplate(CodeFileTempleate objOwner)
+      : base(objOwner)
+    {
+    }
+
+    public FiledTemplate(CodeFileTempleate objOwner,
+                          String strSubTemplateName,
+                          MemberInfo obMemberInfo)
+      : base(objOwner, strSubTemplateName, obMemberInfo)
+    {
+    }
+  }
+
+  /// <summary>
+  /// Holds FileTemplate items, not FiledTemplate items.
+  /// </summary>
+  public class FiledTemplates : CodeElements<FileTemplate>
+  {
+  }
+}
