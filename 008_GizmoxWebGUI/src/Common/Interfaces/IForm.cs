@@ -5,5 +5,14 @@ namespace Gizmox.WebGUI.Common.Interfaces
     /// </summary>
     public interface IForm
     {
+        /// <summary>
+        /// Gets the form's caption.
+        /// </summary>
+        string Text { get; }
+
+        /// <summary>
+        /// Closes the form.
+        /// </summary>
+        void Close();
     }
 }
