@@ -33,9 +33,9 @@ namespace Gizmox.WebGUI.Deployment.FileManipulation
         {
             if (File.Exists(strPathToZipFile))
             {
-                // The target folder is the archive path with ".zip" removed, e.g. "C:\Site.zip"
+                // The target folder is the archive path without its extension, e.g. "C:\Site.zip"
                 // extracts into "C:\Site".
-                this.ExtractFiles(strPathToZipFile, strPathToZipFile.Replace(".zip", ""));
+                this.ExtractFiles(strPathToZipFile, Path.Combine(Path.GetDirectoryName(strPathToZipFile), Path.GetFileNameWithoutExtension(strPathToZipFile)));
             }
             else
             {

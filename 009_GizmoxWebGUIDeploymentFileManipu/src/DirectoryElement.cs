@@ -121,21 +121,28 @@ namespace Gizmox.WebGUI.Deployment.FileManipulation
 				//
 				// get the directorysecutiy for the directory
 				//
-				DirectorySecurity objDirectorySecurity = new DirectorySecurity(objDirectory.FullName, AccessControlSections.All);
-				//
-				// Apply all security information deposited in the objDirectorySecurity
-				// object to the directory objDirectory
-				//
-				objDirectory.SetAccessControl(objDirectorySecurity); 
+				try
+				{
+					DirectorySecurity objDirectorySecurity = new DirectorySecurity(objDirectory.FullName, AccessControlSections.All);
+					//
+					// Apply all security information deposited in the objDirectorySecurity
+					// object to the directory objDirectory
+					//
+					objDirectory.SetAccessControl(objDirectorySecurity); 
+				}
+				catch (PlatformNotSupportedException)
+				{
+					// No access control lists on this platform (Mono): nothing to apply.
+				}
 				//
 				// Delete the directory with all its contents.
 				//
 				bool blnRetry = false;
 				// An UnauthorizedAccessException ends the loop silently, leaving the folder in
-				// place. Once a retry is set it stays true, so the loop only ends when a delete
-				// succeeds or access is denied.
+				// place. Only a "not empty" error tries again.
 				do
 				{
+					blnRetry = false;
 					try
 					{
 						objDirectory.Delete(true);
@@ -387,9 +394,7 @@ namespace Gizmox.WebGUI.Deployment.FileManipulation
 		{
 			DirectoryInfo objDirectory = new DirectoryInfo(strOrigPath);
 
-			// A folder without subfolders is skipped here, so the files of leaf folders are copied
-			// only by the caller's own CopyFilesAsRequired, which runs for the top level alone.
-			if (objDirectory.GetDirectories().Length > 0)
+			// Every folder's files are copied, leaf folders included.
 			{
 				//
 				// Copy all the desired files
