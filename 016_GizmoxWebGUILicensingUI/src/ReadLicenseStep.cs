@@ -144,7 +144,15 @@ namespace Gizmox.WebGUI.Licensing.UI
                 try
                 {
                     strLicenseAgrFilePath = this.GetLicenseAgreementFilePath();
-                    
+
+                    // An empty path leaves the text box blank and does not change the continuation
+                    // state.
+                    if (!string.IsNullOrEmpty(strLicenseAgrFilePath))
+                    {
+                        // The file must hold RTF markup, because it is assigned to the Rtf property
+                        // rather than to Text.
+                        this.LicenseRichText.Rtf = File.ReadAllText(strLicenseAgrFilePath);
+                    }
                 }
                 catch (Exception exception)
                 {
@@ -157,15 +165,6 @@ namespace Gizmox.WebGUI.Licensing.UI
                     NextButton.Enabled = false;
                 }
                 
-
-                // An empty path leaves the text box blank and does not change the continuation
-                // state.
-                if (!string.IsNullOrEmpty(strLicenseAgrFilePath))
-                {
-                    // The file must hold RTF markup, because it is assigned to the Rtf property
-                    // rather than to Text.
-                    this.LicenseRichText.Rtf = File.ReadAllText(strLicenseAgrFilePath);
-                }
 
 
             }
