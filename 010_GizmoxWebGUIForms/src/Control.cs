@@ -24,7 +24,6 @@ namespace Gizmox.WebGUI.Forms
         private Color mobjBackColor = Color.Empty;
         private Font mobjFont = null;
         private int mintTabIndex = 0;
-        private Control mobjParent = null;
         private ControlCollection mobjControls = null;
 
         private string mstrErrorText = string.Empty;
@@ -41,7 +40,7 @@ namespace Gizmox.WebGUI.Forms
 
         public Control()
         {
-            mobjControls = new ControlCollection(this);
+            mobjControls = new ControlCollection();
         }
 
         #endregion
@@ -134,11 +133,6 @@ namespace Gizmox.WebGUI.Forms
             internal set { mstrErrorText = value; }
         }
 
-        public Control Parent
-        {
-            get { return mobjParent; }
-        }
-
         public ControlCollection Controls
         {
             get { return mobjControls; }
@@ -177,22 +171,10 @@ namespace Gizmox.WebGUI.Forms
         #region ControlCollection
 
         /// <summary>
-        /// The child controls; adding one makes this control its parent.
+        /// The child controls, the first one in front.
         /// </summary>
         public class ControlCollection : Collection<Control>
         {
-            private Control mobjOwner;
-
-            public ControlCollection(Control objOwner)
-            {
-                mobjOwner = objOwner;
-            }
-
-            protected override void InsertItem(int intIndex, Control objControl)
-            {
-                objControl.mobjParent = mobjOwner;
-                base.InsertItem(intIndex, objControl);
-            }
         }
 
         #endregion
