@@ -101,6 +101,13 @@ namespace Gizmox.WebGUI.Forms.KB.Engine.Data {
 	        mobjResources.Remove(objResourceToRemove);
         }
 
+        internal void PublishResources(ArticleFileWithResources objDraft){
+            mobjResources.Clear();
+            foreach (ArticleResource objResource in objDraft.Resources){
+                mobjResources.Add(new ArticleResource(this, objResource.Code));
+            }
+        }
+
         public IEnumerable<ArticleResource> Resources{
 	        get { 
 		        return this.mobjResources; 
@@ -683,6 +690,7 @@ namespace Gizmox.WebGUI.Forms.KB.Engine.Data {
 							Title = mobjDraft.Title;
 							Description = mobjDraft.Description;
                             License = mobjDraft.License;
+                            PublishResources(mobjDraft);
 							menmStatus = ArticleStatus.Publish;
 							PublishTags(mobjDraft.Tags);
 							PublishCategories(mobjDraft.Categories);

@@ -199,6 +199,7 @@ namespace Gizmox.WebGUI.Forms.KB.Engine.Data
 						objArticle = new Article(this, strCode, true);
 						objArticle.Title = strTitle;
 						objArticle.SetAuthor(objAuthor);
+						objAuthor.Register(objArticle);
 						objArticle.Save(objAuthor);
 						mobjArticles[strCode] = objArticle;
 					}
@@ -648,11 +649,13 @@ namespace Gizmox.WebGUI.Forms.KB.Engine.Data
 				HttpContext objContext = HttpContext.Current;
 				if (objContext != null)
 				{
-					strPath = objContext.Server.MapPath(string.Format(@"~\{0}", strPath));
+					strPath = objContext.Server.MapPath(string.Format("~/{0}", strPath));
 				}
 			}
 
-			return strPath.ToLowerInvariant().Replace('/', '\\').Trim('\\', ' ');
+			// The path keeps its case and the system's separators: other file systems than
+			// Windows' tell case apart.
+			return Path.GetFullPath(strPath).TrimEnd('\\', '/', ' ');
 		}
 		
 		public static ArticleStorage Get(string strPath)

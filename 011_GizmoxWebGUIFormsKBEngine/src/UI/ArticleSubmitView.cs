@@ -75,6 +75,14 @@ namespace Gizmox.WebGUI.Forms.KB.Engine.UI
                                     // redirect to edit this page...
                                     if (objArticle != null)
                                     {
+                                        // The submit link names the category it was shown in.
+                                        ArticleCategory objCategory = this.GetCurrentCategory();
+                                        if (objCategory != null)
+                                        {
+                                            objArticle.Register(objCategory);
+                                            objArticle.Save(objArticleAuthor);
+                                        }
+
                                         // Response.Redirect(string) ends the response, so nothing
                                         // after it runs for this request.
                                         this.Page.Response.Redirect(StorageView.GetNavigationUrl(this, "articleedit", null, objArticle.Code, null, null));
