@@ -1,0 +1,131 @@
+using System;
+using System.Net.Http;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Gizmox.Tests.KB
+{
+    /// <summary>
+    /// The knowledge base on the running site (SITE_URL, application kb/).
+    /// </summary>
+    public class KBSiteTests
+    {
+        private readonly KBSite mobjSite = new KBSite();
+
+        private static string Edit(string strCode)
+        {
+            return "KB.aspx?article=" + strCode + "&view=articleedit";
+        }
+
+        private static string Target(string strPage, string strEnd)
+        {
+            return Regex.Match(strPage, "WebForm_DoCallback\\('([^']*" + Regex.Escape(strEnd) + ")'").Groups[1].Value;
+        }
+
+        [Fact]
+        public void MainViewShowsCategoriesAndSubmitLink()
+        {
+            string strPage = mobjSite.Get("KB.aspx");
+            Assert.Contains("Controls", strPage);
+            Assert.Contains("Submit your article", strPage);
+            Assert.Contains("view=articlesubmit", strPage);
+        }
+
+        [Fact]
+        public void SubmitNeedsCodeAndTitleThenOpensTheEditor()
+        {
+            string strForm = "KB.aspx?view=articlesubmit";
+            Assert.Contains("Article code cannot be empty", mobjSite.Post(strForm, "KBView$KBSubmit$KBArticleCode", "", "KBView$KBSubmit$KBArticleTitle", "x", "KBView$KBSubmit$KBArticleCreate", "Create"));
+            Assert.Contains("Article title cannot be empty.", mobjSite.Post(strForm, "KBView$KBSubmit$KBArticleCode", "abc", "KBView$KBSubmit$KBArticleTitle", "", "KBView$KBSubmit$KBArticleCreate", "Create"));
+            Assert.Contains("can only contain", mobjSite.Post(strForm, "KBView$KBSubmit$KBArticleCode", "a-b", "KBView$KBSubmit$KBArticleTitle", "x", "KBView$KBSubmit$KBArticleCreate", "Create"));
+
+            string strCode = mobjSite.Submit("controls.forms", "Submitted title");
+            Assert.Contains("view=articleedit", mobjSite.LastUrl);
+            Assert.Contains("Submitted title", mobjSite.Get("KB.aspx?article=" + strCode));
+        }
+
+        [Fact]
+        public void ArticleIsEditedInPlace()
+        {
+            string strCode = mobjSite.Submit("controls.forms", "Edit me");
+            string strEdit = Edit(strCode);
+            string strPage = mobjSite.Get(strEdit);
+            Assert.Contains("VWGEditor", mobjSite.Callback(strEdit, Target(strPage, "KBArticleTitle"), "action=edit"));
+            Assert.Contains("New title", mobjSite.Callback(strEdit, Target(strPage, "KBArticleTitle"), "action=submit&kb_field_text=New%20title"));
+            mobjSite.Callback(strEdit, Target(strPage, "KBArticleDescription"), "action=submit&kb_field_text=About%20forms");
+            Assert.Contains("How to, Sample", mobjSite.Callback(strEdit, Target(strPage, "KBArticleTypes"), "action=submit&kb_field_type=howto&kb_field_type=sample"));
+            Assert.Contains("MIT License", mobjSite.Callback(strEdit, Target(strPage, "KBArticleLicense"), "action=submit&kb_field_license=mit"));
+            foreach (string strOption in new string[] { "header", "paragraph", "code", "image", "download" })
+            {
+                mobjSite.Callback(strEdit, "KBView$last_placeholder", "action=submit&KBView_last_placeholder_option=" + strOption);
+            }
+            mobjSite.Callback(strEdit, "KBView$HeaderElement1", "action=submit&kb_field_text=Getting%20started&kb_field_header_type=Heading1");
+            mobjSite.Callback(strEdit, "KBView$CodeElement1", "action=submit&kb_field_code=int%20x%3B&kb_field_language=csharp");
+            Assert.Contains("action:moveup", mobjSite.Callback(strEdit, "KBView$CodeElement1", "action=moveup"));
+            strPage = mobjSite.Get(strEdit);
+            int intCode = strPage.IndexOf("KBView$CodeElement1'");
+            Assert.True(strPage.IndexOf("KBView$HeaderElement1'") < intCode && intCode < strPage.IndexOf("KBView$ParagraphElement1'"));
+            Assert.Contains("action:delete", mobjSite.Callback(strEdit, "KBView$ParagraphElement1", "action=delete"));
+
+            strPage = mobjSite.Get(strEdit);
+            Assert.Contains("New title", strPage);
+            Assert.Contains("About forms", strPage);
+            Assert.DoesNotContain("KBView$ParagraphElement1'", strPage);
+            Assert.True(strPage.IndexOf("KBView$ImageElement1'") > 0 && strPage.IndexOf("KBView$DownloadElement1'") > 0);
+            Assert.Contains("<span class=\"kwrd\">int</span>", mobjSite.Get("KB.aspx?article=" + strCode));
+        }
+
+        [Fact]
+        public void UploadedFileIsViewedAndDownloaded()
+        {
+            string strCode = mobjSite.Submit("controls.forms", "Upload");
+            string strQuery = "type=Articles&code=" + strCode + "&storage=storage";
+            MultipartFormDataContent objForm = new MultipartFormDataContent();
+            objForm.Add(new ByteArrayContent(new byte[] { 1, 2, 3, 4 }), "kb_file", "data.bin");
+            Assert.Contains("alert('data.bin')", mobjSite.Send(objForm, "KB.ashx?action=upload&author=anonymous&" + strQuery).Content.ReadAsStringAsync().Result);
+
+            HttpClient objClient = new HttpClient();
+            HttpResponseMessage objView = objClient.GetAsync(KBSite.Url + "KB.ashx?action=view&res=data.bin&" + strQuery).Result;
+            Assert.Equal(new byte[] { 1, 2, 3, 4 }, objView.Content.ReadAsByteArrayAsync().Result);
+            HttpResponseMessage objDownload = objClient.GetAsync(KBSite.Url + "KB.ashx?action=download&res=data.bin&" + strQuery).Result;
+            Assert.Equal("application/octet-stream", objDownload.Content.Headers.ContentType.MediaType);
+            Assert.Contains("attachment", string.Join(";", objDownload.Content.Headers.GetValues("Content-Disposition")));
+            Assert.Equal("Unkown action.", objClient.GetStringAsync(KBSite.Url + "KB.ashx?action=other").Result);
+
+            string strEdit = Edit(strCode);
+            mobjSite.Callback(strEdit, "KBView$last_placeholder", "action=submit&KBView_last_placeholder_option=image");
+            Assert.Contains("res=data.bin", mobjSite.Callback(strEdit, "KBView$ImageElement1", "action=submit&kb_field_type=Resource&kb_field_resource=data.bin"));
+        }
+
+        [Fact]
+        public void PublishedArticleIsFoundBySearchCategoryAndAuthor()
+        {
+            string strTitle = "Findable " + Guid.NewGuid().ToString("N");
+            string strCode = mobjSite.Submit("controls.grids", strTitle);
+            string strLink = "article=" + strCode;
+            Assert.Contains(strLink, mobjSite.Get("KB.aspx?query=:drafts"));
+            Assert.DoesNotContain(strLink, mobjSite.Get("KB.aspx?query=" + Uri.EscapeDataString(strTitle)));
+
+            mobjSite.Post(Edit(strCode), "__EVENTTARGET", "KBView$KBActionsControl$kb_action_submit");
+            Assert.Contains(strLink, mobjSite.Get("KB.aspx?query=:submitted"));
+
+            mobjSite.Post(Edit(strCode), "__EVENTTARGET", "KBView$KBActionsControl$kb_action_publish");
+            Assert.DoesNotContain(strLink, mobjSite.Get("KB.aspx?query=:submitted"));
+            Assert.Contains(strLink, mobjSite.Get("KB.aspx?query=" + Uri.EscapeDataString(strTitle)));
+            Assert.Contains(strLink, mobjSite.Get("KB.aspx?category=controls"));
+            Assert.Contains(strLink, mobjSite.Get("KB.aspx?author=anonymous"));
+        }
+
+        [Fact]
+        public void CommentsAreAddedToTheArticle()
+        {
+            string strCode = mobjSite.Submit("controls.forms", "Commented");
+            string strView = "KB.aspx?article=" + strCode;
+            string strPage = mobjSite.Get(strView);
+            Assert.Contains("No comments.", strPage);
+            strPage = mobjSite.Post(strView, KBSite.Name(strPage, "KBCommentTitle"), "First", KBSite.Name(strPage, "KBCommentBody"), "Body <1>", KBSite.Name(strPage, "KBCommentAdd"), "Add comment");
+            Assert.Contains("VWGCommentTitle\">First", strPage);
+            Assert.Contains("Body &lt;1&gt;", strPage);
+        }
+    }
+}
