@@ -12,9 +12,9 @@ PORT=${SITE_PORT:-8080}
 export MONO_IOMAP=all
 
 # The applications served: "virtual path:folder" (folder relative to this checkout).
-APPS="/:024_PRIRONORMailWebClient"
+APPS="/:024_PRIRONORMailWebClient /kb:011_GizmoxWebGUIFormsKBEngine/site"
 # Pages printed after the start.
-PAGES="MainForm.wgx"
+PAGES="MainForm.wgx kb/KB.aspx"
 
 stop() {
   for p in nginx fastcgi; do
