@@ -37,6 +37,8 @@
         .KBTitle { font-size: 20px; font-weight: bold; }
         table.VWGFilterable, table.KBList { width: 100%; border-collapse: collapse; }
         table.KBList td, table.VWGFilterable td { border-bottom: 1px solid #ddd; padding: 3px; }
+        .csharpcode .kwrd { color: #00f; } .csharpcode .rem { color: #008000; } .csharpcode .str { color: #a31515; }
+        .csharpcode .preproc { color: #c63; } .csharpcode .html { color: #800000; } .csharpcode .attr { color: #f00; } .csharpcode .lnum { color: #888; }
     </style>
 </head>
 <body>
@@ -55,7 +57,10 @@
     <div class="KBMain">
         <% if (string.IsNullOrEmpty(Request.Url.Query)) { %>
         <kb:ArticleQueryView ID="KBLatest" runat="server" StorageManagerID="KBStorage" MaxItems="20">
-            <HeaderTemplate><h2>Articles</h2></HeaderTemplate>
+            <HeaderTemplate><h2>Articles</h2>
+                <div>Categories: <% foreach (Gizmox.WebGUI.Forms.KB.Engine.Data.ArticleCategory objCategory in KBStorage.Storage.Categories) { %>
+                    <a href="KB.aspx?category=<%= objCategory.FullCode %>"><%= objCategory.Label %></a> <% } %></div>
+            </HeaderTemplate>
             <ListHeaderTemplate><table class="KBList"></ListHeaderTemplate>
             <ListItemTemplate><tr><td><a href='<%# Container.ItemLink %>'><%# Server.HtmlEncode(Container.Article.Title) %></a></td><td><%# Container.Article.Status %></td><td><a href='<%# Container.AuthorLink %>'><%# Container.AuthorName %></a></td></tr></ListItemTemplate>
             <ListFooterTemplate></table></ListFooterTemplate>

@@ -62,9 +62,9 @@ namespace Gizmox.Tests.KB
             Assert.True(objAuthor.HasPermission("articles.publish"));
             Assert.False(objAuthor.HasPermission("articles.unknown"));
             Assert.Throws<ArticlePermissionException>(() => objStorage.DemandPermission(objAuthor, "articles.unknown"));
-            ArticleAuthor objReloaded = ArticleStorage.GetReloaded(objStorage.StoragePath).GetAuthor("writer");
-            Assert.True(objReloaded.HasPermission("articles.create"));
-            Assert.Contains(objReloaded, objReloaded.Groups.Single().Authors);
+            ArticleStorage objReloaded = ArticleStorage.GetReloaded(objStorage.StoragePath);
+            Assert.True(objReloaded.GetAuthor("writer").HasPermission("articles.create"));
+            Assert.Contains(objReloaded.GetAuthor("writer"), objReloaded.GetGroup("everyone").Authors);
         }
 
         [Fact]

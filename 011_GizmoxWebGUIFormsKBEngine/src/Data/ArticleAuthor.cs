@@ -95,11 +95,6 @@ namespace Gizmox.WebGUI.Forms.KB.Engine.Data
             get { return this; }
         }
 
-        public IEnumerable<ArticleGroup> Groups
-        {
-            get { return mobjGroups; }
-        }
-
         /// <summary>
         /// The articles this author created.
         /// </summary>

@@ -29,7 +29,7 @@ namespace Gizmox.WebGUI.Forms.KB.Engine.Data.Elements
         /// <summary>
         /// Tells the source by the address.
         /// </summary>
-        public VideoViewSourceType SourceType
+        private VideoViewSourceType SourceType
         {
             get
             {
