@@ -13,7 +13,6 @@ using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Design;
 using Microsoft.VisualStudio.Shell.Interop;
-using IOleServiceProvider = Microsoft.VisualStudio.OLE.Interop.IServiceProvider;
 
 namespace Gizmox.VSIntegration
 {
@@ -36,9 +35,9 @@ namespace Gizmox.VSIntegration
         #region Services
 
         /// <summary>The Visual Studio service provider (null outside Visual Studio).</summary>
-        public static IOleServiceProvider GetServiceProvider()
+        public static System.IServiceProvider GetServiceProvider()
         {
-            return GetService(typeof(IOleServiceProvider)) as IOleServiceProvider;
+            return VWGPackage.Instance;
         }
 
         /// <summary>Gets a Visual Studio service (null outside Visual Studio).</summary>
@@ -57,8 +56,15 @@ namespace Gizmox.VSIntegration
         {
             get
             {
-                GenericLicense objLicense = CommonLicenses.VWGDesingTimeLicense;
-                return objLicense != null ? objLicense.Status : LicenseStatus.Absent;
+                try
+                {
+                    GenericLicense objLicense = CommonLicenses.VWGDesingTimeLicense;
+                    return objLicense != null ? objLicense.Status : LicenseStatus.Absent;
+                }
+                catch (System.ComponentModel.LicenseException)
+                {
+                    return LicenseStatus.Absent;
+                }
             }
         }
 
@@ -604,7 +610,7 @@ namespace Gizmox.VSIntegration
         {
             if (VWGPackage.Instance != null && VWGPackage.VerboseLogging)
             {
-                IVsOutputWindowPane objPane = GetOutputPane("Visual WebGui");
+                EnvDTE.OutputWindowPane objPane = GetOutputPane("Visual WebGui");
                 if (objPane != null)
                 {
                     objPane.OutputString(string.Format(strText, arrParams) + Environment.NewLine);
@@ -612,22 +618,23 @@ namespace Gizmox.VSIntegration
             }
         }
 
-        /// <summary>Gets (creating it) an output window pane.</summary>
-        public static IVsOutputWindowPane GetOutputPane(string strTitle)
+        /// <summary>Gets (creating it) an output window pane by its title.</summary>
+        public static EnvDTE.OutputWindowPane GetOutputPane(string strTitle)
         {
-            IVsOutputWindow objOutput = GetService(typeof(SVsOutputWindow)) as IVsOutputWindow;
-            if (objOutput == null)
+            EnvDTE.DTE objDTE = DTE;
+            if (objDTE == null)
             {
                 return null;
             }
-            Guid objGuid = new Guid(GuidList.guidVWGPkgString);
-            IVsOutputWindowPane objPane;
-            if (ErrorHandler.Failed(objOutput.GetPane(ref objGuid, out objPane)))
+            EnvDTE.OutputWindowPanes objPanes = ((EnvDTE.OutputWindow)objDTE.Windows.Item(EnvDTE.Constants.vsWindowKindOutput).Object).OutputWindowPanes;
+            foreach (EnvDTE.OutputWindowPane objPane in objPanes)
             {
-                objOutput.CreatePane(ref objGuid, strTitle, 1, 1);
-                objOutput.GetPane(ref objGuid, out objPane);
+                if (objPane.Name == strTitle)
+                {
+                    return objPane;
+                }
             }
-            return objPane;
+            return objPanes.Add(strTitle);
         }
 
         /// <summary>Shows an error message.</summary>
@@ -674,12 +681,12 @@ namespace Gizmox.VSIntegration
         }
 
         /// <summary>Replaces text in the solution's files with Visual Studio's find and replace.</summary>
-        public static void FindAndReplace(string strFind, string strReplace, string strFilesOfType)
+        public static void FindAndReplace(string strFind, string strReplace, string strFilesOfType, bool blnPattern = false)
         {
             EnvDTE.DTE objDTE = DTE;
             if (objDTE != null)
             {
-                objDTE.Find.FindReplace(EnvDTE.vsFindAction.vsFindActionReplaceAll, strFind, (int)EnvDTE.vsFindOptions.vsFindOptionsRegularExpression, strReplace, EnvDTE.vsFindTarget.vsFindTargetSolution, "", strFilesOfType, EnvDTE.vsFindResultsLocation.vsFindResultsNone);
+                objDTE.Find.FindReplace(EnvDTE.vsFindAction.vsFindActionReplaceAll, strFind, blnPattern ? (int)EnvDTE.vsFindOptions.vsFindOptionsRegularExpression : (int)EnvDTE.vsFindOptions.vsFindOptionsNone, strReplace, EnvDTE.vsFindTarget.vsFindTargetSolution, "", strFilesOfType, EnvDTE.vsFindResultsLocation.vsFindResultsNone);
             }
         }
 

@@ -6,7 +6,6 @@ using System.Runtime.InteropServices;
 using Gizmox.WebGUI.Common;
 using Gizmox.WebGUI.Common.Interfaces;
 using Gizmox.WebGUI.Licensing;
-using Gizmox.WebGUI.Licensing.Common;
 using Gizmox.WebGUI.Licensing.UI;
 using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Shell;

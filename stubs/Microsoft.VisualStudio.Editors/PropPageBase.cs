@@ -25,6 +25,7 @@ namespace Microsoft.VisualStudio.Editors.PropertyPages
     {
         private IPropertyPageSite mobjPageSite = null;
         private Control mobjControl = null;
+        private object[] marrObjects = null;
 
         /// <summary>Tab title of the page.</summary>
         protected abstract string Title { get; }
@@ -41,6 +42,7 @@ namespace Microsoft.VisualStudio.Editors.PropertyPages
         /// <summary>Receives the objects whose properties the page shows.</summary>
         protected virtual void SetObjects(uint nObjects, object[] arrObjects)
         {
+            marrObjects = arrObjects;
         }
 
         /// <summary>Tells the page site that the page's status changed.</summary>
@@ -65,7 +67,7 @@ namespace Microsoft.VisualStudio.Editors.PropertyPages
                 PropPageUserControlBase objPage = mobjControl as PropPageUserControlBase;
                 if (objPage != null)
                 {
-                    objPage.Init();
+                    objPage.Init(marrObjects);
                 }
             }
             NativeMethods.SetParent(mobjControl.Handle, hWndParent);
@@ -162,8 +164,17 @@ namespace Microsoft.VisualStudio.Editors.PropertyPages
             get { return IsPageDirty(); }
         }
 
-        internal void Init()
+        private object[] marrObjects = null;
+
+        /// <summary>The properties of the project the page edits (its first browse object).</summary>
+        protected VSLangProj.ProjectProperties ProjectProperties
         {
+            get { return marrObjects != null && marrObjects.Length > 0 ? marrObjects[0] as VSLangProj.ProjectProperties : null; }
+        }
+
+        internal void Init(object[] arrObjects)
+        {
+            marrObjects = arrObjects;
             InitPage();
         }
     }

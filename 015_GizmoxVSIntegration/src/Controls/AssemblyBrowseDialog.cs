@@ -165,13 +165,13 @@ namespace Gizmox.VSIntegration.Controls
             IVsComponentSelectorDlg objSelector = VWGHelperMethods.GetService(typeof(IVsComponentSelectorDlg)) as IVsComponentSelectorDlg;
 
             try {
-                __VSCOMPSELFLAGS enmFlags = __VSCOMPSELFLAGS.VSCOMSEL_OpenBrowseBtn;
+                __VSCOMPSELFLAGS enmFlags = 0; // the browse button shows unless hidden
 
                 if (this.mblnMultiselect)
                     enmFlags |= __VSCOMPSELFLAGS.VSCOMSEL_MultiSelectMode;
                 if (this.ResolveMode) {
-                    // In resolve mode, project references are added without a version.
-                    enmFlags |= __VSCOMPSELFLAGS.VSCOMSEL_NoVerInPrjRef;
+                    // In resolve mode, project references are added without a version (the
+                    // served interop has no flag for it: the references keep theirs).
                 }
 
                 // When the selector service is missing, the result is None, the same as cancel or
@@ -221,7 +221,7 @@ namespace Gizmox.VSIntegration.Controls
                             break;
 
                         //Projects
-                        case VSCOMPONENTTYPE.VSCOMPONENTTYPE_ProjRef:
+                        case VSCOMPONENTTYPE.VSCOMPONENTTYPE_Project:
                             // bstrProjRef is split on '|': the first part is read as the project
                             // GUID and the second as the reference output. A value with no '|'
                             // throws IndexOutOfRangeException, which is not caught here.

@@ -4,11 +4,9 @@ using Microsoft.VisualStudio.Shell.Interop;
 using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Editors.PropertyPages;
 using System.Windows.Forms;
-using Microsoft.VisualStudio.Editors.DesignerFramework;
 using EnvDTE80;
 using EnvDTE;
 using Gizmox.VSIntegration.PropertyPages;
-using Gizmox.VSIntegration.Helpers;
 
 namespace Gizmox.VSIntegration.Dialogs
 {

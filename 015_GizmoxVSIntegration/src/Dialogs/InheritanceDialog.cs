@@ -7,7 +7,6 @@ namespace Gizmox.VSIntegration.Dialogs
     using Gizmox.WebGUI.Templates;
 	using EnvDTE;
     using System;
-	using Gizmox.VSIntegration.Configuration;
     using System.IO;
     using System.ComponentModel;
 

@@ -4,13 +4,11 @@ namespace Gizmox.VSIntegration.Projects
     using System.Runtime.InteropServices;
     using Microsoft.Build.Evaluation;
     using Microsoft.VisualStudio.Editors.PropertyPages;
-    using Microsoft.VisualStudio.Package;
     using Microsoft.VisualStudio.Shell;
     using Microsoft.VisualStudio.Shell.Design;
     using Microsoft.VisualStudio.Shell.Flavor;
     using Microsoft.VisualStudio.Shell.Interop;
     using Microsoft.VisualStudio.TextManager.Interop;
-    using Microsoft.VisualStudio.WebApplication;
 
     /// <summary>
     /// Flavored project

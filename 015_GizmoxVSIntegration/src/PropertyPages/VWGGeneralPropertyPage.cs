@@ -309,7 +309,7 @@ namespace Gizmox.VSIntegration.PropertyPages
 			// The page is marked dirty on every accepted change, and the host is told through
 			// OnStatusChange so it can react to the modified state.
 			mblnIsDirty = true;
-			OnStatusChange(PROPPAGESTATUS.PROPPAGESTATUS_DIRTY);
+			OnStatusChange(PROPPAGESTATUS.Dirty);
 		}
 
 		/// <summary>

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 
 using Gizmox.VSIntegration.Controls;
 using Gizmox.VSIntegration.Dialogs;
-using Gizmox.VSIntegration.Resources;
 using Microsoft.VisualStudio.Shell;
 
 namespace Gizmox.VSIntegration.PropertyPages

@@ -10,7 +10,7 @@ namespace Gizmox.VSIntegration.Scripts
     public abstract class Script
     {
         //Holds running thread
-        private Thread mobjRunningThread = null;
+        private System.Threading.Thread mobjRunningThread = null;
         private OutputWindowPane mobjOutput = null;
 
         /// <summary>

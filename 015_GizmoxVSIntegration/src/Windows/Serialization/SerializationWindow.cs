@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using Gizmox.VSIntegration.Windows.Serialization.Nodes;
 using Gizmox.VSIntegration.Windows.Serialization.UI;
 
+using Microsoft.VisualStudio;
 using Microsoft.VisualStudio.Shell;
 using Microsoft.VisualStudio.Shell.Design;
 using Microsoft.VisualStudio.Shell.Interop;

@@ -7,7 +7,6 @@ using EnvDTE80;
 using EnvDTE;
 using Gizmox.VSIntegration.Windows.Serialization.Nodes;
 using Gizmox.VSIntegration.PropertyPages;
-using Gizmox.VSIntegration.Helpers;
 
 namespace Gizmox.VSIntegration.Windows.Serialization.Nodes
 {

@@ -2,7 +2,6 @@ using System;
 using System.Xml;
 using Gizmox.VSIntegration.Windows.Serialization.Nodes;
 using Gizmox.VSIntegration.Windows.Serialization.UI;
-using Gizmox.VSIntegration.Helpers;
 using Gizmox.VSIntegration.Dialogs;
 using EnvDTE80;
 using EnvDTE;

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using Gizmox.VSIntegration.Windows.Serialization.UI;
 using Gizmox.VSIntegration.Dialogs;
 using Gizmox.VSIntegration.Windows.Serialization.Nodes;
-using Microsoft.VisualStudio.Editors.DesignerFramework;
 using System.Xml;
 
 

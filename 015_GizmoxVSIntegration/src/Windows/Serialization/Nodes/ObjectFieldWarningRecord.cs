@@ -1,7 +1,6 @@
 using System;
 using Gizmox.VSIntegration.Windows.Serialization.Nodes;
 using Gizmox.VSIntegration.Windows.Serialization.UI;
-using Gizmox.VSIntegration.Helpers;
 using Gizmox.VSIntegration.Dialogs;
 
 using EnvDTE80;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using EnvDTE80;
 using EnvDTE;
 using Gizmox.VSIntegration.Windows.Serialization.UI;
-using Gizmox.VSIntegration.Helpers;
 
 namespace Gizmox.VSIntegration.Windows.Serialization.Nodes
 {

@@ -1,0 +1,11 @@
+namespace Gizmox.VSIntegration.Controls
+{
+    /// <summary>
+    /// The kind of assembly an AssemblyBrowseDialog picks.
+    /// </summary>
+    public enum AssemblyBrowseType
+    {
+        StandardTheme,
+        SilverlightTheme
+    }
+}
