@@ -7,7 +7,7 @@ namespace Gizmox.WebGUI.Forms
 	/// <summary>
 	/// The MonthCalendar event handler
 	/// </summary>
-	public delegate void MonthCalendarEventHandler(object objSource, EventHandler objArgs);
+	public delegate void MonthCalendarEventHandler(object objSource, MonthCalendarEventArgs objArgs);
 
   #endregion
 }

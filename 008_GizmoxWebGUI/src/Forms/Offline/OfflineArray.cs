@@ -18,14 +18,14 @@ namespace Gizmox.WebGUI.Forms.Offline
 
 		public OfflineValue Length
 		{
-			get { return this["Length"]; }
+			get { return this["length"]; }
 		}
 
 		public virtual OfflineVariable this[int intIndex]
 		{
 			// Reading returns a new variable bound to an element expression, for example "arr[2]"
 			// for index 2.
-			get { return Context.CreateVariable("var", new OfflineExpression(string.Format("{0}[{1}]", this.Name, intIndex.ToString()))); }
+			get { return Context.CreateVariable("objElement", new OfflineExpression(string.Format("{0}[{1}]", this.Name, intIndex.ToString()))); }
 			// Assignment is recorded immediately as script targeting the same element expression.
 			set { Context.AddVariableAssignment(string.Format("{0}[{1}]", this.Name, intIndex.ToString()), value); }
 		}

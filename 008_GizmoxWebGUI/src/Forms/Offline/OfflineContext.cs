@@ -84,7 +84,7 @@ namespace Gizmox.WebGUI.Forms.Offline
 		public void InitializeStorageSchema()
 		{
 			// The database size is 5 * 1024 * 1024 = 5242880 bytes.
-			m_objCode.WriteLine("openDatabase(\"GUISessionStore\", \"\", \"OfflineDB\", 5 * 1024 * 1024);");
+			m_objCode.WriteLine("var db = openDatabase(\"GUISessionStore\", \"\", \"OfflineDB\", 5 * 1024 * 1024);");
 			m_objCode.WriteLine("db.transaction(function (tx) {");
 			m_objCode.WriteLine("tx.executeSql(\"create table if not exists ClientSession (Name, Value, Context)\", [], function() {}, function() {});");
 			// The transaction callback is left open on purpose. Later ExecuteSQL calls write
@@ -327,8 +327,8 @@ namespace Gizmox.WebGUI.Forms.Offline
 			// Generate the identifier name 
 			string strIdentifierName = GetUniqueVariableName("data");
 			// A zero or negative timeout uses the plain getJSON form. A positive one switches to
-			// jQuery.ajax, so that the timeout can be specified. Both forms share one closing-code
-			// string.
+			// jQuery.ajax, so that the timeout can be specified; only that form closes an object too.
+			string strCloseCode = "});";
 			if (intTimeout <= 0)
 			{
 				// Add the function code with no timeout
@@ -341,9 +341,10 @@ namespace Gizmox.WebGUI.Forms.Offline
 					GetValueAsCode(objUrl),
 					intTimeout,
 					strIdentifierName));
+				strCloseCode = "}});";
 			}
 			// Open the scope
-			OpenScope(ScopeType.GetJSONWithTimeout, "}});");
+			OpenScope(ScopeType.GetJSONWithTimeout, strCloseCode);
 			return new OfflineVariable(this, strIdentifierName);
 		}
 
@@ -682,11 +683,11 @@ namespace Gizmox.WebGUI.Forms.Offline
 			// Generate the identifier name 
 			string strIdentifierName = GetUniqueVariableName("objExecuteResult");
 			// Each statement opens a nested Transaction scope for its result callback, so later
-			// statements run only after this one succeeds. The returned array refers to the
-			// callback's parameter.
-			m_objCode.WriteLine(string.Format("tx.executeSql({0}, {1}, function({2}) {{", objSQL.ToCode(this), GetArgumentsCode(arrSQLParameters), strIdentifierName));
+			// statements run only after this one succeeds. The parameters go in an array, and the
+			// returned array refers to the rows of the callback's result set.
+			m_objCode.WriteLine(string.Format("tx.executeSql({0}, [{1}], function(tx, {2}) {{", objSQL.ToCode(this), GetArgumentsCode(arrSQLParameters), strIdentifierName));
 			OpenScope(ScopeType.Transaction, "});");
-			return new OfflineArray(this, strIdentifierName);
+			return new OfflineArray(this, strIdentifierName + ".rows");
 		}
 
 		/// <summary>
@@ -1394,8 +1395,7 @@ namespace Gizmox.WebGUI.Forms.Offline
 			{
 				get
 				{
-					// The property names are passed exactly as written.
-					return this["Message"];
+					return this["message"];
 				}
 			}
 
@@ -1406,7 +1406,7 @@ namespace Gizmox.WebGUI.Forms.Offline
 			{
 				get
 				{
-					return this["Name"];
+					return this["name"];
 				}
 			}
 

@@ -1,0 +1,75 @@
+using System;
+using System.Threading;
+
+namespace Gizmox.WebGUI.Forms.Offline
+{
+	/// <summary>
+	/// Handles the client's report that the preloading of all images is complete.
+	/// </summary>
+	public delegate void PreloadImagesCompleteEventHandler(object objSender, PreloadImagesCompleteEventArgs objArgs);
+
+	/// <summary>
+	/// The counts the client reports when the preloading of all images is complete.
+	/// </summary>
+	public class PreloadImagesCompleteEventArgs : EventArgs
+	{
+		/// <summary>
+		/// The number of images loaded
+		/// </summary>
+		public readonly int TotalImagesLoaded;
+
+		/// <summary>
+		/// The number of images that failed with an error
+		/// </summary>
+		public readonly int TotalImagesFailedWithError;
+
+		/// <summary>
+		/// Creates a new instance of the &lt;see cref="PreloadImagesCompleteEventArgs"/&gt; class
+		/// </summary>
+		public PreloadImagesCompleteEventArgs(int intTotalImagesLoaded, int intTotalImagesFailedWithError)
+		{
+			TotalImagesLoaded = intTotalImagesLoaded;
+			TotalImagesFailedWithError = intTotalImagesFailedWithError;
+		}
+	}
+
+	/// <summary>
+	/// The server target of the client's PreloadImagesComplete event: it has its own ID and hands
+	/// the event on to the handler given to PreloadImages.
+	/// </summary>
+	internal class PreloadImagesCompleteEventTargetComponent
+	{
+		/// <summary>
+		/// The last ID given out
+		/// </summary>
+		private static long mlngLastID;
+
+		private readonly long mlngID;
+		private readonly PreloadImagesCompleteEventHandler mobjHandler;
+
+		/// <summary>
+		/// Creates a new instance of the &lt;see cref="PreloadImagesCompleteEventTargetComponent"/&gt; class
+		/// </summary>
+		/// <param name="objHandler">The handler of the completion event</param>
+		public PreloadImagesCompleteEventTargetComponent(PreloadImagesCompleteEventHandler objHandler)
+		{
+			mlngID = Interlocked.Increment(ref mlngLastID);
+			mobjHandler = objHandler;
+		}
+
+		/// <summary>
+		/// Gets the ID the client event is sent to
+		/// </summary>
+		public long ID
+		{
+			get { return mlngID; }
+		}
+	}
+
+	/// <summary>
+	/// The static gateway whose GetPreloadImagesData method answers the image preloading requests.
+	/// </summary>
+	public class PreloadAllImagesGateway
+	{
+	}
+}

@@ -1,0 +1,52 @@
+// Runs generated offline client code (file named by the first argument) against small stand-ins
+// of the browser and framework objects it calls, then prints what they were asked to do as JSON.
+const vm = require('vm');
+const fs = require('fs');
+const calls = [];
+const table = [];
+const components = {};
+globalThis.window = globalThis;
+globalThis.log = (...args) => calls.push(args);
+globalThis.alert = (message) => calls.push(['alert', message]);
+globalThis.wg = {
+  Event: {
+    create: (...args) => { calls.push(['create', ...args]); return { attributes: {} }; },
+    set: (event, name, value) => { event.attributes[name] = value; calls.push(['set', name, value]); },
+    send: () => calls.push(['send'])
+  },
+  Form: {
+    getIsInOfflineMode: () => true,
+    getComponent: (id) => components[id] || (components[id] = {
+      values: {},
+      setView(v) { this.values.View = v; }, getView() { return this.values.View; },
+      setFirstDate(v) { this.values.FirstDate = v; }, getFirstDate() { return this.values.FirstDate; }
+    })
+  }
+};
+const answer = (url) => JSON.parse(fs.readFileSync(__dirname + '/' + url.split('?')[0].split('/').pop(), 'utf8'));
+globalThis.jQuery = {
+  getJSON: (url, data, success) => {
+    if (typeof data === 'function') { success = data; data = undefined; }
+    calls.push(['getJSON', url, data === undefined ? null : data]);
+    setTimeout(() => success(answer(url)), 1);
+  },
+  ajax: (options) => {
+    calls.push(['ajax', options.url, options.timeout]);
+    setTimeout(() => options.success(answer(options.url)), 1);
+  }
+};
+const tx = {
+  executeSql: (sql, args, success) => {
+    calls.push(['sql', sql, args]);
+    if (/^insert/i.test(sql)) { table.push({ Name: args[0], Value: args[1], Context: args[2] }); }
+    const rows = /^select/i.test(sql) ? table.slice() : [];
+    setTimeout(() => success && success(tx, { rows: rows }), 1);
+  }
+};
+globalThis.openDatabase = (name) => ({ transaction: (body) => body(tx) });
+try {
+  vm.runInThisContext(fs.readFileSync(process.argv[2], 'utf8'), { filename: 'offline.js' });
+} catch (e) {
+  calls.push(['error', e.name, e.message]);
+}
+setTimeout(() => console.log(JSON.stringify(calls)), 300);
