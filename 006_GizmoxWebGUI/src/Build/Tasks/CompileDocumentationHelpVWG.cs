@@ -79,7 +79,7 @@ namespace Gizmox.WebGUI.Build.Tasks
 				}
 			}
 
-			return true;
+			return !Log.HasLoggedErrors;
 		}
 		[Required()]
 		public string OutputPath
@@ -261,12 +261,12 @@ namespace Gizmox.WebGUI.Build.Tasks
 
 			public void WriteError(string strErrorText, string strPath, int intCodeLine)
 			{
-				((IReflectorConsole)this.mobjInstance).WriteInfo(strErrorText, strPath, intCodeLine);
+				((IReflectorConsole)this.mobjInstance).WriteError(strErrorText, strPath, intCodeLine);
 			}
 
 			public void WriteWarning(string strWarningText, string strPath, int intCodeLine)
 			{
-				((IReflectorConsole)this.mobjInstance).WriteInfo(strWarningText, strPath, intCodeLine);
+				((IReflectorConsole)this.mobjInstance).WriteWarning(strWarningText, strPath, intCodeLine);
 			}
 
 		}

@@ -76,8 +76,8 @@ namespace Gizmox.WebGUI.Build.Tasks.Documentation
                     }
                 }
             }
-            // The base is called after this file's own matches, so those come first in the list.
-            base.LoadReferencingNodes(objReferencingNodes, objOwnerNode, enmReferenceType, strMemberName);
+            // This file's members are searched through the type's methods, classes and templates
+            // nodes, which hold the same member nodes; searching them here too listed each twice.
         }
 
 

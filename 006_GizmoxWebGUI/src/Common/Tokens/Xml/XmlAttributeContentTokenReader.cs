@@ -1,0 +1,52 @@
+using System.IO;
+
+namespace Gizmox.WebGUI.Common.Tokens.Xml
+{
+	/// <summary>
+	/// Reads an attribute value: each name in it is a token of the given type, each $name an
+	/// XsltMemberReference (the "$" itself is text), the rest text.
+	/// </summary>
+	public class XmlAttributeContentTokenReader : TokenReader
+	{
+		private readonly TokenType menmType;
+
+		/// <summary>
+		/// Initializes a new instance of the <see cref="XmlAttributeContentTokenReader"/> class.
+		/// </summary>
+		/// <param name="objTokenContext">The context of the tokenization process.</param>
+		/// <param name="strSource">The attribute value.</param>
+		/// <param name="enmType">The type of the names in the value.</param>
+		public XmlAttributeContentTokenReader(TokenContext objTokenContext, string strSource, TokenType enmType) : base(objTokenContext, new StringReader(strSource))
+		{
+			menmType = enmType;
+		}
+
+		/// <summary>
+		/// Reads the next token.
+		/// </summary>
+		protected override void ReadTokens()
+		{
+			if (Peek(0) == '$' && IsNameChar(Peek(1)))
+			{
+				Add(TokenType.Text, Next(1));
+				Add(TokenType.XsltMemberReference, NextWhile(IsNameChar));
+			}
+			else if (IsNameChar(Peek(0)))
+			{
+				Add(menmType, NextWhile(IsNameChar));
+			}
+			else
+			{
+				Add(TokenType.Text, Next(1) + NextWhile(delegate(char chr) { return !IsNameChar(chr) && chr != '$'; }));
+			}
+		}
+
+		/// <summary>
+		/// Characters of names.
+		/// </summary>
+		private static bool IsNameChar(char chrChar)
+		{
+			return IsWordChar(chrChar) || chrChar == '-' || chrChar == ':' || chrChar == '.';
+		}
+	}
+}
