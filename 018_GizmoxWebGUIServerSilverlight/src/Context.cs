@@ -3,8 +3,6 @@ using System.Web;
 
 using Gizmox.WebGUI.Common;
 using Gizmox.WebGUI.Common.Resources;
-using Gizmox.WebGUI.Common.Xml;
-using Gizmox.WebGUI.Common.Configuration;
 using Gizmox.WebGUI.Common.Interfaces;
 using Gizmox.WebGUI.Forms;
 using Gizmox.WebGUI.Server;

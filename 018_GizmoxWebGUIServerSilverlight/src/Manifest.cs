@@ -6,7 +6,6 @@ using System.Xml.Serialization;
 using Gizmox.WebGUI.Forms;
 using Gizmox.WebGUI.Server.Configuration;
 using Gizmox.WebGUI.Server.Silverlight.Configuration;
-using Gizmox.WebGUI.Common.Configuration;
 using Gizmox.WebGUI.Server.Interfaces;
 
 namespace Gizmox.WebGUI.Server.Silverlight

@@ -2,11 +2,11 @@ using System;
 using System.Web;
 using System.Xml.XPath;
 
+using Gizmox.WebGUI.Common;
 using Gizmox.WebGUI.Common.Resources;
 using Gizmox.WebGUI.Common.Interfaces;
 using Gizmox.WebGUI.Server;
 
-using Gizmox.WebGUI.Server.ServerEvents;
 
 namespace Gizmox.WebGUI.Server.Silverlight
 {

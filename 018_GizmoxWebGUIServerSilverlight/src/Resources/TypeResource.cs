@@ -3,7 +3,6 @@ using System.Web;
 using Gizmox.WebGUI.Server.Resources.Readers;
 using Gizmox.WebGUI.Server.Resources;
 using Gizmox.WebGUI.Common.Resources;
-using Gizmox.WebGUI.Common.Configuration;
 using System.Drawing;
 using System.Drawing.Imaging;
 

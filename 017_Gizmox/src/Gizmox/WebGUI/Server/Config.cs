@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Collections.Generic;
 using System.Web;
 using System.Xml;
 using System.Configuration;
@@ -8,7 +9,9 @@ namespace Gizmox.WebGUI.Server
 {
     /// <summary>
     /// The WebGUI section of web.config, in the form the Visual Studio package writes it:
-    /// Applications/Application (Code, Type, Authentication) and Directories/Directory (Code, Path).
+    /// Applications/Application (Code, Type, Authentication) and Directories/Directory (Code, Path);
+    /// Controls/Control (Type), Themes/Theme and SilverlightPackages as the packager writes them;
+    /// a single setting (feature) is an element named after it with its value in Value.
     /// </summary>
     public class Config : IConfigurationSectionHandler
     {
@@ -84,6 +87,65 @@ namespace Gizmox.WebGUI.Server
                 return null;
             }
             return Type.GetType(strAuthentication, true);
+        }
+
+        /// <summary>
+        /// Gets a child element of the section by name, or null.
+        /// </summary>
+        public XmlElement GetSection(string strName)
+        {
+            return mobjSection == null ? null : mobjSection[strName];
+        }
+
+        /// <summary>
+        /// Gets the value of a feature, or the default when it is not set.
+        /// </summary>
+        public string GetFeatureValue(string strName, string strDefault)
+        {
+            XmlElement objElement = GetSection(strName);
+            return objElement == null || !objElement.HasAttribute("Value") ? strDefault : objElement.GetAttribute("Value");
+        }
+
+        /// <summary>
+        /// Gets the configured control types (the types that can't be loaded are left out).
+        /// </summary>
+        public Type[] Controls
+        {
+            get
+            {
+                List<Type> objTypes = new List<Type>();
+                if (mobjSection != null)
+                {
+                    foreach (XmlElement objElement in mobjSection.SelectNodes("Controls/Control"))
+                    {
+                        Type objType = Type.GetType(objElement.GetAttribute("Type"), false);
+                        if (objType != null)
+                        {
+                            objTypes.Add(objType);
+                        }
+                    }
+                }
+                return objTypes.ToArray();
+            }
+        }
+
+        /// <summary>
+        /// Gets the configured themes.
+        /// </summary>
+        public Theme[] Themes
+        {
+            get
+            {
+                List<Theme> objThemes = new List<Theme>();
+                if (mobjSection != null)
+                {
+                    foreach (XmlElement objElement in mobjSection.SelectNodes("Themes/Theme"))
+                    {
+                        objThemes.Add(new Theme(objElement));
+                    }
+                }
+                return objThemes.ToArray();
+            }
         }
 
         #endregion

@@ -97,6 +97,39 @@ namespace Gizmox.WebGUI.Server
         }
 
         /// <summary>
+        /// Gets the requested page (the application's code).
+        /// </summary>
+        public string CurrentPage
+        {
+            get { return mobjRequest.Page; }
+        }
+
+        /// <summary>
+        /// Gets the current theme: the one the Themes section selects, else the first; null
+        /// when none is configured.
+        /// </summary>
+        public Theme CurrentTheme
+        {
+            get
+            {
+                Theme[] arrThemes = Config.Themes;
+                if (arrThemes.Length == 0)
+                {
+                    return null;
+                }
+                string strSelected = Config.GetSection("Themes").GetAttribute("Selected");
+                foreach (Theme objTheme in arrThemes)
+                {
+                    if (objTheme.Name == strSelected)
+                    {
+                        return objTheme;
+                    }
+                }
+                return arrThemes[0];
+            }
+        }
+
+        /// <summary>
         /// Gets the dialogs (message boxes) to show on the page written for this request.
         /// </summary>
         public List<ICommonDialog> Dialogs
@@ -111,6 +144,23 @@ namespace Gizmox.WebGUI.Server
         public void ShowDialog(ICommonDialog objCommonDialog, IForm objOwner, EventHandler objCloseHandler, EventHandler objDirectHandler)
         {
             mobjDialogs.Add(objCommonDialog);
+        }
+
+        /// <summary>
+        /// Gets a variable of the context that a page resource names (%Name%): CurrentPage; an
+        /// unknown name gives an empty string.
+        /// </summary>
+        public virtual string GetContextVariable(string strVariableName)
+        {
+            return strVariableName == "CurrentPage" ? CurrentPage : string.Empty;
+        }
+
+        /// <summary>
+        /// Gets the name by which the client calls a member of a component.
+        /// </summary>
+        protected virtual string GetComponentMethod(IRegisteredComponent objComponent, string strMember)
+        {
+            return strMember;
         }
 
         #endregion

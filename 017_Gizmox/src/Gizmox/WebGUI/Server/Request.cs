@@ -6,10 +6,18 @@ namespace Gizmox.WebGUI.Server
 {
     /// <summary>
     /// The request as the router sees it: a page (GET) is a File request, a post back a Handshake.
+    /// A page of the Silverlight extension (feature SilverlightExtension) is a SilverlightPreload,
+    /// a post to it an Event. Resources are named by a prefix of the page, e.g.
+    /// "Images.mail.png.swgx", "Skins.Button.png.swgx", "Type.Gizmox.WebGUI.Forms.Button.swgx";
+    /// "Manifest.swgx" is the Silverlight manifest and "Component.&lt;id&gt;.&lt;name&gt;" a
+    /// component's request.
     /// </summary>
     public class Request
     {
         private HttpRequest mobjHttpRequest;
+
+        private static readonly string[] marrPrefixes = { "Images.", "Icons.", "Data.", "Skins.", "Type.", "LocalizedStrings.", "Component." };
+        private static readonly RequestType[] marrPrefixTypes = { RequestType.Image, RequestType.Icon, RequestType.Data, RequestType.Skin, RequestType.Type, RequestType.LocalizedStrings, RequestType.Request };
 
         public Request(HttpRequest objHttpRequest)
         {
@@ -23,7 +31,22 @@ namespace Gizmox.WebGUI.Server
 
         public virtual RequestType Type
         {
-            get { return IsPostback ? RequestType.Handshake : RequestType.File; }
+            get
+            {
+                string strPage = Page;
+                for (int intIndex = 0; intIndex < marrPrefixes.Length; intIndex++)
+                {
+                    if (strPage.StartsWith(marrPrefixes[intIndex]))
+                    {
+                        return marrPrefixTypes[intIndex];
+                    }
+                }
+                if (Path.GetExtension(mobjHttpRequest.FilePath) == Context.Config.GetFeatureValue("SilverlightExtension", ".swgx"))
+                {
+                    return strPage == "Manifest" ? RequestType.SilverlightManifest : IsPostback ? RequestType.Event : RequestType.SilverlightPreload;
+                }
+                return IsPostback ? RequestType.Handshake : RequestType.File;
+            }
         }
 
         /// <summary>

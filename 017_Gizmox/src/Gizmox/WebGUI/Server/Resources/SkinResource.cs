@@ -1,0 +1,58 @@
+using System;
+using System.Web;
+using Gizmox.WebGUI.Server.Resources.Readers;
+
+namespace Gizmox.WebGUI.Server.Resources
+{
+    /// <summary>
+    /// Serves a skin resource of the current theme, named after the page's prefix without the
+    /// theme assembly's name (e.g. "Skins.Skins.Button.png.swgx").
+    /// </summary>
+    public class SkinResource : IHttpHandler
+    {
+        #region Members
+
+        private Context mobjContext;
+
+        #endregion
+
+        #region Ctor
+
+        public SkinResource(Context objContext)
+        {
+            mobjContext = objContext;
+        }
+
+        #endregion
+
+        #region Methods
+
+        public bool IsReusable
+        {
+            get { return false; }
+        }
+
+        public void ProcessRequest(HttpContext objHttpContext)
+        {
+            string strResource = mobjContext.Request.Page.Substring("Skins.".Length);
+            objHttpContext.Response.ContentType = MimeMapping.GetMimeMapping(strResource);
+            EmbededResource objResource = GetResourceObject(strResource);
+            if (!objResource.IsValid)
+            {
+                throw new HttpException(404, "No skin resource " + strResource);
+            }
+            objResource.WriteToStream(objHttpContext.Response.OutputStream);
+        }
+
+        /// <summary>
+        /// Gets a resource of the current theme's assembly.
+        /// </summary>
+        protected virtual EmbededResource GetResourceObject(string strResoruce)
+        {
+            Theme objTheme = mobjContext.CurrentTheme;
+            return new EmbededResource(objTheme == null ? null : objTheme.Assembly, strResoruce);
+        }
+
+        #endregion
+    }
+}
