@@ -2,20 +2,24 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Gizmox.WebGUI.Common.Resources;
+using Gizmox.WebGUI.Common.Extensibility;
 
 namespace Gizmox.WebGUI.Forms
 {
     /// <summary>A text label.</summary>
+    [MetadataTag("L"), SilverlightControl("Gizmox.WebGUI.Silverlight.Controls.BindableLabel, Gizmox.WebGUI.Silverlight.Controls, Version=1.0.0.0, Culture=neutral, PublicKeyToken=null")]
     public class Label : Control
     {
     }
 
     /// <summary>A push button; the page posts its name back when clicked.</summary>
+    [MetadataTag("B"), SilverlightControl("Gizmox.WebGUI.Silverlight.Controls.BindableButton, Gizmox.WebGUI.Silverlight.Controls, Version=1.0.0.0, Culture=neutral, PublicKeyToken=null")]
     public class Button : Control
     {
     }
 
     /// <summary>A text box whose text the page posts back.</summary>
+    [MetadataTag("TB"), SilverlightControl("Gizmox.WebGUI.Silverlight.Controls.BindableTextBox, Gizmox.WebGUI.Silverlight.Controls, Version=1.0.0.0, Culture=neutral, PublicKeyToken=null")]
     public class TextBox : Control
     {
         private char mchrPasswordChar = '\0';

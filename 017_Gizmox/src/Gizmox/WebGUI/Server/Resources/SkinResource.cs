@@ -5,8 +5,8 @@ using Gizmox.WebGUI.Server.Resources.Readers;
 namespace Gizmox.WebGUI.Server.Resources
 {
     /// <summary>
-    /// Serves a skin resource of the current theme, named after the page's prefix without the
-    /// theme assembly's name (e.g. "Skins.Skins.Button.png.swgx").
+    /// Serves a skin resource of the current theme: the page names it without the theme
+    /// assembly's name in front (e.g. "Skins.Button.png.swgx").
     /// </summary>
     public class SkinResource : IHttpHandler
     {
@@ -34,7 +34,7 @@ namespace Gizmox.WebGUI.Server.Resources
 
         public void ProcessRequest(HttpContext objHttpContext)
         {
-            string strResource = mobjContext.Request.Page.Substring("Skins.".Length);
+            string strResource = mobjContext.Request.Page;
             objHttpContext.Response.ContentType = MimeMapping.GetMimeMapping(strResource);
             EmbededResource objResource = GetResourceObject(strResource);
             if (!objResource.IsValid)
