@@ -47,7 +47,7 @@ namespace Gizmox.Tests.Silverlight
             string strPage = GetText("MainForm.swgx");
             Assert.Contains("<title>MainForm</title>", strPage);
             Assert.Contains("value=\"ClientBin/Main.xap\"", strPage);
-            Assert.Contains("value=\"page=MainForm,extension=.swgx,theme=Gizmox.WebGUI.Silverlight.Themes.Default\"", strPage);
+            Assert.Contains("value=\"page=MainForm,extension=.swgx,theme=Gizmox.WebGUI.Silverlight.Themes.Vista\"", strPage);
             Assert.Contains("href=\"MainForm.swgx?debug=1\"", strPage);
             Assert.Contains("debug=1\">", GetText("MainForm.swgx?debug=1"));
         }
@@ -59,7 +59,7 @@ namespace Gizmox.Tests.Silverlight
             Assert.StartsWith("<MNF><TG N=\"L\" S=\"\" MAP=\"Gizmox.WebGUI.Silverlight.Controls.BindableLabel, Gizmox.WebGUI.Silverlight.Controls, Version=1.0.0.0", strManifest);
             Assert.Contains("<TG N=\"B\" S=\"\" MAP=\"Gizmox.WebGUI.Silverlight.Controls.BindableButton, ", strManifest);
             Assert.Contains("<TG N=\"TB\" ", strManifest);
-            Assert.Contains("<THMS><THM N=\"Default\" ASM=\"Gizmox.WebGUI.Silverlight.Themes.Default, Version=1.0.0.0, Culture=neutral, PublicKeyToken=null\" /></THMS>", strManifest);
+            Assert.Contains("<THMS><THM N=\"Vista\" ASM=\"Gizmox.WebGUI.Silverlight.Themes.Vista, Version=1.0.0.0, Culture=neutral, PublicKeyToken=null\" /><THM N=\"Gmail\" ", strManifest);
             Assert.Contains("<PCKS><PCK N=\"Main\"><ASM N=\"Gizmox.WebGUI.Silverlight, Version=1.0.0.0, Culture=neutral, PublicKeyToken=null\" />", strManifest);
             Assert.EndsWith("</PCK></PCKS></MNF>", strManifest);
         }
@@ -78,7 +78,7 @@ namespace Gizmox.Tests.Silverlight
         [Fact]
         public void SkinResourceServesTheCurrentThemesImageAsPng()
         {
-            // The default theme's assembly holds Skins.Button.gif only.
+            // Only the default skins (the Forms assembly) hold it, as Skins.Button.gif.
             AssertImage("Skins.Button.png.swgx", "image/png", marrPng);
             Assert.Equal(HttpStatusCode.NotFound, Get("Skins.None.png.swgx").StatusCode);
         }

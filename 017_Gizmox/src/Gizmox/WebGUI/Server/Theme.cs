@@ -5,8 +5,8 @@ using System.Reflection;
 namespace Gizmox.WebGUI.Server
 {
     /// <summary>
-    /// A theme of the Themes section of web.config (Theme element: Name, Type or Assembly,
-    /// SilverlightAssembly).
+    /// A theme of the Themes section of web.config: its attributes (Name, Assembly = the theme's
+    /// type, SilverlightAssembly).
     /// </summary>
     public class Theme
     {
@@ -44,26 +44,15 @@ namespace Gizmox.WebGUI.Server
         }
 
         /// <summary>
-        /// Gets the assembly that holds the theme's resources: the assembly of its Type, else the
-        /// assembly its Assembly attribute names; null when neither can be loaded.
+        /// Gets the assembly of the theme's type (its Assembly attribute), or null when the type
+        /// can't be loaded.
         /// </summary>
         public Assembly Assembly
         {
             get
             {
-                if (this["Type"] != null)
-                {
-                    Type objType = Type.GetType(this["Type"], false);
-                    return objType == null ? null : objType.Assembly;
-                }
-                try
-                {
-                    return this["Assembly"] == null ? null : Assembly.Load(this["Assembly"]);
-                }
-                catch (System.IO.IOException)
-                {
-                    return null;
-                }
+                Type objType = this["Assembly"] == null ? null : Type.GetType(this["Assembly"], false);
+                return objType == null ? null : objType.Assembly;
             }
         }
 

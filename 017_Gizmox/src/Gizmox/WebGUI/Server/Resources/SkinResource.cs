@@ -45,12 +45,14 @@ namespace Gizmox.WebGUI.Server.Resources
         }
 
         /// <summary>
-        /// Gets a resource of the current theme's assembly.
+        /// Gets a resource of the current theme's assembly; one the theme lacks comes from the
+        /// default skins (the Forms assembly).
         /// </summary>
         protected virtual EmbededResource GetResourceObject(string strResoruce)
         {
             Theme objTheme = mobjContext.CurrentTheme;
-            return new EmbededResource(objTheme == null ? null : objTheme.Assembly, strResoruce);
+            EmbededResource objResource = new EmbededResource(objTheme == null ? null : objTheme.Assembly, strResoruce);
+            return objResource.IsValid ? objResource : new EmbededResource(typeof(Gizmox.WebGUI.Forms.Form).Assembly, strResoruce);
         }
 
         #endregion
