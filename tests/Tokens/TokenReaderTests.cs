@@ -35,7 +35,7 @@ namespace Gizmox.Tests.Tokens
 		private const string Js = "/// <summary>x</summary>\nfunction A_B(a, b)\n{\n  // inner\n  var r = /[\"']/g; if (a) { C_D(\"}\"); }\n}\n";
 		private const string Css = "// doc\n.Parent .Child, #id div:hover\n{\n  border: 1px solid [Skin.Border];\n  color: red\n}\n";
 		private const string Xslt = "<?xml version=\"1.0\"?>\n<xsl:stylesheet>\n<!--/// <template name=\"t\"/>-->\n<xsl:template name=\"t\"><xsl:param name=\"p\"/>\n<div class=\"A B\" onclick=\"A_B(1)\"><xsl:value-of select=\"$p\"/>[Skin.Text]</div><xsl:call-template name=\"u\"/></xsl:template>\n</xsl:stylesheet>";
-		private const string Html = "<!DOCTYPE html><html><script type=\"text/javascript\">if (a < b) { C_D(); }</script><style>.X { color: red }</style><p>t &amp; t</p></html>";
+		private const string Html = "<!DOCTYPE html><html><script src=\"a.js\"></script><script type=\"text/javascript\">if (a < b) { C_D(); }</script><style>.X { color: red }</style><p>t &amp; t</p></html>";
 
 		[Fact]
 		public void EveryReaderGivesBackItsWholeSource()
@@ -99,7 +99,7 @@ namespace Gizmox.Tests.Tokens
 			Assert.Equal(new[] { "<!DOCTYPE html>" }, Of(objTokens, TokenType.XmlDocType));
 			Assert.Equal(new[] { "C_D" }, Of(objTokens, TokenType.JsIdentifier).Where(s => s == "C_D").ToArray());
 			Assert.Equal(new[] { "X" }, Of(objTokens, TokenType.CssClassDefinition));
-			Assert.Equal(new[] { "html", "script", "script", "style", "style", "p", "p", "html" }, Of(objTokens, TokenType.XmlTagName));
+			Assert.Equal(new[] { "html", "script", "script", "script", "script", "style", "style", "p", "p", "html" }, Of(objTokens, TokenType.XmlTagName));
 		}
 	}
 }

@@ -50,7 +50,8 @@ namespace Gizmox.WebGUI.Common.Tokens
 		/// </summary>
 		public Token Read()
 		{
-			if (mobjTokens.Count == 0 && !this.IsEnd)
+			// A step may add no token (an empty script element's content), so read on until one comes.
+			while (mobjTokens.Count == 0 && !this.IsEnd)
 			{
 				ReadTokens();
 			}
