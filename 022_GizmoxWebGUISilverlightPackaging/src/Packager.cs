@@ -147,11 +147,11 @@ namespace Gizmox.WebGUI.Silverlight.Packaging
 		private void mobjButtonAddSingle_Click(object sender, EventArgs e)
 		{
 			Gizmox.WebGUI.Silverlight.Packaging.Configuration.Assembly objAssembly = mobjUnpackedAssemblies.SelectedItems[0].Tag as Gizmox.WebGUI.Silverlight.Packaging.Configuration.Assembly;
-			// Clearing the flag lets the automatic pass on a later load put this assembly back
-			// into a package.
-			objAssembly.RemovedByUser = false;
 			if (objAssembly != null)
 			{
+				// Clearing the flag lets the automatic pass on a later load put this assembly back
+				// into a package.
+				objAssembly.RemovedByUser = false;
 				AddAssemblyToPackage(objAssembly);
 
 				//Remove it from the UnProjected list.
@@ -167,10 +167,10 @@ namespace Gizmox.WebGUI.Silverlight.Packaging
 		{
 			TreeNode objPackageNode = mobjProjectTree.SelectedNode;
 			Gizmox.WebGUI.Silverlight.Packaging.Configuration.Assembly objAssembly = mobjProjectTree.SelectedNode.Tag as Gizmox.WebGUI.Silverlight.Packaging.Configuration.Assembly;
-			// The flag keeps this assembly out of the automatic pass that fills the first package.
-			objAssembly.RemovedByUser = true;
 			if (objAssembly != null)
 			{
+				// The flag keeps this assembly out of the automatic pass that fills the first package.
+				objAssembly.RemovedByUser = true;
 				mobjUnpackedAssemblies.Items.Add(CreateUnpackedListViewItem(objAssembly));
 				// Both indexes come from the tree: the parent's position picks the package and the
 				// node's own position picks the assembly. This works only while tree order matches
@@ -494,6 +494,10 @@ namespace Gizmox.WebGUI.Silverlight.Packaging
 								int n = strLine.IndexOf("}", intdFrom);
 								string strGUID = strLine.Substring(m, n - m + 1);
 
+								// The type is told by the project's own folder, before strPath becomes the
+								// output folder.
+								AssemblyType objIsThemeProject = GetAssemblyType(strPath);
+
                 //that section find the destination path of the current configuration
 								XmlNodeList objPropertyGroupElements = objProjectXml.GetElementsByTagName("PropertyGroup");
 								foreach (XmlNode objPropertyGroup in objPropertyGroupElements)
@@ -530,7 +534,6 @@ namespace Gizmox.WebGUI.Silverlight.Packaging
 									}
 								}
 								
-								AssemblyType objIsThemeProject = GetAssemblyType(strPath);
 								Gizmox.WebGUI.Silverlight.Packaging.Configuration.Assembly objAssembly = new Gizmox.WebGUI.Silverlight.Packaging.Configuration.Assembly(strName, strPath, objIsThemeProject);//add new assembly node to the unpacked assemblies list
 
 								// A project is offered only when its built dll exists at
@@ -929,7 +932,8 @@ namespace Gizmox.WebGUI.Silverlight.Packaging
 			// assembly the user has not removed lands in Packages[0]. At least one package must
 			// exist, or this index throws.
 			mobjProjectTree.SelectedNode = mobjProjectTree.Nodes[0].Nodes[0].Nodes[0];
-			foreach (ListViewItem objItem in mobjUnpackedAssemblies.Items)
+			// A copy of the items is walked, as items are removed on the way.
+			foreach (ListViewItem objItem in new ArrayList(mobjUnpackedAssemblies.Items))
 			{
 				Gizmox.WebGUI.Silverlight.Packaging.Configuration.Assembly objAssembly = (Gizmox.WebGUI.Silverlight.Packaging.Configuration.Assembly)objItem.Tag;
 				if (!objAssembly.RemovedByUser)

@@ -1,0 +1,406 @@
+using System;
+using System.CodeDom.Compiler;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using System.Xml;
+using Gizmox.WebGUI.Silverlight.Packaging;
+using ICSharpCode.SharpZipLib.Zip;
+using Microsoft.CSharp;
+using Xunit;
+using ApplicationContext = Gizmox.WebGUI.Silverlight.Packaging.ApplicationContext;
+using Config = Gizmox.WebGUI.Silverlight.Packaging.Configuration;
+
+namespace Gizmox.Tests.Packaging
+{
+    /// <summary>
+    /// The Silverlight packager (022) driven through its forms' own handlers, on a copy of the
+    /// sample solution in Data/Sample. Needs a display (DISPLAY) and MONO_IOMAP=all, as .ci/run sets.
+    /// </summary>
+    public class PackagerTests : IDisposable
+    {
+        // ProgramFiles stand-in holding the two SDK folders the tool settings default to. The
+        // Windows Silverlight SDK folder lacks System.Windows.Controls.dll, so that default
+        // assembly stays unpacked.
+        private static readonly string SdkRoot = Path.Combine(Path.GetTempPath(), "packager-pf-" + Process.GetCurrentProcess().Id);
+
+        private readonly string mstrRoot = Path.Combine(Path.GetTempPath(), "packager-" + Guid.NewGuid().ToString("N"));
+        private readonly Queue<string> mobjAnswers = new Queue<string>();
+        private readonly HashSet<Form> mobjAnswered = new HashSet<Form>();
+        private readonly List<string> mobjUnexpected = new List<string>();
+        private int mintWaited;
+        private MainForm mobjForm;
+
+        static PackagerTests()
+        {
+            Environment.SetEnvironmentVariable("ProgramFiles", SdkRoot);
+            // Mono's file dialog falls back to the desktop folder and stops at a message box
+            // where that is missing.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory, Environment.SpecialFolderOption.DoNotVerify));
+            Build(Path.Combine(SdkRoot, "Gizmox/Visual WebGui/Silverlight SDK"), "Gizmox.WebGUI.Silverlight", "Gizmox.WebGUI.Silverlight.Controls");
+            Directory.CreateDirectory(Path.Combine(SdkRoot, "Microsoft SDKs/Silverlight/v2.0/Libraries/Client"));
+        }
+
+        public PackagerTests()
+        {
+            string strData = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Packaging/Data/Sample");
+            foreach (string strFile in Directory.GetFiles(strData, "*", SearchOption.AllDirectories))
+            {
+                string strTarget = Path.Combine(mstrRoot, strFile.Substring(strData.Length + 1));
+                Directory.CreateDirectory(Path.GetDirectoryName(strTarget));
+                File.Copy(strFile, strTarget);
+            }
+            // Git keeps no empty folder: the web project's ClientBin is made here.
+            Directory.CreateDirectory(Web("ClientBin"));
+            Build(Path.Combine(mstrRoot, "SampleTheme/bin/Debug"), "SampleTheme");
+            Build(Path.Combine(mstrRoot, "SampleControls/bin/Debug"), "SampleControls");
+            Build(Web("Lib"), "Sample.Charts");
+            if (ApplicationContext.Current != null)
+            {
+                ApplicationContext.Current.Reset();
+            }
+        }
+
+        public void Dispose()
+        {
+            if (mobjForm != null && !mobjForm.IsDisposed)
+            {
+                mobjForm.Dispose();
+            }
+            Directory.Delete(mstrRoot, true);
+        }
+
+        #region Jobs
+
+        [Fact]
+        public void OpenFillsPackageTreeAndUnpackedList()
+        {
+            Open();
+
+            TreeNode objSolution = Tree.Nodes[0];
+            Assert.Equal("Sample", objSolution.Text);
+            TreeNode objPackage = objSolution.Nodes["SampleWeb"].Nodes["SampleWeb"];
+            Assert.Equal(new[] { "Gizmox.WebGUI.Silverlight", "Gizmox.WebGUI.Silverlight.Controls", "SampleTheme", "SampleControls" },
+                objPackage.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+            // A project whose folder holds a Theme folder is a theme project.
+            Assert.Equal(Config.AssemblyType.ThemeProject, ((Config.Assembly)objPackage.Nodes["SampleTheme"].Tag).Type);
+            Assert.Equal(Config.AssemblyType.LibraryProject, ((Config.Assembly)objPackage.Nodes["SampleControls"].Tag).Type);
+            Assert.Equal(new[] { "System.Windows.Controls" }, Unpacked.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
+        }
+
+        [Fact]
+        public void PackagesAndAssembliesMoveWithTheButtonsAndMenu()
+        {
+            Open();
+            TreeNode objMain = Tree.Nodes[0].Nodes[0].Nodes[0];
+
+            Tree.SelectedNode = objMain.Nodes["SampleControls"];
+            Click(Packager, "mobjButtonRemoveSingle");
+            Assert.Null(objMain.Nodes["SampleControls"]);
+            Assert.Contains("SampleControls", Unpacked.Items.Cast<ListViewItem>().Select(i => i.Text));
+
+            Tree.SelectedNode = objMain;
+            AddPackage("Extra");
+            TreeNode objExtra = Tree.Nodes[0].Nodes[0].Nodes["Extra"];
+            Tree.SelectedNode = objExtra;
+            Unpacked.Items.Cast<ListViewItem>().First(i => i.Text == "SampleControls").Selected = true;
+            Click(Packager, "mobjButtonAddSingle");
+            Assert.NotNull(objExtra.Nodes["SampleControls"]);
+            Assert.Equal("SampleControls", Configuration.Packages[1].Assemblies.Single().Name);
+
+            Click(Packager, "mobDeletePackageToolStripMenuItem");
+            Assert.Null(Tree.Nodes[0].Nodes[0].Nodes["Extra"]);
+            Assert.Single(Configuration.Packages);
+            Assert.Contains("SampleControls", Unpacked.Items.Cast<ListViewItem>().Select(i => i.Text));
+
+            Tree.SelectedNode = objMain;
+            mobjAnswers.Enqueue(Web("Lib/Sample.Charts.dll"));
+            Click(Packager, "mobjAddDllToolStripMenuItem");
+            Assert.NotNull(objMain.Nodes["Sample.Charts"]);
+            Assert.Equal(Config.AssemblyType.Dll, Configuration.Packages[0].Assemblies.Last().Type);
+        }
+
+        [Fact]
+        public void OkSavesDeploymentWebConfigAndXapFiles()
+        {
+            OpenAndSaveWithExtraPackage();
+
+            Assert.True(mobjForm.IsDisposed);
+            Config.Application objSaved;
+            using (StreamReader objReader = File.OpenText(Web("Properties/Deployment.config")))
+            {
+                objSaved = (Config.Application)new System.Xml.Serialization.XmlSerializer(typeof(Config.Application)).Deserialize(objReader);
+            }
+            Assert.Equal(new[] { "SampleWeb", "Extra" }, objSaved.Packages.Select(p => p.Name).ToArray());
+            Assert.Equal(Path.Combine(mstrRoot, "Sample.sln"), objSaved.SolutionPath);
+
+            XmlDocument objWebConfig = new XmlDocument();
+            objWebConfig.Load(Web("Web.config"));
+            XmlElement objTheme = (XmlElement)objWebConfig.SelectSingleNode("/configuration/WebGUI/Themes/Theme");
+            Assert.Equal("SampleTheme", objTheme.GetAttribute("Name"));
+            Assert.StartsWith("SampleTheme, Version=0.0.0.0, Culture=neutral, PublicKeyToken=null", objTheme.GetAttribute("SilverlightAssembly"));
+            XmlElement objPackages = (XmlElement)objWebConfig.SelectSingleNode("/configuration/WebGUI/SilverlightPackages");
+            Assert.Equal("SampleWeb", objPackages.GetAttribute("primary"));
+            Assert.Equal(new[] { "SampleWeb", "Extra" }, objPackages.ChildNodes.Cast<XmlElement>().Select(e => e.GetAttribute("name")).ToArray());
+
+            Assert.Equal(new[] { "AppManifest.xaml", "Gizmox.WebGUI.Silverlight.Controls.dll", "Gizmox.WebGUI.Silverlight.dll", "SampleTheme.dll" }, XapEntries("SampleWeb"));
+            Assert.Equal(new[] { "AppManifest.xaml", "SampleControls.dll" }, XapEntries("Extra"));
+            Assert.False(File.Exists(Web("AppManifest.xaml")));
+        }
+
+        [Fact]
+        public void SilentModeSavesWithoutTheForm()
+        {
+            OpenAndSaveWithExtraPackage();
+            File.Delete(Web("ClientBin/Extra.xap"));
+
+            ProcessStartInfo objStart = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Gizmox.WebGUI.Silverlight.Packaging.exe") + "\" \"" + Web("SampleWeb.csproj") + "\" Debug AnyCPU /silent");
+            objStart.UseShellExecute = false;
+            objStart.EnvironmentVariables["ProgramFiles"] = SdkRoot;
+            objStart.EnvironmentVariables["MONO_IOMAP"] = "all";
+            using (Process objProcess = Process.Start(objStart))
+            {
+                Assert.True(objProcess.WaitForExit(60000));
+                Assert.Equal(0, objProcess.ExitCode);
+            }
+            Assert.Equal(new[] { "AppManifest.xaml", "SampleControls.dll" }, XapEntries("Extra"));
+        }
+
+        [Fact]
+        public void CancelAndExitCloseWithoutSaving()
+        {
+            Open();
+            Click(mobjForm, "mobjButtonCancel");
+            Assert.True(mobjForm.IsDisposed);
+
+            // As in a new run of the program, with a project given on its command line.
+            ApplicationContext.Current.Reset();
+            mobjForm = new MainForm(Web("SampleWeb.csproj"));
+            mobjAnswers.Enqueue(null);
+            mobjAnswers.Enqueue(Path.Combine(mstrRoot, "Sample.sln"));
+            Answering(Show);
+            Click(mobjForm, "mobjExitToolStripMenuItem");
+            Assert.True(mobjForm.IsDisposed);
+            Assert.False(File.Exists(Web("Properties/Deployment.config")));
+            Assert.Empty(Directory.GetFiles(Web("ClientBin")));
+        }
+
+        #endregion
+
+        #region Faults
+
+        [Fact]
+        public void DoubleClickOnAPackageNodeMovesNothing()
+        {
+            Open();
+            TreeNode objMain = Tree.Nodes[0].Nodes[0].Nodes[0];
+            Tree.SelectedNode = objMain;
+            Invoke(Packager, "mobjProjectTree_DoubleClick", Tree, EventArgs.Empty);
+            Assert.Equal(4, objMain.Nodes.Count);
+            Assert.Single(Unpacked.Items);
+        }
+
+        [Fact]
+        public void SaveKeepsThePrimaryPackageChosenInWebConfig()
+        {
+            OpenAndSaveWithExtraPackage();
+            XmlDocument objWebConfig = new XmlDocument();
+            objWebConfig.Load(Web("Web.config"));
+            ((XmlElement)objWebConfig.SelectSingleNode("//SilverlightPackages")).SetAttribute("primary", "Extra");
+            objWebConfig.Save(Web("Web.config"));
+
+            // The saved project opens without asking for its solution.
+            mobjForm = new MainForm();
+            Show();
+            mobjAnswers.Enqueue(Web("SampleWeb.csproj"));
+            Click(mobjForm, "mobjOpenPToolStripMenuItem");
+            Tree.SelectedNode = Tree.Nodes[0].Nodes[0];
+            AddPackage("More");
+            Click(mobjForm, "mobjButtonOK");
+
+            objWebConfig.Load(Web("Web.config"));
+            Assert.Equal("Extra", ((XmlElement)objWebConfig.SelectSingleNode("//SilverlightPackages")).GetAttribute("primary"));
+            Assert.Equal(3, objWebConfig.SelectNodes("//SilverlightPackage").Count);
+        }
+
+        #endregion
+
+        #region Helpers
+
+        private Packager Packager
+        {
+            get { return (Packager)Field(mobjForm, "mobjPackager"); }
+        }
+
+        private TreeView Tree
+        {
+            get { return (TreeView)Field(Packager, "mobjProjectTree"); }
+        }
+
+        private ListView Unpacked
+        {
+            get { return (ListView)Field(Packager, "mobjUnpackedAssemblies"); }
+        }
+
+        private Config.Application Configuration
+        {
+            get { return ApplicationContext.Current.Configuration; }
+        }
+
+        private string Web(string strPath)
+        {
+            return Path.Combine(mstrRoot, "SampleWeb", strPath);
+        }
+
+        /// <summary>
+        /// File > Open of the sample web project; as it has no deployment file yet, the packager
+        /// asks for its solution (a message box, then a file dialog).
+        /// </summary>
+        private void Open()
+        {
+            mobjForm = new MainForm();
+            Show();
+            mobjAnswers.Enqueue(Web("SampleWeb.csproj"));
+            mobjAnswers.Enqueue(null);
+            mobjAnswers.Enqueue(Path.Combine(mstrRoot, "Sample.sln"));
+            Click(mobjForm, "mobjOpenPToolStripMenuItem");
+        }
+
+        private void OpenAndSaveWithExtraPackage()
+        {
+            Open();
+            TreeNode objMain = Tree.Nodes[0].Nodes[0].Nodes[0];
+            Tree.SelectedNode = objMain.Nodes["SampleControls"];
+            Click(Packager, "mobjButtonRemoveSingle");
+            Tree.SelectedNode = objMain;
+            AddPackage("Extra");
+            Tree.SelectedNode = Tree.Nodes[0].Nodes[0].Nodes["Extra"];
+            Unpacked.Items.Cast<ListViewItem>().First(i => i.Text == "SampleControls").Selected = true;
+            Click(Packager, "mobjButtonAddSingle");
+            Click(mobjForm, "mobjButtonOK");
+        }
+
+        private void AddPackage(string strName)
+        {
+            mobjAnswers.Enqueue(strName);
+            Click(Packager, "mobjAddPackageToolStripMenuItem");
+        }
+
+        private void Show()
+        {
+            mobjForm.Show();
+            Application.DoEvents();
+        }
+
+        /// <summary>
+        /// Clicks a button or menu item of the form while a timer answers, in turn, each modal
+        /// dialog it opens: the text goes into the dialog's edit box, then OK or Open is clicked.
+        /// </summary>
+        private void Click(object objOwner, string strField)
+        {
+            object objControl = Field(objOwner, strField);
+            if (objControl is Button)
+            {
+                Answering(((Button)objControl).PerformClick);
+            }
+            else
+            {
+                Answering(((ToolStripItem)objControl).PerformClick);
+            }
+        }
+
+        private void Answering(Action objAction)
+        {
+            // A file dialog shows the same form each time it opens.
+            mobjAnswered.Clear();
+            Timer objTimer = new Timer();
+            objTimer.Interval = 100;
+            objTimer.Tick += (s, e) => AnswerDialog();
+            objTimer.Start();
+            objAction();
+            objTimer.Stop();
+            objTimer.Dispose();
+            Application.DoEvents();
+            Assert.Empty(mobjUnexpected);
+            Assert.Empty(mobjAnswers);
+        }
+
+        private void AnswerDialog()
+        {
+            mobjAnswered.RemoveWhere(f => !f.Visible);
+            Form objDialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible && !mobjAnswered.Contains(f));
+            if (objDialog == null)
+            {
+                return;
+            }
+            if (mobjAnswers.Count == 0)
+            {
+                // A dialog nobody expected (an error, say) is noted and closed after a while.
+                if (++mintWaited > 30)
+                {
+                    mobjUnexpected.Add(string.Join(" ", All(objDialog).Select(c => c.Text)));
+                    objDialog.DialogResult = DialogResult.Cancel;
+                }
+                return;
+            }
+            mobjAnswered.Add(objDialog);
+            string strAnswer = mobjAnswers.Dequeue();
+            List<Control> objControls = All(objDialog).ToList();
+            if (strAnswer != null)
+            {
+                objControls.First(c => c is TextBox || (c is ComboBox && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown)).Text = strAnswer;
+            }
+            ((Button)objControls.First(c => c is Button && (c.Text.Replace("&", "") == "OK" || c.Text.Replace("&", "") == "Open"))).PerformClick();
+        }
+
+        private static IEnumerable<Control> All(Control objParent)
+        {
+            foreach (Control objControl in objParent.Controls)
+            {
+                yield return objControl;
+                foreach (Control objChild in All(objControl))
+                {
+                    yield return objChild;
+                }
+            }
+        }
+
+        private static object Field(object objOwner, string strName)
+        {
+            return objOwner.GetType().GetField(strName, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(objOwner);
+        }
+
+        private static void Invoke(object objOwner, string strMethod, params object[] arrArguments)
+        {
+            objOwner.GetType().GetMethod(strMethod, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(objOwner, arrArguments);
+        }
+
+        private string[] XapEntries(string strPackage)
+        {
+            using (ZipFile objZip = new ZipFile(Web("ClientBin/" + strPackage + ".xap")))
+            {
+                return objZip.Cast<ZipEntry>().Select(e => e.Name).OrderBy(n => n, StringComparer.Ordinal).ToArray();
+            }
+        }
+
+        /// <summary>
+        /// Builds tiny class libraries standing for the built assemblies of the sample.
+        /// </summary>
+        private static void Build(string strFolder, params string[] arrNames)
+        {
+            Directory.CreateDirectory(strFolder);
+            foreach (string strName in arrNames)
+            {
+                CompilerParameters objParameters = new CompilerParameters();
+                objParameters.OutputAssembly = Path.Combine(strFolder, strName + ".dll");
+                CompilerResults objResults = new CSharpCodeProvider().CompileAssemblyFromSource(objParameters, "public class " + strName.Replace(".", "") + " { }");
+                Assert.Empty(objResults.Errors);
+            }
+        }
+
+        #endregion
+    }
+}
