@@ -1151,14 +1151,14 @@ namespace Gizmox.WebGUI.Silverlight.Packaging
 		}
 
 		/// <summary>
-		/// The attribute is set back to the old value only when some child's "Name" attribute
-		/// equals it. Otherwise the newly written value stays.
+		/// The attribute is set back to the old value only when some child's name ("Name" on a
+		/// theme, "name" on a package) equals it. Otherwise the newly written value stays.
 		/// </summary>
 		private void KeepOldSelectedElement(XmlElement objNewThemes, string strOldSelected, string strAttributeName, XmlDocument objWebConfig)
 		{
 			foreach (XmlElement objTheme in objNewThemes.ChildNodes)
 			{
-				if (objTheme.GetAttribute("Name") == strOldSelected)
+				if (objTheme.GetAttribute(objTheme.Name == "Theme" ? "Name" : "name") == strOldSelected)
 				{
 					XmlAttribute objAttribute = objWebConfig.CreateAttribute(strAttributeName);
 					objAttribute.Value = strOldSelected;

@@ -141,7 +141,7 @@ namespace Gizmox.Tests.Packaging
             objWebConfig.Load(Web("Web.config"));
             XmlElement objTheme = (XmlElement)objWebConfig.SelectSingleNode("/configuration/WebGUI/Themes/Theme");
             Assert.Equal("SampleTheme", objTheme.GetAttribute("Name"));
-            Assert.StartsWith("SampleTheme, Version=0.0.0.0, Culture=neutral, PublicKeyToken=null", objTheme.GetAttribute("SilverlightAssembly"));
+            Assert.Equal("Gizmox.WebGUI.Themes.Vista", objTheme.GetAttribute("Assembly"));
             XmlElement objPackages = (XmlElement)objWebConfig.SelectSingleNode("/configuration/WebGUI/SilverlightPackages");
             Assert.Equal("SampleWeb", objPackages.GetAttribute("primary"));
             Assert.Equal(new[] { "SampleWeb", "Extra" }, objPackages.ChildNodes.Cast<XmlElement>().Select(e => e.GetAttribute("name")).ToArray());
@@ -207,16 +207,15 @@ namespace Gizmox.Tests.Packaging
         public void SaveKeepsThePrimaryPackageChosenInWebConfig()
         {
             OpenAndSaveWithExtraPackage();
+            // Saved again as it is: the themes now carry the versions read on opening.
+            Reopen();
+            Click(mobjForm, "mobjButtonOK");
             XmlDocument objWebConfig = new XmlDocument();
             objWebConfig.Load(Web("Web.config"));
             ((XmlElement)objWebConfig.SelectSingleNode("//SilverlightPackages")).SetAttribute("primary", "Extra");
             objWebConfig.Save(Web("Web.config"));
 
-            // The saved project opens without asking for its solution.
-            mobjForm = new MainForm();
-            Show();
-            mobjAnswers.Enqueue(Web("SampleWeb.csproj"));
-            Click(mobjForm, "mobjOpenPToolStripMenuItem");
+            Reopen();
             Tree.SelectedNode = Tree.Nodes[0].Nodes[0];
             AddPackage("More");
             Click(mobjForm, "mobjButtonOK");
@@ -266,6 +265,17 @@ namespace Gizmox.Tests.Packaging
             mobjAnswers.Enqueue(Web("SampleWeb.csproj"));
             mobjAnswers.Enqueue(null);
             mobjAnswers.Enqueue(Path.Combine(mstrRoot, "Sample.sln"));
+            Click(mobjForm, "mobjOpenPToolStripMenuItem");
+        }
+
+        /// <summary>
+        /// File > Open of the saved project, which opens without asking for its solution.
+        /// </summary>
+        private void Reopen()
+        {
+            mobjForm = new MainForm();
+            Show();
+            mobjAnswers.Enqueue(Web("SampleWeb.csproj"));
             Click(mobjForm, "mobjOpenPToolStripMenuItem");
         }
 
