@@ -5,7 +5,6 @@ using Gizmox.WebGUI.Common;
 using Gizmox.WebGUI.Forms;
 using Gizmox.WebGUI.Forms.Skins;
 using Gizmox.WebGUI.Common.Resources;
-using Gizmox.WebGUI.Common.Renderer;
 
 
 namespace Gizmox.WebGUI.Forms.Themes

@@ -6,13 +6,14 @@ namespace Gizmox.WebGUI.Server
 {
     /// <summary>
     /// A theme of the Themes section of web.config: its attributes (Name, Assembly = the theme's
-    /// type, SilverlightAssembly).
+    /// type, SilverlightAssembly) and the theme object it creates.
     /// </summary>
     public class Theme
     {
         #region Members
 
         private XmlElement mobjElement;
+        private Forms.Skins.Theme mobjInstance = null;
 
         #endregion
 
@@ -53,6 +54,21 @@ namespace Gizmox.WebGUI.Server
             {
                 Type objType = this["Assembly"] == null ? null : Type.GetType(this["Assembly"], false);
                 return objType == null ? null : objType.Assembly;
+            }
+        }
+
+        /// <summary>
+        /// Gets the theme object, created once from the type its Assembly attribute names.
+        /// </summary>
+        public Forms.Skins.Theme Instance
+        {
+            get
+            {
+                if (mobjInstance == null)
+                {
+                    mobjInstance = (Forms.Skins.Theme)Activator.CreateInstance(Type.GetType(this["Assembly"], true));
+                }
+                return mobjInstance;
             }
         }
 
