@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using System.Web;
+using System.Runtime.Serialization;
 using Gizmox.WebGUI.Server;
 using Xunit;
 
@@ -13,14 +13,16 @@ namespace Gizmox.Tests.Themes
         {
             public string CurrentTheme()
             {
-                Context objContext = new Context(new HttpContext(new HttpRequest("MainForm.wgx", "http://127.0.0.1/MainForm.wgx", ""), new HttpResponse(TextWriter.Null)));
+                // Once an HttpContext exists, Mono reads the site's web.config instead of this
+                // domain's; CurrentTheme reads only the configuration, so no HttpContext is made.
+                Context objContext = (Context)FormatterServices.GetUninitializedObject(typeof(Context));
                 return objContext.CurrentTheme.Name + " " + objContext.CurrentTheme.Instance.GetType().FullName;
             }
         }
 
         private static string CurrentThemeWhenSelected(string strSelected)
         {
-            string strConfig = Path.GetTempFileName();
+            string strConfig = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".config");
             File.WriteAllText(strConfig, "<configuration><configSections><section name=\"WebGUI\" type=\"Gizmox.WebGUI.Server.Config, Gizmox.WebGUI.Server\" /></configSections>" +
                 "<WebGUI><Themes Selected=\"" + strSelected + "\">" +
                 "<Theme Name=\"Vista\" Assembly=\"Gizmox.WebGUI.Forms.Themes.Vista, Gizmox.WebGUI.Forms.Themes\" />" +
