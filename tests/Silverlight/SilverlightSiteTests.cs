@@ -84,6 +84,13 @@ namespace Gizmox.Tests.Silverlight
         }
 
         [Fact]
+        public void TypeResourceServesAToolboxImageAsJpeg()
+        {
+            AssertImage("Type.Gizmox.WebGUI.Forms.Skins.ListControlSkin.swgx", "image/jpeg", 0xFF, 0xD8, 0xFF);
+            Assert.Equal(HttpStatusCode.NotFound, Get("Type.Gizmox.WebGUI.Forms.Button.swgx").StatusCode);
+        }
+
+        [Fact]
         public void LocalizedStringsComeFromTheAssemblyResource()
         {
             string strStrings = GetText("LocalizedStrings.Gizmox.WebGUI.Forms.Commons.Silverlight.LocalizedStrings.xml.swgx");

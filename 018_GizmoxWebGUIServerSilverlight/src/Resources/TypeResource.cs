@@ -40,6 +40,7 @@ namespace Gizmox.WebGUI.Server.Silverlight.Resources
             // Throws when the resource is not an Image.
             System.Drawing.Image image = ((Image)objResource);
             // JPEG drops any alpha channel the image carries.
+            objHttpContext.Response.ContentType = "image/jpeg";
             image.Save(objHttpContext.Response.OutputStream, ImageFormat.Jpeg);
         }
     }
