@@ -898,7 +898,7 @@ namespace Gizmox.WebGUI.Silverlight.Packaging
 			foreach (Assembly objAssembly in objPackage.Assemblies)
 			{
 				XmlElement objAsemPart = objXmlDocument.CreateElement("AssemblyPart");
-				objAttribute = objXmlDocument.CreateAttribute("x:Name");
+				objAttribute = objXmlDocument.CreateAttribute("x:Name", "http://schemas.microsoft.com/winfx/2006/xaml");
 				objAttribute.Value = objAssembly.Name;
 				objAsemPart.Attributes.Append(objAttribute);
 				objAttribute = objXmlDocument.CreateAttribute("Source");

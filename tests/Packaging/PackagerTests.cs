@@ -149,6 +149,14 @@ namespace Gizmox.Tests.Packaging
             Assert.Equal(new[] { "AppManifest.xaml", "Gizmox.WebGUI.Silverlight.Controls.dll", "Gizmox.WebGUI.Silverlight.dll", "SampleTheme.dll" }, XapEntries("SampleWeb"));
             Assert.Equal(new[] { "AppManifest.xaml", "SampleControls.dll" }, XapEntries("Extra"));
             Assert.False(File.Exists(Web("AppManifest.xaml")));
+            XmlDocument objManifest = new XmlDocument();
+            using (ZipFile objZip = new ZipFile(Web("ClientBin/Extra.xap")))
+            {
+                objManifest.Load(objZip.GetInputStream(objZip.GetEntry("AppManifest.xaml")));
+            }
+            XmlElement objPart = (XmlElement)objManifest.GetElementsByTagName("AssemblyPart")[0];
+            Assert.Equal("SampleControls", objPart.GetAttribute("Name", "http://schemas.microsoft.com/winfx/2006/xaml"));
+            Assert.Equal("SampleControls.dll", objPart.GetAttribute("Source"));
         }
 
         [Fact]
