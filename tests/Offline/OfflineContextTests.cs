@@ -102,5 +102,22 @@ namespace Gizmox.Tests.Offline
                 "[\"sql\",\"select * from ClientSession\",[]],[\"rows\",1,\"Ann\"]]",
                 RunInNode(objContext.ToCode()));
         }
+
+        [Fact]
+        public void PreloadImagesLoadsEveryBlockAndReportsCompletionOnce()
+        {
+            OfflineContext objContext = new OfflineContext();
+            objContext.PreloadImages(2, 100, 1000, (objSender, objArgs) => { });
+
+            Assert.Equal(
+                "[[\"ajax\",\"Gizmox.WebGUI.Forms.Offline.PreloadAllImagesGateway.GetPreloadImagesData.wgx/intBlockSize/2?render=0\",1000]," +
+                "[\"load\",\"img\",\"person.json\"],[\"load\",\"img\",\"images.json\"]," +
+                "[\"ajax\",\"Gizmox.WebGUI.Forms.Offline.PreloadAllImagesGateway.GetPreloadImagesData.wgx/intBlockSize/2?render=2\",1000]," +
+                "[\"load\",\"img\",\"missing.png\"]," +
+                "[\"ajax\",\"Gizmox.WebGUI.Forms.Offline.PreloadAllImagesGateway.GetPreloadImagesData.wgx/intBlockSize/2?render=3\",1000]," +
+                "[\"create\",1,\"PreloadImagesComplete\",null,true,true],[\"set\",\"TotalImagesLoaded\",2]," +
+                "[\"set\",\"TotalImagesFailedWithError\",1],[\"send\"]]",
+                RunInNode(objContext.ToCode()));
+        }
     }
 }

@@ -23,7 +23,23 @@ globalThis.wg = {
     })
   }
 };
-const answer = (url) => JSON.parse(fs.readFileSync(__dirname + '/' + url.split('?')[0].split('/').pop(), 'utf8'));
+// A file beside this one answers a request for its name; the image preloading gateway answers
+// with the next block of images.json, from the render index on.
+const answer = (url) => {
+  const gateway = /PreloadAllImagesGateway\.GetPreloadImagesData\.wgx\/intBlockSize\/(\d+)\?render=(\d+)$/.exec(url);
+  const file = gateway ? 'images.json' : url.split('?')[0].split('/').pop();
+  const data = JSON.parse(fs.readFileSync(__dirname + '/' + file, 'utf8'));
+  return gateway ? data.slice(+gateway[2], +gateway[2] + +gateway[1]) : data;
+};
+// An image element loads its source (fires onload), or fires onerror when the source is missing.
+globalThis.document = {
+  createElement: (tag) => ({
+    set src(value) {
+      calls.push(['load', tag, value]);
+      setTimeout(() => (fs.existsSync(__dirname + '/' + value) ? this.onload : this.onerror)(), 1);
+    }
+  })
+};
 globalThis.jQuery = {
   getJSON: (url, data, success) => {
     if (typeof data === 'function') { success = data; data = undefined; }
@@ -49,4 +65,7 @@ try {
 } catch (e) {
   calls.push(['error', e.name, e.message]);
 }
-setTimeout(() => console.log(JSON.stringify(calls)), 300);
+// Reports when nothing is left to run (or after 5 s, if an interval never ends).
+const report = () => { console.log(JSON.stringify(calls)); process.exit(0); };
+process.on('beforeExit', report);
+setTimeout(report, 5000).unref();

@@ -1041,7 +1041,7 @@ namespace Gizmox.WebGUI.Forms.Offline
 			// The completion event is raised only when every image has been counted as loaded or
 			// failed, and only after the last block was reported with blnAllImageSourcesLoaded
 			// set. With 10 images expected, 7 loaded and 3 errors, the check passes.
-			this.StartIf(new OfflineExpression("{1} == {2} + {3} && {0} == false", blnAllImageSourcesLoaded, intTotalImagesToLoad, intTotalImagesLoaded, intTotalImagesLoadedThroughError));	
+			this.StartIf(new OfflineExpression("{1} == {2} + {3} && {0} == true", blnAllImageSourcesLoaded, intTotalImagesToLoad, intTotalImagesLoaded, intTotalImagesLoadedThroughError));	
 			// The last two arguments mark the event as unique by type only, so repeated
 			// completions do not queue duplicate events.
 			OfflineVariable objEvent = this.CreateEvent(strPreloadImagesCompleteEventTargetID, "PreloadImagesComplete", null, true, true);
@@ -1050,6 +1050,7 @@ namespace Gizmox.WebGUI.Forms.Offline
 			this.RaiseEvents();
 			this.EndIf();
 			this.EndFunction();
+			this.EndIf();
 			
 			#endregion
 
@@ -1067,6 +1068,7 @@ namespace Gizmox.WebGUI.Forms.Offline
 			this.AddVariableAssignment(intTotalImagesLoaded.ToCode(this), new OfflineExpression("{0} + 1", intTotalImagesLoaded));
 			this.Invoke(fncCompareCounters);
 			this.EndFunction();
+			this.EndIf();
 			
 			#endregion
 
@@ -1082,6 +1084,7 @@ namespace Gizmox.WebGUI.Forms.Offline
 			this.AddVariableAssignment(intTotalImagesLoadedThroughError.ToCode(this), new OfflineExpression("{0} + 1", intTotalImagesLoadedThroughError));
 			this.Invoke(fncCompareCounters);
 			this.EndFunction();	
+			this.EndIf();
 
 			#endregion
 
@@ -1127,7 +1130,7 @@ namespace Gizmox.WebGUI.Forms.Offline
 			this.StartIf(new OfflineExpression("{0}", this.IsInOfflineMode));
 
 			// Get the Json
-			OfflineVariable objJson = this.GetJSON(new OfflineExpression("{0} + \"?render={1}\"", strUrl, intLastImageSourceIndexParsed), intRequestTimeout);
+			OfflineVariable objJson = this.GetJSON(new OfflineExpression("{0} + \"?render=\" + {1}", strUrl, intLastImageSourceIndexParsed), intRequestTimeout);
 
 			#region Parse the information returned from the getJSON request
 
@@ -1137,8 +1140,9 @@ namespace Gizmox.WebGUI.Forms.Offline
 
 			OfflineVariable objData = this.CreateVariable("objData", new OfflineExpression("{0}", objJson.Value));
 
-			// We will continue to have executed this code block in case of an http 200 response from the backend
-			this.StartIf(new OfflineExpression("{0}", objData.Value));
+			// We will continue to have executed this code block while the backend returns image sources;
+			// an empty block means all of them were sent
+			this.StartIf(new OfflineExpression("{0}.length", objData.Value));
 
 			// The total is increased by the length of each block returned, so it grows across
 			// requests.
@@ -1154,11 +1158,11 @@ namespace Gizmox.WebGUI.Forms.Offline
 			// Get the image source
 			OfflineVariable objImage = this.CreateVariable("objImage", new OfflineExpression("{0}.src", objIterator));
 
-			// This condition compares a value with itself.
-			this.StartIf(new OfflineExpression("{0}.onload == {1}", objImage, objImage));		
+			// Only an image data item with a source is loaded.
+			this.StartIf(new OfflineExpression("{0}", objImage));		
 
 			// Create the image element
-			OfflineVariable objScript = this.InvokeFunction("createElement", "<script type=\"text/javascript\" />");
+			OfflineVariable objScript = this.CreateVariable("objResult", new OfflineExpression(this.GetMethodInvocation("document", "createElement", "img")));
 
 			this.StartIf(new OfflineExpression("{0}", objScript));
 
