@@ -34,8 +34,9 @@ namespace Gizmox.WebGUI.Forms.Offline
 	}
 
 	/// <summary>
-	/// The server target of the client's PreloadImagesComplete event: it has its own ID and hands
-	/// the event on to the handler given to PreloadImages.
+	/// The server target of the client's PreloadImagesComplete event: it has its own ID and keeps
+	/// the handler given to PreloadImages. The client framework's event queue (wg.Event) sends the
+	/// event; the plain page writer of this server core has no such queue.
 	/// </summary>
 	internal class PreloadImagesCompleteEventTargetComponent
 	{
