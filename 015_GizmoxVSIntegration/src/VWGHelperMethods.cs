@@ -34,6 +34,15 @@ namespace Gizmox.VSIntegration
 
         #region Services
 
+        private static System.IServiceProvider mobjServiceProvider = null;
+
+        /// <summary>The provider of Visual Studio's services: the package, unless the host sets another.</summary>
+        public static System.IServiceProvider ServiceProvider
+        {
+            get { return mobjServiceProvider ?? VWGPackage.Instance; }
+            set { mobjServiceProvider = value; }
+        }
+
         /// <summary>The Visual Studio service provider (null outside Visual Studio).</summary>
         public static System.IServiceProvider GetServiceProvider()
         {
@@ -43,7 +52,7 @@ namespace Gizmox.VSIntegration
         /// <summary>Gets a Visual Studio service (null outside Visual Studio).</summary>
         public static object GetService(Type objServiceType)
         {
-            return VWGPackage.Instance != null ? Package.GetGlobalService(objServiceType) : null;
+            return ServiceProvider != null ? ServiceProvider.GetService(objServiceType) : null;
         }
 
         private static EnvDTE.DTE DTE
@@ -143,7 +152,10 @@ namespace Gizmox.VSIntegration
         public static bool IsConfigFileOpened(IVsProject objVsProject)
         {
             string strPath = GetProjectConfigPath(objVsProject);
-            return strPath != null && VsShellUtilities.IsDocumentOpen(ServiceProvider.GlobalProvider, strPath, Guid.Empty, out _, out _, out _) && VWGPackage.Instance != null;
+            IVsUIHierarchy objHierarchy;
+            uint intItemId;
+            IVsWindowFrame objFrame;
+            return strPath != null && VWGPackage.Instance != null && VsShellUtilities.IsDocumentOpen(VWGPackage.Instance, strPath, Guid.Empty, out objHierarchy, out intItemId, out objFrame);
         }
 
         /// <summary>Reads a property of the project file (the first definition).</summary>

@@ -278,6 +278,12 @@ namespace Gizmox.VSIntegration
         /// </summary>
         public static void LogError(ErrorTask objTask)
         {
+            // Without Visual Studio (no package) there is no error list: the task goes to the trace.
+            if (Instance == null)
+            {
+                Trace.WriteLine(objTask.Text, objTask.ErrorCategory.ToString());
+                return;
+            }
             if (ErrorList != null)
             {
                 ErrorList.Tasks.Add(objTask);

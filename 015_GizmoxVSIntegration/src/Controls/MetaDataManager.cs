@@ -22,8 +22,10 @@ namespace Gizmox.VSIntegration.Controls
             {
                 // The caller gets a new array, so replacing its elements does not change the
                 // list's entries; the entries themselves are the same instances.
-                ConfigMetaDataData[] arrConfigMetaDataData = new ConfigMetaDataData[mobjListMetaData.Objects.Length];
-                mobjListMetaData.Objects.CopyTo(arrConfigMetaDataData, 0);
+                // A list never loaded (an application without meta data) has no objects yet.
+                object[] arrObjects = mobjListMetaData.Objects ?? new object[0];
+                ConfigMetaDataData[] arrConfigMetaDataData = new ConfigMetaDataData[arrObjects.Length];
+                arrObjects.CopyTo(arrConfigMetaDataData, 0);
                 return arrConfigMetaDataData;
             }
         }

@@ -79,9 +79,11 @@ namespace Gizmox.VSIntegration.Dialogs
 		/// SelectedObject and CheckedObjects. DialogResult is OK at that point.
 		/// </summary>
 		protected void SubmitForm() {
-			this.DialogResult = DialogResult.OK;
+			// The choice is taken before DialogResult is set: setting it may close the dialog at
+			// once, and the closing handlers read the choice.
 			this.mobjCheckedObjects = this.GetCheckedObjects();
 			this.mobjSelectedObjects = this.GetSelectedObjects();
+			this.DialogResult = DialogResult.OK;
 			this.Close();
 		}
 		
