@@ -19,8 +19,94 @@ namespace Gizmox.Tests.Packaging
     /// <summary>
     /// The Silverlight packager (022) driven through its forms' own handlers, on a copy of the
     /// sample solution in Data/Sample. Needs a display (DISPLAY) and MONO_IOMAP=all, as .ci/run sets.
+    /// The jobs run in an application domain of their own: once any test in this process has used
+    /// System.Web (HttpUtility, say), Mono's ConfigurationManager no longer finds the packager's
+    /// section in the test configuration.
     /// </summary>
-    public class PackagerTests : IDisposable
+    public class PackagerTests
+    {
+        /// <summary>Runs a job in the packager's domain and hands its failure back as text.</summary>
+        public class Runner : MarshalByRefObject
+        {
+            public string Run(string strJob)
+            {
+                try
+                {
+                    using (PackagerJobs objJobs = new PackagerJobs())
+                    {
+                        typeof(PackagerJobs).GetMethod(strJob).Invoke(objJobs, null);
+                    }
+                    return null;
+                }
+                catch (TargetInvocationException objException)
+                {
+                    return objException.InnerException.ToString();
+                }
+            }
+        }
+
+        private static AppDomain mobjDomain;
+
+        private static void Run(string strJob)
+        {
+            lock (typeof(PackagerTests))
+            {
+                if (mobjDomain == null)
+                {
+                    AppDomainSetup objSetup = new AppDomainSetup();
+                    objSetup.ApplicationBase = AppDomain.CurrentDomain.BaseDirectory;
+                    objSetup.ConfigurationFile = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
+                    mobjDomain = AppDomain.CreateDomain("Packager", null, objSetup);
+                }
+            }
+            string strFailure = ((Runner)mobjDomain.CreateInstanceAndUnwrap(typeof(Runner).Assembly.FullName, typeof(Runner).FullName)).Run(strJob);
+            Assert.True(strFailure == null, strFailure);
+        }
+
+        [Fact]
+        public void OpenFillsPackageTreeAndUnpackedList()
+        {
+            Run("OpenFillsPackageTreeAndUnpackedList");
+        }
+
+        [Fact]
+        public void PackagesAndAssembliesMoveWithTheButtonsAndMenu()
+        {
+            Run("PackagesAndAssembliesMoveWithTheButtonsAndMenu");
+        }
+
+        [Fact]
+        public void OkSavesDeploymentWebConfigAndXapFiles()
+        {
+            Run("OkSavesDeploymentWebConfigAndXapFiles");
+        }
+
+        [Fact]
+        public void SilentModeSavesWithoutTheForm()
+        {
+            Run("SilentModeSavesWithoutTheForm");
+        }
+
+        [Fact]
+        public void CancelAndExitCloseWithoutSaving()
+        {
+            Run("CancelAndExitCloseWithoutSaving");
+        }
+
+        [Fact]
+        public void DoubleClickOnAPackageNodeMovesNothing()
+        {
+            Run("DoubleClickOnAPackageNodeMovesNothing");
+        }
+
+        [Fact]
+        public void SaveKeepsThePrimaryPackageChosenInWebConfig()
+        {
+            Run("SaveKeepsThePrimaryPackageChosenInWebConfig");
+        }
+    }
+
+    public class PackagerJobs : IDisposable
     {
         // ProgramFiles stand-in holding the two SDK folders the tool settings default to. The
         // Windows Silverlight SDK folder lacks System.Windows.Controls.dll, so that default
@@ -34,7 +120,7 @@ namespace Gizmox.Tests.Packaging
         private int mintWaited;
         private MainForm mobjForm;
 
-        static PackagerTests()
+        static PackagerJobs()
         {
             Environment.SetEnvironmentVariable("ProgramFiles", SdkRoot);
             // Mono's file dialog falls back to the desktop folder and stops at a message box
@@ -44,7 +130,7 @@ namespace Gizmox.Tests.Packaging
             Directory.CreateDirectory(Path.Combine(SdkRoot, "Microsoft SDKs/Silverlight/v2.0/Libraries/Client"));
         }
 
-        public PackagerTests()
+        public PackagerJobs()
         {
             string strData = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Packaging/Data/Sample");
             foreach (string strFile in Directory.GetFiles(strData, "*", SearchOption.AllDirectories))
@@ -75,7 +161,6 @@ namespace Gizmox.Tests.Packaging
 
         #region Jobs
 
-        [Fact]
         public void OpenFillsPackageTreeAndUnpackedList()
         {
             Open();
@@ -91,7 +176,6 @@ namespace Gizmox.Tests.Packaging
             Assert.Equal(new[] { "System.Windows.Controls" }, Unpacked.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
         }
 
-        [Fact]
         public void PackagesAndAssembliesMoveWithTheButtonsAndMenu()
         {
             Open();
@@ -123,7 +207,6 @@ namespace Gizmox.Tests.Packaging
             Assert.Equal(Config.AssemblyType.Dll, Configuration.Packages[0].Assemblies.Last().Type);
         }
 
-        [Fact]
         public void OkSavesDeploymentWebConfigAndXapFiles()
         {
             OpenAndSaveWithExtraPackage();
@@ -159,7 +242,6 @@ namespace Gizmox.Tests.Packaging
             Assert.Equal("SampleControls.dll", objPart.GetAttribute("Source"));
         }
 
-        [Fact]
         public void SilentModeSavesWithoutTheForm()
         {
             OpenAndSaveWithExtraPackage();
@@ -177,7 +259,6 @@ namespace Gizmox.Tests.Packaging
             Assert.Equal(new[] { "AppManifest.xaml", "SampleControls.dll" }, XapEntries("Extra"));
         }
 
-        [Fact]
         public void CancelAndExitCloseWithoutSaving()
         {
             Open();
@@ -200,7 +281,6 @@ namespace Gizmox.Tests.Packaging
 
         #region Faults
 
-        [Fact]
         public void DoubleClickOnAPackageNodeMovesNothing()
         {
             Open();
@@ -211,7 +291,6 @@ namespace Gizmox.Tests.Packaging
             Assert.Single(Unpacked.Items);
         }
 
-        [Fact]
         public void SaveKeepsThePrimaryPackageChosenInWebConfig()
         {
             OpenAndSaveWithExtraPackage();
@@ -349,7 +428,8 @@ namespace Gizmox.Tests.Packaging
         private void AnswerDialog()
         {
             mobjAnswered.RemoveWhere(f => !f.Visible);
-            Form objDialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible && !mobjAnswered.Contains(f));
+            // Only this test's thread's dialogs: other tests may show forms meanwhile.
+            Form objDialog = Application.OpenForms.Cast<Form>().ToArray().FirstOrDefault(f => !f.InvokeRequired && f.Modal && f.Visible && !mobjAnswered.Contains(f));
             if (objDialog == null)
             {
                 return;
@@ -367,6 +447,15 @@ namespace Gizmox.Tests.Packaging
             mobjAnswered.Add(objDialog);
             string strAnswer = mobjAnswers.Dequeue();
             List<Control> objControls = All(objDialog).ToList();
+            FileDialog objFileDialog = objDialog.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(objDialog) as FileDialog;
+            if (objFileDialog != null)
+            {
+                // Mono's file dialog completes typed names from its history: the name is given
+                // to the dialog itself.
+                objFileDialog.FileName = strAnswer;
+                objDialog.DialogResult = DialogResult.OK;
+                return;
+            }
             if (strAnswer != null)
             {
                 objControls.First(c => c is TextBox || (c is ComboBox && ((ComboBox)c).DropDownStyle == ComboBoxStyle.DropDown)).Text = strAnswer;
