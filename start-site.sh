@@ -12,6 +12,7 @@ PORT=${SITE_PORT:-8080}
 export MONO_IOMAP=all
 
 # The applications served: "virtual path:folder" (folder relative to this checkout).
+# Their App_Data/ and bin/ folders answer 404, as under ASP.NET's own host.
 APPS="/:024_PRIRONORMailWebClient /kb:011_GizmoxWebGUIFormsKBEngine/site"
 # Pages printed after the start.
 PAGES="MainForm.wgx kb/KB.aspx"
@@ -43,6 +44,7 @@ for a in $APPS; do
     map="alias $dir/;"
   fi
   locations="$locations
+    location ~* ^${vpath%/}/(app_data|bin)/ { return 404; }
     location ${vpath%/}/ {
       $map
       include /etc/nginx/fastcgi_params;

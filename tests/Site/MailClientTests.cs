@@ -108,6 +108,14 @@ namespace Gizmox.Tests.Site
         }
 
         [Fact]
+        public void TheAccountsFileAndTheAssembliesAreNotServed()
+        {
+            string strSite = mstrUrl.Substring(0, mstrUrl.LastIndexOf('/') + 1);
+            Assert.Equal(HttpStatusCode.NotFound, mobjClient.GetAsync(strSite + "App_Data/hMailServer.xml").Result.StatusCode);
+            Assert.Equal(HttpStatusCode.NotFound, mobjClient.GetAsync(strSite + "bin/PRIRONOR.Mail.WebClient.dll").Result.StatusCode);
+        }
+
+        [Fact]
         public void StalePostOfAnEarlierFormIsIgnored()
         {
             LogOn("alice@example.com", "alice-secret");
