@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.IO;
+using System.Reflection;
 using Gizmox.WebGUI.Licensing;
 using Xunit;
 
@@ -14,9 +15,18 @@ namespace Gizmox.Tests.Licensing
         {
         }
 
+        /// <summary>
+        /// The file that the design time type's own provider reads and writes its licence in.
+        /// </summary>
         private static string LicenseFile
         {
-            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "Gizmox", "Licenses", "VWGDesignTime.1.0.0.lic"); }
+            get
+            {
+                Type objType = CommonLicenses.VWGDesingTimeType;
+                var objProvider = Activator.CreateInstance(((LicenseProviderAttribute)Attribute.GetCustomAttribute(objType, typeof(LicenseProviderAttribute), false)).LicenseProvider);
+                string strDirectory = (string)typeof(LicenseProviderBase).GetProperty("LicensingDirectory", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(objProvider);
+                return Path.Combine(strDirectory, ((LicenseDefinitionsAttribute)Attribute.GetCustomAttribute(objType, typeof(LicenseDefinitionsAttribute))).LicenseName) + ".lic";
+            }
         }
 
         [Fact]
