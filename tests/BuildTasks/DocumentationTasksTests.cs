@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.IO.Compression;
 using Gizmox.WebGUI.Build.Tasks.Documentation;
 using Xunit;
@@ -87,6 +88,8 @@ namespace Gizmox.Tests.BuildTasks
 				using (ZipArchive objHelp = ZipFile.OpenRead(Path.Combine(strHelp, "SampleHelp.hxs")))
 				{
 					Assert.NotNull(objHelp.GetEntry("Files/Sample.htm"));
+					// Each page once, though member pages are reached from their type and their resource.
+					Assert.Equal(objHelp.Entries.Count, objHelp.Entries.Select(objEntry => objEntry.FullName).Distinct().Count());
 				}
 			}
 			finally

@@ -232,7 +232,7 @@ namespace Gizmox.WebGUI.Build.Tasks.Documentation
 		}
 
 		/// <summary>
-		/// Creates a file of the output (its path relative, with either separator) and lists it.
+		/// Creates a file of the output (its path relative, with either separator) and lists it once.
 		/// </summary>
 		private void WriteFile(string strOutput, string strFile, List<string> objFiles, Action<Stream> objWrite)
 		{
@@ -243,7 +243,11 @@ namespace Gizmox.WebGUI.Build.Tasks.Documentation
 			{
 				objWrite(objStream);
 			}
-			objFiles.Add(strFile);
+			// A member page is reached both from its type and from its resource: list it once
+			if (!objFiles.Contains(strFile))
+			{
+				objFiles.Add(strFile);
+			}
 		}
 
 		/// <summary>
