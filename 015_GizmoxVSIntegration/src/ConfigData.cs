@@ -297,7 +297,8 @@ namespace Gizmox.VSIntegration
         /// <summary>Declares the WebGUI section and registers the standard handler.</summary>
         public void EnableStandard()
         {
-            XmlElement objSections = GetElement("/configuration/configSections", true);
+            XmlElement objSections = GetElement("/configuration/configSections", false)
+                ?? (XmlElement)GetElement("/configuration", true).PrependChild(CreateElement("configSections"));
             if (objSections.SelectSingleNode("section[@name='WebGUI']") == null)
             {
                 XmlElement objSection = (XmlElement)objSections.AppendChild(CreateElement("section"));

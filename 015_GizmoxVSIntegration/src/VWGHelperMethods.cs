@@ -483,13 +483,13 @@ namespace Gizmox.VSIntegration
             return objTypes.ToArray();
         }
 
-        /// <summary>The public non abstract controls that a wrapper can be generated for.</summary>
+        /// <summary>The public non abstract ASP.NET controls that a wrapper can be generated for.</summary>
         public static Type[] GetProjectWrappableComponents(IVsProject objVsProject)
         {
             List<Type> objTypes = new List<Type>();
             foreach (Type objType in GetProjectComponents(objVsProject))
             {
-                if (objType.IsPublic && !objType.IsAbstract && VWGDataHelperMethods.IsTypeOf(objType, "System.Windows.Forms", "Control"))
+                if (objType.IsPublic && !objType.IsAbstract && VWGDataHelperMethods.IsTypeOf(objType, "System.Web.UI", "Control"))
                 {
                     objTypes.Add(objType);
                 }

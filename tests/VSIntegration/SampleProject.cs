@@ -12,10 +12,11 @@ using Xunit;
 
 namespace Gizmox.Tests.VSIntegration
 {
-    // The sample project's forms, logon form and control (its output folder holds this assembly).
+    // The sample project's forms, logon form and controls (its output folder holds this assembly).
     public class SampleMainForm : Gizmox.WebGUI.Forms.Form { }
     public class SampleLogonForm : Gizmox.WebGUI.Forms.Form, Gizmox.WebGUI.Common.Interfaces.ILogonForm { }
     public class SampleControl : Gizmox.WebGUI.Forms.Control { }
+    public class SampleWebControl : System.Web.UI.WebControls.WebControl { public string Caption { get; set; } }
 
     /// <summary>
     /// A copy of Data/SampleWeb in a temp folder, its bin holding this assembly and the framework's,

@@ -1,6 +1,7 @@
 using System;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
+using System.Configuration;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -9,6 +10,7 @@ using Gizmox.VSIntegration;
 using Gizmox.VSIntegration.Build;
 using Gizmox.VSIntegration.Controls;
 using Gizmox.VSIntegration.Dialogs;
+using Gizmox.VSIntegration.Projects;
 using Gizmox.VSIntegration.PropertyPages;
 using Gizmox.VSIntegration.PropertyPages.Dialogs;
 using Gizmox.VSIntegration.Windows.Serialization;
@@ -192,10 +194,10 @@ namespace Gizmox.Tests.VSIntegration
             Assert.Contains((object[])objDeployment.GetPropertyObject("SilverlightPackages"), objPackage => ((ConfigSilverlightPackageData)objPackage).Name == "New Package");
         }
 
-        [Fact]
-        public void FormInheritanceDialogGeneratesAnInheritedFormIntoTheProject()
+        // Runs a dialog of the project's library commands with the project selected in the IDE
+        // (the generated file is added to the project's folder).
+        private static void RunOnSelectedProject(SampleProject objProject, Action objShow, Func<Form, bool> objIsTarget, Action<Form> objDrive)
         {
-            SampleProject objProject = new SampleProject();
             Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\Gizmox\Templates\4.0", "", Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Templates"));
             EnvDTE.Project objDteProject = Automation.Create<EnvDTE.Project>(new Dictionary<string, Func<object[], object>>
             {
@@ -216,22 +218,57 @@ namespace Gizmox.Tests.VSIntegration
             VWGHelperMethods.ServiceProvider = objServices;
             try
             {
-                Ui.Run(delegate
-                    {
-                        FormInheritanceDialog objDialog = new FormInheritanceDialog();
-                        objDialog.AvailableObjects = VWGDataHelperMethods.GetApplications(objProject);
-                        objDialog.ShowDialog();
-                    },
-                    objForm => objForm is FormInheritanceDialog,
-                    delegate (Form objForm) { Select(Ui.Find<ExtendedListView>(objForm, "ListControl"), "SampleMainForm"); Ui.Shot(objForm, "form-inheritance"); Ok(objForm); });
+                Ui.Run(objShow, objIsTarget, objDrive);
             }
             finally
             {
                 VWGHelperMethods.ServiceProvider = null;
             }
+        }
+
+        [Fact]
+        public void FormInheritanceDialogGeneratesAnInheritedFormIntoTheProject()
+        {
+            SampleProject objProject = new SampleProject();
+            RunOnSelectedProject(objProject, delegate
+                {
+                    FormInheritanceDialog objDialog = new FormInheritanceDialog();
+                    objDialog.AvailableObjects = VWGDataHelperMethods.GetApplications(objProject);
+                    objDialog.ShowDialog();
+                },
+                objForm => objForm is FormInheritanceDialog,
+                delegate (Form objForm) { Select(Ui.Find<ExtendedListView>(objForm, "ListControl"), "SampleMainForm"); Ui.Shot(objForm, "form-inheritance"); Ok(objForm); });
             string strCode = File.ReadAllText(Path.Combine(objProject.Folder, "MySampleMainForm.cs"));
             Assert.Contains("namespace SampleWeb", strCode);
             Assert.Contains("public partial class MySampleMainForm : Gizmox.Tests.VSIntegration.SampleMainForm", strCode);
+        }
+
+        [Fact]
+        public void WrapperCommandWrapsAnAspNetControlOfTheProject()
+        {
+            SampleProject objProject = new SampleProject();
+            RunOnSelectedProject(objProject,
+                delegate { typeof(VWGFlavoredProjectBase).GetMethod("ShowWrapperDialog", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { objProject }); },
+                objForm => objForm is WrappedControlDialog,
+                delegate (Form objForm) { Select(Ui.Find<ExtendedListView>(objForm, "ListControl"), "SampleWebControl"); Ui.Shot(objForm, "wrapper"); Ok(objForm); });
+            Assert.Contains("get { return mobjHostedControl.Caption; }", File.ReadAllText(Path.Combine(objProject.Folder, "MySampleWebControl.cs")));
+        }
+
+        [Fact]
+        public void EnablingWritesAReadableWebConfigWithoutConfigSections()
+        {
+            SampleProject objProject = new SampleProject();
+            string strConfig = Path.Combine(objProject.Folder, "web.config");
+            File.WriteAllText(strConfig, "<?xml version=\"1.0\" encoding=\"utf-8\"?>\n<configuration>\n  <appSettings />\n</configuration>\n");
+            // EnableVisualWebGui's web.config step (its project file steps need MSBuild's AddItem, which Mono lacks).
+            using (ConfigData objConfig = new ConfigData(objProject))
+            {
+                objConfig.EnableStandard();
+                objConfig.Update();
+            }
+            ExeConfigurationFileMap objMap = new ExeConfigurationFileMap();
+            objMap.ExeConfigFilename = strConfig;
+            Assert.NotNull(ConfigurationManager.OpenMappedExeConfiguration(objMap, ConfigurationUserLevel.None).GetSection("WebGUI"));
         }
 
         [Fact]
