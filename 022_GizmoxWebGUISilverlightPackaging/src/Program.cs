@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Windows.Forms;
 
 namespace Gizmox.WebGUI.Silverlight.Packaging
@@ -33,6 +34,11 @@ namespace Gizmox.WebGUI.Silverlight.Packaging
 				{
 					mobjArguments.Add(strArgument);
 				}
+			}
+			// The code joins paths with '\', which Mono resolves only in absolute paths.
+			if (mobjArguments.Count > 0)
+			{
+				mobjArguments[0] = Path.GetFullPath(mobjArguments[0]);
 			}
 			if (mobjArguments.Count > 1)
 			{

@@ -247,7 +247,9 @@ namespace Gizmox.Tests.Packaging
             OpenAndSaveWithExtraPackage();
             File.Delete(Web("ClientBin/Extra.xap"));
 
-            ProcessStartInfo objStart = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Gizmox.WebGUI.Silverlight.Packaging.exe") + "\" \"" + Web("SampleWeb.csproj") + "\" Debug AnyCPU /silent");
+            // The project given relative to the working folder, as on a command line.
+            ProcessStartInfo objStart = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Gizmox.WebGUI.Silverlight.Packaging.exe") + "\" SampleWeb/SampleWeb.csproj Debug AnyCPU /silent");
+            objStart.WorkingDirectory = mstrRoot;
             objStart.UseShellExecute = false;
             objStart.EnvironmentVariables["ProgramFiles"] = SdkRoot;
             objStart.EnvironmentVariables["MONO_IOMAP"] = "all";
