@@ -1,6 +1,10 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using Gizmox.WebGUI.Forms.Offline;
 using Xunit;
 
@@ -14,6 +18,11 @@ namespace Gizmox.Tests.Offline
             public string Name { get { return "objSchedule"; } }
         }
 
+        /// <summary>The started site (env SITE_URL, default http://127.0.0.1:8080/): it answers the static gateways.</summary>
+        private static readonly string mstrSiteUrl = (Environment.GetEnvironmentVariable("SITE_URL") ?? "http://127.0.0.1:8080/").TrimEnd('/') + "/";
+
+        private const string mstrGatewayUrl = "Gizmox.WebGUI.Forms.Offline.PreloadAllImagesGateway.GetPreloadImagesData.wgx/intBlockSize/";
+
         /// <summary>Runs the code in node against the stand-ins of Data/harness.js; returns what they were asked.</summary>
         internal static string RunInNode(string strCode)
         {
@@ -22,7 +31,7 @@ namespace Gizmox.Tests.Offline
             File.WriteAllText(strScript, strCode); 
             try
             {
-                ProcessStartInfo objStart = new ProcessStartInfo("node", string.Format("\"{0}\" \"{1}\"", Path.Combine(strData, "harness.js"), strScript));
+                ProcessStartInfo objStart = new ProcessStartInfo("node", string.Format("\"{0}\" \"{1}\" \"{2}\"", Path.Combine(strData, "harness.js"), strScript, mstrSiteUrl));
                 objStart.UseShellExecute = false;
                 objStart.RedirectStandardOutput = true;
                 using (Process objNode = Process.Start(objStart))
@@ -107,17 +116,45 @@ namespace Gizmox.Tests.Offline
         public void PreloadImagesLoadsEveryBlockAndReportsCompletionOnce()
         {
             OfflineContext objContext = new OfflineContext();
-            objContext.PreloadImages(2, 100, 1000, (objSender, objArgs) => { });
+            objContext.PreloadImages(2, 400, 1000, (objSender, objArgs) => { });
 
             Assert.Equal(
-                "[[\"ajax\",\"Gizmox.WebGUI.Forms.Offline.PreloadAllImagesGateway.GetPreloadImagesData.wgx/intBlockSize/2?render=0\",1000]," +
-                "[\"load\",\"img\",\"person.json\"],[\"load\",\"img\",\"images.json\"]," +
-                "[\"ajax\",\"Gizmox.WebGUI.Forms.Offline.PreloadAllImagesGateway.GetPreloadImagesData.wgx/intBlockSize/2?render=2\",1000]," +
-                "[\"load\",\"img\",\"missing.png\"]," +
-                "[\"ajax\",\"Gizmox.WebGUI.Forms.Offline.PreloadAllImagesGateway.GetPreloadImagesData.wgx/intBlockSize/2?render=3\",1000]," +
-                "[\"create\",1,\"PreloadImagesComplete\",null,true,true],[\"set\",\"TotalImagesLoaded\",2]," +
-                "[\"set\",\"TotalImagesFailedWithError\",1],[\"send\"]]",
+                "[[\"ajax\",\"" + mstrGatewayUrl + "2?render=0\",1000]," +
+                "[\"load\",\"img\",\"Resources/Images/contacts.png\"],[\"load\",\"img\",\"Resources/Images/mail.png\"]," +
+                "[\"ajax\",\"" + mstrGatewayUrl + "2?render=2\",1000]," +
+                "[\"load\",\"img\",\"Resources/Images/msg.gif\"],[\"load\",\"img\",\"Resources/Icons/LogOff.png\"]," +
+                "[\"ajax\",\"" + mstrGatewayUrl + "2?render=4\",1000]," +
+                "[\"create\",1,\"PreloadImagesComplete\",null,true,true],[\"set\",\"TotalImagesLoaded\",4]," +
+                "[\"set\",\"TotalImagesFailedWithError\",0],[\"send\"]]",
                 RunInNode(objContext.ToCode()));
+        }
+
+        [Fact]
+        public void GatewayAnswersEveryImageOfImagesAndIconsOnceBlockByBlock()
+        {
+            HttpClient objClient = new HttpClient();
+            List<string> objSources = new List<string>();
+            string strBlock;
+            while ((strBlock = objClient.GetStringAsync(mstrSiteUrl + mstrGatewayUrl + "3?render=" + objSources.Count).Result) != "[]")
+            {
+                MatchCollection objItems = Regex.Matches(strBlock, "{\"src\":\"([^\"]+)\"}");
+                Assert.InRange(objItems.Count, 1, 3);
+                foreach (Match objItem in objItems)
+                {
+                    objSources.Add(objItem.Groups[1].Value);
+                }
+            }
+            Assert.Equal(new[] { "Resources/Images/contacts.png", "Resources/Images/mail.png", "Resources/Images/msg.gif", "Resources/Icons/LogOff.png" }, objSources);
+            // A block size of 0 sends all the rest at once.
+            Assert.Equal(3, Regex.Matches(objClient.GetStringAsync(mstrSiteUrl + mstrGatewayUrl + "0?render=1").Result, "\"src\"").Count);
+        }
+
+        [Fact]
+        public void AnUnknownGatewayMethodOrATypeThatIsNoGatewayIsNotFound()
+        {
+            HttpClient objClient = new HttpClient();
+            Assert.Equal(HttpStatusCode.NotFound, objClient.GetAsync(mstrSiteUrl + mstrGatewayUrl.Replace("GetPreloadImagesData", "None") + "3?render=0").Result.StatusCode);
+            Assert.Equal(HttpStatusCode.NotFound, objClient.GetAsync(mstrSiteUrl + "Gizmox.WebGUI.Forms.MessageBox.Show.wgx/strText/Hello?render=Caption").Result.StatusCode);
         }
     }
 }

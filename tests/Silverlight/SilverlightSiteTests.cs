@@ -106,5 +106,14 @@ namespace Gizmox.Tests.Silverlight
             Assert.StartsWith("<Er MS=\"No application NoSuchApplication\" SR=\"Gizmox.WebGUI.Server\" TRC=\"", strAnswer);
             Assert.Contains("FormHandler.ProcessRequest", strAnswer);
         }
+
+        [Fact]
+        public void AStaticGatewayAnswersThroughTheRouterAndAnUnknownOneAsErXml()
+        {
+            string strGateway = "Gizmox.WebGUI.Forms.Offline.PreloadAllImagesGateway.GetPreloadImagesData.swgx/intBlockSize/1?render=3";
+            Assert.Equal("[{\"src\":\"Resources/Icons/LogOff.png\"}]", GetText(strGateway));
+            string strAnswer = GetText(strGateway.Replace("GetPreloadImagesData", "None")).TrimStart('\uFEFF');
+            Assert.StartsWith("<Er MS=\"No gateway method Gizmox.WebGUI.Forms.Offline.PreloadAllImagesGateway.None\" SR=\"Gizmox.WebGUI.Server\"", strAnswer);
+        }
     }
 }

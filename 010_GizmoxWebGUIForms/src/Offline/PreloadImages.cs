@@ -1,5 +1,10 @@
 using System;
+using System.IO;
+using System.Linq;
 using System.Threading;
+using System.Collections.Generic;
+using Gizmox.WebGUI.Common.Interfaces;
+using Gizmox.WebGUI.Common.Resources;
 
 namespace Gizmox.WebGUI.Forms.Offline
 {
@@ -70,7 +75,33 @@ namespace Gizmox.WebGUI.Forms.Offline
 	/// <summary>
 	/// The static gateway whose GetPreloadImagesData method answers the image preloading requests.
 	/// </summary>
-	public class PreloadAllImagesGateway
+	public class PreloadAllImagesGateway : IStaticGateway
 	{
+		/// <summary>
+		/// Gets a block of the image data items to preload, each with its src: the URL the site
+		/// serves a file of the Images or Icons directory under. The block starts at the render
+		/// index and holds at most intBlockSize items (all the rest when it is 0 or negative); it
+		/// is empty once every image was sent.
+		/// </summary>
+		/// <param name="intBlockSize">The maximum number of image data items of the block</param>
+		/// <param name="intRender">The index of the block's first image</param>
+		public static object[] GetPreloadImagesData(int intBlockSize, int intRender)
+		{
+			IServer objServer = VWGContext.Current.Server;
+			List<object> objImages = new List<object>();
+			foreach (ResourceHandle objHandle in new ResourceHandle[] { new ImageResourceHandle(), new IconResourceHandle() })
+			{
+				string strDirectory = objServer.GetDirectory(objHandle.DirectoryCode);
+				string[] arrFiles = strDirectory == string.Empty ? new string[0] : Directory.GetFiles(strDirectory);
+				// Sorted, so every request counts the images in the same order.
+				Array.Sort(arrFiles, StringComparer.Ordinal);
+				foreach (string strFile in arrFiles)
+				{
+					objHandle.File = Path.GetFileName(strFile);
+					objImages.Add(new { src = objServer.GetResourceUrl(objHandle) });
+				}
+			}
+			return objImages.Skip(intRender).Take(intBlockSize > 0 ? intBlockSize : objImages.Count).ToArray();
+		}
 	}
 }

@@ -23,20 +23,19 @@ globalThis.wg = {
     })
   }
 };
-// A file beside this one answers a request for its name; the image preloading gateway answers
-// with the next block of images.json, from the render index on.
-const answer = (url) => {
-  const gateway = /PreloadAllImagesGateway\.GetPreloadImagesData\.wgx\/intBlockSize\/(\d+)\?render=(\d+)$/.exec(url);
-  const file = gateway ? 'images.json' : url.split('?')[0].split('/').pop();
-  const data = JSON.parse(fs.readFileSync(__dirname + '/' + file, 'utf8'));
-  return gateway ? data.slice(+gateway[2], +gateway[2] + +gateway[1]) : data;
-};
-// An image element loads its source (fires onload), or fires onerror when the source is missing.
+// The started site (the second argument) answers a static gateway's address
+// ("<Type>.<Method>.wgx/<name>/<value>"); a file beside this one answers any other for its name.
+const site = process.argv[3];
+const answer = (url, success) => /\.wgx\//.test(url)
+  ? fetch(new URL(url, site)).then((response) => response.json()).then(success)
+  : setTimeout(() => success(JSON.parse(fs.readFileSync(__dirname + '/' + url.split('/').pop(), 'utf8'))), 1);
+// An image element loads its source from the site (fires onload), or fires onerror when the
+// site has no such file.
 globalThis.document = {
   createElement: (tag) => ({
     set src(value) {
       calls.push(['load', tag, value]);
-      setTimeout(() => (fs.existsSync(__dirname + '/' + value) ? this.onload : this.onerror)(), 1);
+      fetch(new URL(value, site)).then((response) => (response.ok ? this.onload : this.onerror)());
     }
   })
 };
@@ -44,11 +43,11 @@ globalThis.jQuery = {
   getJSON: (url, data, success) => {
     if (typeof data === 'function') { success = data; data = undefined; }
     calls.push(['getJSON', url, data === undefined ? null : data]);
-    setTimeout(() => success(answer(url)), 1);
+    answer(url, success);
   },
   ajax: (options) => {
     calls.push(['ajax', options.url, options.timeout]);
-    setTimeout(() => options.success(answer(options.url)), 1);
+    answer(options.url, options.success);
   }
 };
 const tx = {

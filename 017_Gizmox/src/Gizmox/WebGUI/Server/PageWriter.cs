@@ -258,14 +258,7 @@ namespace Gizmox.WebGUI.Server
             {
                 return string.Empty;
             }
-            string strDirectory = Context.Config.GetDirectory(objHandle.DirectoryCode);
-            string strRoot = HttpRuntime.AppDomainAppPath;
-            if (strDirectory.StartsWith(strRoot))
-            {
-                strDirectory = strDirectory.Substring(strRoot.Length);
-            }
-            string strUrl = strDirectory.Replace('\\', '/').Trim('/') + "/" + objHandle.File;
-            return string.Format("<img src=\"{0}\" alt=\"\">", Encode(strUrl.TrimStart('/')));
+            return string.Format("<img src=\"{0}\" alt=\"\">", Encode(mobjContext.Server.GetResourceUrl(objHandle)));
         }
 
         private static string Encode(string strText)

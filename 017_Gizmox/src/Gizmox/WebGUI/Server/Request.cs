@@ -10,7 +10,8 @@ namespace Gizmox.WebGUI.Server
     /// a post to it an Event. Resources are named by a prefix of the page, e.g.
     /// "Images.mail.png.swgx", "Skins.Button.png.swgx", "Type.Gizmox.WebGUI.Forms.Button.swgx";
     /// "Manifest.swgx" is the Silverlight manifest and "Component.&lt;id&gt;.&lt;name&gt;" a
-    /// component's request.
+    /// component's request. A page with a path parameter is a static gateway's request,
+    /// "&lt;Type&gt;.&lt;Method&gt;.wgx/&lt;name&gt;/&lt;value&gt;" (OfflineDataStaticGateway).
     /// </summary>
     public class Request
     {
@@ -40,6 +41,10 @@ namespace Gizmox.WebGUI.Server
                     {
                         return marrPrefixTypes[intIndex];
                     }
+                }
+                if (mobjHttpRequest.PathInfo != string.Empty)
+                {
+                    return RequestType.Request;
                 }
                 if (Path.GetExtension(mobjHttpRequest.FilePath) == Context.Config.GetFeatureValue("SilverlightExtension", ".swgx"))
                 {

@@ -61,7 +61,7 @@ namespace Gizmox.WebGUI.Server
 
         /// <summary>
         /// Gets the handler of a request type: form pages and their post backs go to the forms
-        /// handler.
+        /// handler, client requests to the static gateway handler.
         /// </summary>
         protected virtual IHttpHandler GetHttpHandler(HttpContext objHttpContext, Context objContext, RequestType enmRequestType)
         {
@@ -71,6 +71,8 @@ namespace Gizmox.WebGUI.Server
                 case RequestType.Handshake:
                 case RequestType.Event:
                     return new FormHandler(objContext);
+                case RequestType.Request:
+                    return new GatewayHandler(objContext);
                 default:
                     throw new HttpException(404, "No handler for " + enmRequestType);
             }
