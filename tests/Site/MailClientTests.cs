@@ -23,12 +23,19 @@ namespace Gizmox.Tests.Site
         }
 
         /// <summary>
+        /// Gets the code of the form the last page shows.
+        /// </summary>
+        private string FormCode()
+        {
+            return Regex.Match(mstrPage, "name=\"__form\" value=\"(\\w+)\"").Groups[1].Value;
+        }
+
+        /// <summary>
         /// Posts the shown form's fields and the clicked control, as its page does.
         /// </summary>
         private string Post(string strEvent, string strUser = "", string strPassword = "")
         {
-            string strForm = Regex.Match(mstrPage, "name=\"__form\" value=\"(\\w+)\"").Groups[1].Value;
-            var objFields = new Dictionary<string, string> { { "__form", strForm }, { "__event", strEvent }, { "txtUserName", strUser }, { "txtPassword", strPassword } };
+            var objFields = new Dictionary<string, string> { { "__form", FormCode() }, { "__event", strEvent }, { "txtUserName", strUser }, { "txtPassword", strPassword } };
             return mstrPage = mobjClient.PostAsync(mstrUrl, new FormUrlEncodedContent(objFields)).Result.Content.ReadAsStringAsync().Result;
         }
 
@@ -120,7 +127,7 @@ namespace Gizmox.Tests.Site
         {
             LogOn("alice@example.com", "alice-secret");
             // The log-on form's page posted again (browser back) neither logs on nor raises Click.
-            mstrPage = mstrPage.Replace(Regex.Match(mstrPage, "name=\"__form\" value=\"(\\w+)\"").Groups[1].Value, "0");
+            mstrPage = mstrPage.Replace(FormCode(), "0");
             string strPage = Post("btnExit");
             Assert.Contains("id=\"MainForm\"", strPage);
         }
@@ -129,8 +136,7 @@ namespace Gizmox.Tests.Site
         public void AFailingEventAnswersWithTheErrorPage()
         {
             LogOn("bob@example.com", "bob-secret");
-            string strForm = Regex.Match(mstrPage, "name=\"__form\" value=\"(\\w+)\"").Groups[1].Value;
-            var objFields = new Dictionary<string, string> { { "__form", strForm }, { "__event", "Menu.0.5" } };
+            var objFields = new Dictionary<string, string> { { "__form", FormCode() }, { "__event", "Menu.0.5" } };
             HttpResponseMessage objResponse = mobjClient.PostAsync(mstrUrl, new FormUrlEncodedContent(objFields)).Result;
             Assert.Equal(HttpStatusCode.InternalServerError, objResponse.StatusCode);
             Assert.Contains("<h1>Error</h1>", objResponse.Content.ReadAsStringAsync().Result);
