@@ -56,13 +56,20 @@ namespace Gizmox.Tests.KB
         }
 
         /// <summary>
+        /// Posts the submit form of the page with an article code and title.
+        /// </summary>
+        public string PostSubmit(string strPath, string strCode, string strTitle)
+        {
+            return Post(strPath, "KBView$KBSubmit$KBArticleCode", strCode, "KBView$KBSubmit$KBArticleTitle", strTitle, "KBView$KBSubmit$KBArticleCreate", "Create");
+        }
+
+        /// <summary>
         /// Creates a draft article through the submit form and returns its code.
         /// </summary>
         public string Submit(string strCategory, string strTitle)
         {
             string strCode = "t" + Guid.NewGuid().ToString("N").Substring(0, 12);
-            Post("KB.aspx?view=articlesubmit&category=" + strCategory,
-                "KBView$KBSubmit$KBArticleCode", strCode, "KBView$KBSubmit$KBArticleTitle", strTitle, "KBView$KBSubmit$KBArticleCreate", "Create");
+            PostSubmit("KB.aspx?view=articlesubmit&category=" + strCategory, strCode, strTitle);
             return strCode;
         }
 

@@ -35,9 +35,9 @@ namespace Gizmox.Tests.KB
         public void SubmitNeedsCodeAndTitleThenOpensTheEditor()
         {
             string strForm = "KB.aspx?view=articlesubmit";
-            Assert.Contains("Article code cannot be empty", mobjSite.Post(strForm, "KBView$KBSubmit$KBArticleCode", "", "KBView$KBSubmit$KBArticleTitle", "x", "KBView$KBSubmit$KBArticleCreate", "Create"));
-            Assert.Contains("Article title cannot be empty.", mobjSite.Post(strForm, "KBView$KBSubmit$KBArticleCode", "abc", "KBView$KBSubmit$KBArticleTitle", "", "KBView$KBSubmit$KBArticleCreate", "Create"));
-            Assert.Contains("can only contain", mobjSite.Post(strForm, "KBView$KBSubmit$KBArticleCode", "a-b", "KBView$KBSubmit$KBArticleTitle", "x", "KBView$KBSubmit$KBArticleCreate", "Create"));
+            Assert.Contains("Article code cannot be empty", mobjSite.PostSubmit(strForm, "", "x"));
+            Assert.Contains("Article title cannot be empty.", mobjSite.PostSubmit(strForm, "abc", ""));
+            Assert.Contains("can only contain", mobjSite.PostSubmit(strForm, "a-b", "x"));
 
             string strCode = mobjSite.Submit("controls.forms", "Submitted title");
             Assert.Contains("view=articleedit", mobjSite.LastUrl);
