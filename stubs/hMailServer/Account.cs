@@ -15,11 +15,6 @@ namespace hMailServer
             mobjElement = objElement;
         }
 
-        public string Address
-        {
-            get { return mobjElement.GetAttribute("Address"); }
-        }
-
         /// <summary>
         /// Gets the account's top IMAP folders.
         /// </summary>
