@@ -21,9 +21,6 @@ using Xunit;
 
 namespace Gizmox.Tests.VSIntegration
 {
-    /// <summary>
-    /// The Visual Studio package's jobs on a sample web project (dialogs need DISPLAY; CI starts Xvfb).
-    /// </summary>
     /// <summary>Collects the lines written to the trace (where the package logs without Visual Studio).</summary>
     internal class TraceCapture : System.Diagnostics.TraceListener
     {
@@ -33,6 +30,9 @@ namespace Gizmox.Tests.VSIntegration
         public override void WriteLine(string message, string category) { Lines.Add(message); }
     }
 
+    /// <summary>
+    /// The Visual Studio package's jobs on a sample web project (dialogs need DISPLAY; CI starts Xvfb).
+    /// </summary>
     [Collection("WinForms")]
     public class VSIntegrationTests
     {
