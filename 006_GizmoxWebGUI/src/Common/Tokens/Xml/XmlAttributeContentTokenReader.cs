@@ -26,27 +26,19 @@ namespace Gizmox.WebGUI.Common.Tokens.Xml
 		/// </summary>
 		protected override void ReadTokens()
 		{
-			if (Peek(0) == '$' && IsNameChar(Peek(1)))
+			if (Peek(0) == '$' && XmlTokenReader.IsNameChar(Peek(1)))
 			{
 				Add(TokenType.Text, Next(1));
-				Add(TokenType.XsltMemberReference, NextWhile(IsNameChar));
+				Add(TokenType.XsltMemberReference, NextWhile(XmlTokenReader.IsNameChar));
 			}
-			else if (IsNameChar(Peek(0)))
+			else if (XmlTokenReader.IsNameChar(Peek(0)))
 			{
-				Add(menmType, NextWhile(IsNameChar));
+				Add(menmType, NextWhile(XmlTokenReader.IsNameChar));
 			}
 			else
 			{
-				Add(TokenType.Text, Next(1) + NextWhile(delegate(char chr) { return !IsNameChar(chr) && chr != '$'; }));
+				Add(TokenType.Text, Next(1) + NextWhile(delegate(char chr) { return !XmlTokenReader.IsNameChar(chr) && chr != '$'; }));
 			}
-		}
-
-		/// <summary>
-		/// Characters of names.
-		/// </summary>
-		private static bool IsNameChar(char chrChar)
-		{
-			return IsWordChar(chrChar) || chrChar == '-' || chrChar == ':' || chrChar == '.';
 		}
 	}
 }

@@ -166,7 +166,7 @@ namespace Gizmox.WebGUI.Common.Tokens.Xml
 		/// <summary>
 		/// Characters of tag and attribute names.
 		/// </summary>
-		private static bool IsNameChar(char chrChar)
+		internal static bool IsNameChar(char chrChar)
 		{
 			return IsWordChar(chrChar) || chrChar == ':' || chrChar == '-' || chrChar == '.';
 		}
