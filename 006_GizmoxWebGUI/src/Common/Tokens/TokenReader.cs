@@ -135,14 +135,6 @@ namespace Gizmox.WebGUI.Common.Tokens
 		}
 
 		/// <summary>
-		/// Gets whether the source goes on with the given text, ignoring case.
-		/// </summary>
-		protected bool IsNextIgnoreCase(string strText)
-		{
-			return mintPosition + strText.Length <= this.Source.Length && string.Compare(this.Source, mintPosition, strText, 0, strText.Length, StringComparison.OrdinalIgnoreCase) == 0;
-		}
-
-		/// <summary>
 		/// Consumes and returns the given number of characters (less at the end).
 		/// </summary>
 		protected string Next(int intLength)
