@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Reflection;
-using System.Threading;
 using System.Windows.Forms;
 using Gizmox.WebGUI.Licensing;
 using Gizmox.WebGUI.Licensing.UI;
@@ -23,46 +22,18 @@ namespace Gizmox.Tests.LicensingUI
         private static void RunWizard(string strAgreementPath, Action<Form> objDrive)
         {
             Registry.SetValue(@"HKEY_LOCAL_MACHINE\Software\Gizmox\Licenses\StudioPro", "Commercial", strAgreementPath);
-            Exception objError = null;
-            bool blnDriven = false;
-            Thread objThread = new Thread(delegate()
+            Ui.Run(delegate()
             {
-                System.Windows.Forms.Timer objTimer = new System.Windows.Forms.Timer();
-                objTimer.Interval = 300;
-                objTimer.Tick += delegate
-                {
-                    Form objWizard = Form.ActiveForm ?? (Application.OpenForms.Count > 0 ? Application.OpenForms[0] : null);
-                    if (objWizard == null || !objWizard.Visible) return;
-                    objTimer.Stop();
-                    try { objDrive(objWizard); blnDriven = true; }
-                    catch (Exception objException) { objError = objException; }
-                    finally { objWizard.Close(); }
-                };
-                objTimer.Start();
-                try
-                {
-                    ActivationHelper objHelper = new ActivationHelper();
-                    objHelper.Types.Add(CommonLicenses.VWGDesingTimeType);
-                    objHelper.ActivationType = ActivationType.Activate;
-                    objHelper.Show();
-                }
-                catch (Exception objException) { objError = objException; }
-            });
-            objThread.SetApartmentState(ApartmentState.STA);
-            objThread.Start();
-            Assert.True(objThread.Join(60000), "the wizard did not close");
-            if (objError != null) throw new Exception("wizard run failed", objError);
-            Assert.True(blnDriven);
-        }
-
-        private static T Find<T>(Form objForm, string strName) where T : Control
-        {
-            return (T)objForm.Controls.Find(strName, true)[0];
+                ActivationHelper objHelper = new ActivationHelper();
+                objHelper.Types.Add(CommonLicenses.VWGDesingTimeType);
+                objHelper.ActivationType = ActivationType.Activate;
+                objHelper.Show();
+            }, objForm => true, objDrive, 60000);
         }
 
         private static string Title(Form objForm)
         {
-            return Find<Label>(objForm, "TitleText").Text;
+            return Ui.Find<Label>(objForm, "TitleText").Text;
         }
 
         /// <summary>
@@ -70,7 +41,7 @@ namespace Gizmox.Tests.LicensingUI
         /// </summary>
         private static string Error(Form objForm, Control objControl)
         {
-            Control objStep = Find<Control>(objForm, "NextButton").Parent.Parent;
+            Control objStep = Ui.Find<Control>(objForm, "NextButton").Parent.Parent;
             ErrorProvider objProvider = (ErrorProvider)objStep.GetType().GetField("ErrorProvider", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(objStep);
             return objProvider.GetError(objControl);
         }
@@ -88,13 +59,13 @@ namespace Gizmox.Tests.LicensingUI
             RunWizard(WriteAgreement(), delegate(Form objForm)
             {
                 Assert.Equal("License Agreement", Title(objForm));
-                Assert.Contains("Test terms of use.", Find<RichTextBox>(objForm, "LicenseRichText").Text);
-                CheckBox objIAgree = Find<CheckBox>(objForm, "IAgreeCheckBox");
-                Find<Button>(objForm, "NextButton").PerformClick();
+                Assert.Contains("Test terms of use.", Ui.Find<RichTextBox>(objForm, "LicenseRichText").Text);
+                CheckBox objIAgree = Ui.Find<CheckBox>(objForm, "IAgreeCheckBox");
+                Ui.Find<Button>(objForm, "NextButton").PerformClick();
                 Assert.Equal("License Agreement", Title(objForm));
                 Assert.Contains("I agree", Error(objForm, objIAgree));
                 objIAgree.Checked = true;
-                Find<Button>(objForm, "NextButton").PerformClick();
+                Ui.Find<Button>(objForm, "NextButton").PerformClick();
                 Assert.Equal("Offline Activation", Title(objForm));
             });
         }
@@ -104,8 +75,8 @@ namespace Gizmox.Tests.LicensingUI
         {
             RunWizard(Path.Combine(Path.GetTempPath(), "no-such-agreement.rtf"), delegate(Form objForm)
             {
-                Assert.StartsWith("License file not found", Find<RichTextBox>(objForm, "LicenseRichText").Text);
-                Assert.False(Find<Button>(objForm, "NextButton").Enabled);
+                Assert.StartsWith("License file not found", Ui.Find<RichTextBox>(objForm, "LicenseRichText").Text);
+                Assert.False(Ui.Find<Button>(objForm, "NextButton").Enabled);
             });
         }
 
@@ -114,23 +85,23 @@ namespace Gizmox.Tests.LicensingUI
         {
             RunWizard(WriteAgreement(), delegate(Form objForm)
             {
-                Find<CheckBox>(objForm, "IAgreeCheckBox").Checked = true;
-                Find<Button>(objForm, "NextButton").PerformClick();
-                TextBox objKey = Find<TextBox>(objForm, "LicenseKeyTextBox");
+                Ui.Find<CheckBox>(objForm, "IAgreeCheckBox").Checked = true;
+                Ui.Find<Button>(objForm, "NextButton").PerformClick();
+                TextBox objKey = Ui.Find<TextBox>(objForm, "LicenseKeyTextBox");
                 objKey.Text = "<L><S>AAAA</S><D>BBBB</D></L>";
-                Find<Button>(objForm, "NextButton").PerformClick();
+                Ui.Find<Button>(objForm, "NextButton").PerformClick();
                 Assert.StartsWith("Activation failed.", Error(objForm, objKey));
                 Assert.Equal(DialogResult.None, objForm.DialogResult);
             });
             RunWizard(WriteAgreement(), delegate(Form objForm)
             {
-                Find<CheckBox>(objForm, "OnlineActivationCheckBox").Checked = true;
-                Find<CheckBox>(objForm, "IAgreeCheckBox").Checked = true;
-                Find<Button>(objForm, "NextButton").PerformClick();
+                Ui.Find<CheckBox>(objForm, "OnlineActivationCheckBox").Checked = true;
+                Ui.Find<CheckBox>(objForm, "IAgreeCheckBox").Checked = true;
+                Ui.Find<Button>(objForm, "NextButton").PerformClick();
                 Assert.Equal("Online Activation", Title(objForm));
-                TextBox objCode = Find<TextBox>(objForm, "LicenseCodeTextBox");
+                TextBox objCode = Ui.Find<TextBox>(objForm, "LicenseCodeTextBox");
                 objCode.Text = Guid.NewGuid().ToString();
-                Find<Button>(objForm, "NextButton").PerformClick();
+                Ui.Find<Button>(objForm, "NextButton").PerformClick();
                 Assert.StartsWith("The activation server refused", Error(objForm, objCode));
             });
             Assert.Equal(LicenseStatus.Absent, CommonLicenses.VWGDesingTimeLicense.Status);
