@@ -13,7 +13,7 @@ namespace Gizmox.Tests.KB
     /// </summary>
     internal class KBSite
     {
-        public static readonly string Url = (Environment.GetEnvironmentVariable("SITE_URL") ?? "http://127.0.0.1:8080/").TrimEnd('/') + "/kb/";
+        public static readonly string Url = SiteAddress.Url + "kb/";
 
         private readonly HttpClient mobjClient = new HttpClient(new HttpClientHandler() { CookieContainer = new CookieContainer() });
 

@@ -18,9 +18,6 @@ namespace Gizmox.Tests.Offline
             public string Name { get { return "objSchedule"; } }
         }
 
-        /// <summary>The started site (env SITE_URL, default http://127.0.0.1:8080/): it answers the static gateways.</summary>
-        private static readonly string mstrSiteUrl = (Environment.GetEnvironmentVariable("SITE_URL") ?? "http://127.0.0.1:8080/").TrimEnd('/') + "/";
-
         private const string mstrGatewayUrl = "Gizmox.WebGUI.Forms.Offline.PreloadAllImagesGateway.GetPreloadImagesData.wgx/intBlockSize/";
 
         /// <summary>Runs the code in node against the stand-ins of Data/harness.js; returns what they were asked.</summary>
@@ -31,7 +28,7 @@ namespace Gizmox.Tests.Offline
             File.WriteAllText(strScript, strCode); 
             try
             {
-                ProcessStartInfo objStart = new ProcessStartInfo("node", string.Format("\"{0}\" \"{1}\" \"{2}\"", Path.Combine(strData, "harness.js"), strScript, mstrSiteUrl));
+                ProcessStartInfo objStart = new ProcessStartInfo("node", string.Format("\"{0}\" \"{1}\" \"{2}\"", Path.Combine(strData, "harness.js"), strScript, SiteAddress.Url));
                 objStart.UseShellExecute = false;
                 objStart.RedirectStandardOutput = true;
                 using (Process objNode = Process.Start(objStart))
@@ -135,7 +132,7 @@ namespace Gizmox.Tests.Offline
             HttpClient objClient = new HttpClient();
             List<string> objSources = new List<string>();
             string strBlock;
-            while ((strBlock = objClient.GetStringAsync(mstrSiteUrl + mstrGatewayUrl + "3?render=" + objSources.Count).Result) != "[]")
+            while ((strBlock = objClient.GetStringAsync(SiteAddress.Url + mstrGatewayUrl + "3?render=" + objSources.Count).Result) != "[]")
             {
                 MatchCollection objItems = Regex.Matches(strBlock, "{\"src\":\"([^\"]+)\"}");
                 Assert.InRange(objItems.Count, 1, 3);
@@ -146,15 +143,15 @@ namespace Gizmox.Tests.Offline
             }
             Assert.Equal(new[] { "Resources/Images/contacts.png", "Resources/Images/mail.png", "Resources/Images/msg.gif", "Resources/Icons/LogOff.png" }, objSources);
             // A block size of 0 sends all the rest at once.
-            Assert.Equal(3, Regex.Matches(objClient.GetStringAsync(mstrSiteUrl + mstrGatewayUrl + "0?render=1").Result, "\"src\"").Count);
+            Assert.Equal(3, Regex.Matches(objClient.GetStringAsync(SiteAddress.Url + mstrGatewayUrl + "0?render=1").Result, "\"src\"").Count);
         }
 
         [Fact]
         public void AnUnknownGatewayMethodOrATypeThatIsNoGatewayIsNotFound()
         {
             HttpClient objClient = new HttpClient();
-            Assert.Equal(HttpStatusCode.NotFound, objClient.GetAsync(mstrSiteUrl + mstrGatewayUrl.Replace("GetPreloadImagesData", "None") + "3?render=0").Result.StatusCode);
-            Assert.Equal(HttpStatusCode.NotFound, objClient.GetAsync(mstrSiteUrl + "Gizmox.WebGUI.Forms.MessageBox.Show.wgx/strText/Hello?render=Caption").Result.StatusCode);
+            Assert.Equal(HttpStatusCode.NotFound, objClient.GetAsync(SiteAddress.Url + mstrGatewayUrl.Replace("GetPreloadImagesData", "None") + "3?render=0").Result.StatusCode);
+            Assert.Equal(HttpStatusCode.NotFound, objClient.GetAsync(SiteAddress.Url + "Gizmox.WebGUI.Forms.MessageBox.Show.wgx/strText/Hello?render=Caption").Result.StatusCode);
         }
     }
 }

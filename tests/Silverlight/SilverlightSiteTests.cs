@@ -13,11 +13,10 @@ namespace Gizmox.Tests.Silverlight
     public class SilverlightSiteTests
     {
         private readonly HttpClient mobjClient = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() });
-        private readonly string mstrUrl = (Environment.GetEnvironmentVariable("SITE_URL") ?? "http://127.0.0.1:8080/").TrimEnd('/') + "/";
 
         private HttpResponseMessage Get(string strPage)
         {
-            return mobjClient.GetAsync(mstrUrl + strPage).Result;
+            return mobjClient.GetAsync(SiteAddress.Url + strPage).Result;
         }
 
         private string GetText(string strPage)
@@ -100,7 +99,7 @@ namespace Gizmox.Tests.Silverlight
         [Fact]
         public void AFailingEventAnswersAsErXml()
         {
-            HttpResponseMessage objResponse = mobjClient.PostAsync(mstrUrl + "NoSuchApplication.swgx", new FormUrlEncodedContent(new Dictionary<string, string> { { "a", "1" } })).Result;
+            HttpResponseMessage objResponse = mobjClient.PostAsync(SiteAddress.Url + "NoSuchApplication.swgx", new FormUrlEncodedContent(new Dictionary<string, string> { { "a", "1" } })).Result;
             Assert.Equal(HttpStatusCode.OK, objResponse.StatusCode);
             string strAnswer = objResponse.Content.ReadAsStringAsync().Result.TrimStart('\uFEFF');
             Assert.StartsWith("<Er MS=\"No application NoSuchApplication\" SR=\"Gizmox.WebGUI.Server\" TRC=\"", strAnswer);

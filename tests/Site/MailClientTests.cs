@@ -14,7 +14,7 @@ namespace Gizmox.Tests.Site
     public class MailClientTests
     {
         private readonly HttpClient mobjClient = new HttpClient(new HttpClientHandler { CookieContainer = new CookieContainer() });
-        private readonly string mstrUrl = (Environment.GetEnvironmentVariable("SITE_URL") ?? "http://127.0.0.1:8080/").TrimEnd('/') + "/MainForm.wgx";
+        private readonly string mstrUrl = SiteAddress.Url + "MainForm.wgx";
         private string mstrPage;
 
         private string Get()
@@ -117,9 +117,8 @@ namespace Gizmox.Tests.Site
         [Fact]
         public void TheAccountsFileAndTheAssembliesAreNotServed()
         {
-            string strSite = mstrUrl.Substring(0, mstrUrl.LastIndexOf('/') + 1);
-            Assert.Equal(HttpStatusCode.NotFound, mobjClient.GetAsync(strSite + "App_Data/hMailServer.xml").Result.StatusCode);
-            Assert.Equal(HttpStatusCode.NotFound, mobjClient.GetAsync(strSite + "bin/PRIRONOR.Mail.WebClient.dll").Result.StatusCode);
+            Assert.Equal(HttpStatusCode.NotFound, mobjClient.GetAsync(SiteAddress.Url + "App_Data/hMailServer.xml").Result.StatusCode);
+            Assert.Equal(HttpStatusCode.NotFound, mobjClient.GetAsync(SiteAddress.Url + "bin/PRIRONOR.Mail.WebClient.dll").Result.StatusCode);
         }
 
         [Fact]
