@@ -22,6 +22,11 @@ namespace Gizmox.WebGUI.Silverlight
         /// Holds the button state
         /// </summary>
         private bool mblnIsPressed = false;
+
+        /// <summary>
+        /// Holds whether the element holds the mouse capture
+        /// </summary>
+        private bool mblnIsMouseCaptured = false;
         
         /// <summary>
         /// Holds a current mouse position
@@ -54,6 +59,7 @@ namespace Gizmox.WebGUI.Silverlight
                 mobjElement.MouseLeftButtonDown += OnMouseLeftButtonDown;
                 mobjElement.MouseLeftButtonUp += OnMouseLeftButtonUp;
                 mobjElement.MouseMove += OnMouseMove;
+                mobjElement.LostMouseCapture += OnLostMouseCapture;
             }
         }
 
@@ -153,6 +159,7 @@ namespace Gizmox.WebGUI.Silverlight
                         // Without mouse capture the control is not marked pressed, so the release
                         // produces no Release-mode click.
                         IsPressed = true;
+                        mblnIsMouseCaptured = true;
                     }
                 }
                 finally
@@ -195,6 +202,7 @@ namespace Gizmox.WebGUI.Silverlight
                     // Capture is dropped and the pressed state cleared after any click, on every
                     // unhandled release.
                     mobjElement.ReleaseMouseCapture();
+                    mblnIsMouseCaptured = false;
                     IsPressed = false;
                 }
             }
@@ -215,12 +223,22 @@ namespace Gizmox.WebGUI.Silverlight
             // Position is relative to the element, so inside means 0..ActualWidth and
             // 0..ActualHeight.
             mobjMousePosition = e.GetPosition(mobjElement);
-            if (IsPressed && IsEnabled && !IsSpaceKeyDown && (ClickMode != ClickMode.Hover))
+            if (mblnIsMouseCaptured && IsEnabled && !IsSpaceKeyDown && (ClickMode != ClickMode.Hover))
             {
-                // Leaving the bounds clears the pressed state; moving back in does not set it
-                // again, so that press gives no click.
+                // Leaving the bounds clears the pressed state; moving back in while captured sets
+                // it again.
                 IsPressed = IsValidMousePosition();
             }
+        }
+
+        /// <summary>
+        /// Handles the loss of mouse capture.
+        /// </summary>
+        /// <param name="sender">The object where the event handler is attached.</param>
+        /// <param name="e">The event data.</param>
+        private void OnLostMouseCapture(object sender, MouseEventArgs e)
+        {
+            mblnIsMouseCaptured = false;
         }
 
         /// <summary>
@@ -268,9 +286,13 @@ namespace Gizmox.WebGUI.Silverlight
                 FrameworkElement objTargetElement = GetTabKeyTargetElement(objState, blnShiftKey);
                 if (objTargetElement != null)
                 {
-                    // The target found is only focused if it implements ITabableControl; otherwise
-                    // Tab does nothing.
+                    // The target found is focused if it or its content implements ITabableControl;
+                    // otherwise Tab does nothing.
                     ITabableControl objTabableControl = objTargetElement as ITabableControl;
+                    if (objTabableControl == null && objTargetElement is ContentControl)
+                    {
+                        objTabableControl = ((ContentControl)objTargetElement).Content as ITabableControl;
+                    }
                     if (objTabableControl != null)
                     {
                         objTabableControl.Focus();
