@@ -557,8 +557,8 @@ namespace Gizmox.WebGUI.Silverlight.State
             {
                 // Places the window one slot to the right of the previous window: 150 wide plus 15
                 // gap, so each step adds 165.
-                dblTop = objPrevWin.Top;
-                dblLeft = objPrevWin.Left + MinimizedWindowWidth + MinimizedWindowsSpace;
+                dblTop = objPrevWin.GetAttribute("T", 0D);
+                dblLeft = objPrevWin.GetAttribute("L", 0D) + MinimizedWindowWidth + MinimizedWindowsSpace;
                 // Wraps when the window would pass within 20 pixels of the right host edge; the
                 // new row starts 38 pixels higher at the left edge.
                 if (dblLeft + MinimizedWindowWidth > Application.Current.Host.Content.ActualWidth - MainWindowLeftSpace)
