@@ -105,6 +105,14 @@ namespace Gizmox.WebGUI.Silverlight.State
                 // The forwarded notice always carries index 0 and only one item per side, whatever
                 // position or count the full collection reported. An item that fails the predicate
                 // is passed as default, so a Replace can pair a matching item with null.
+                if (e.Action == NotifyCollectionChangedAction.Add)
+                {
+                    return new NotifyCollectionChangedEventArgs(e.Action, objNewItem, 0);
+                }
+                if (e.Action == NotifyCollectionChangedAction.Remove)
+                {
+                    return new NotifyCollectionChangedEventArgs(e.Action, objOldItem, 0);
+                }
                 return new NotifyCollectionChangedEventArgs(e.Action, objNewItem, objOldItem, 0);
             }
             return null;
