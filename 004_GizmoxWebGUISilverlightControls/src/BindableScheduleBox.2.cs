@@ -16,7 +16,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 		{
 			#region Members
 			/// <summary>
-			/// Filled lazily on first access to Days, then kept until the delegate is replaced.
+			/// Filled lazily on first access to Days, then kept until the child elements change.
 			/// </summary>
 			private List<BindableScheduleBoxDayDelegate> mobjDays = null;
 			private bool mblnInitialized = false;
@@ -51,6 +51,9 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 				// raise a change notification.
 				if (strAttribute == "Elements")
 				{
+					//Force the days list to be rebuilt on the next read
+					mblnInitialized = false;
+
 					//Notify the xaml binding system the the Elements Property has changed to update the object
 					this.OnPropertyChanged("Days");
 				}
@@ -66,8 +69,8 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 				//Check if not allready initilized
 				if (mblnInitialized == false)
 				{
-					// The flag is set first, and the list is never rebuilt; a later change of
-					// Elements raises a Days notification but the same cached list is returned.
+					// The flag is set first; a later change of Elements clears it so the
+					// list is rebuilt on the next read of Days.
 					mblnInitialized = true;
 
 					//Create days list for current state
