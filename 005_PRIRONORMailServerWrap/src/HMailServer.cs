@@ -31,8 +31,9 @@ namespace PRIRONOR.Mail.ServerWrap
                 // cached between calls.
                 Application objApplication = new ApplicationClass();
                 Account objAccount = objApplication.Authenticate(userName, password);
-                // With wrong credentials the account is null, so this throws a
-                // NullReferenceException instead of returning empty folders.
+                // With wrong credentials the account is null, so no folders are returned.
+                if (objAccount == null)
+                    return null;
                 return objAccount.IMAPFolders;
             }
             catch (System.Exception exception)

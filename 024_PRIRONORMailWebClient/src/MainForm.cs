@@ -40,6 +40,9 @@ namespace PRIRONOR.Mail.WebClient
                  // Folders are fetched again with the stored credentials on every load, so the
                  // password must stay in session for as long as this form is shown.
                  IMAPFolders folder = ms.GetFolders(Context.Session["userName"].ToString(), Context.Session["password"].ToString());
+                 // Credentials no longer accepted give no folders, so the tree stays empty.
+                 if (folder == null)
+                     return;
                  for (int i = 0; i < folder.Count; i++)
                  {
                      IMAPFolder ifolder = folder[i];
