@@ -526,9 +526,8 @@ namespace Gizmox.WebGUI.Build.Tasks.Documentation
     /// <param name="objComments">The obj comments.</param>
     private void ParsePageSummary(Dictionary<string, string> objComments)
     {
-      // "page.summary" has no "$" suffix, so it only matches a comment path built from a bare
-      // "page.summary" key and not from the usual nested tags.
-      string strKey = "page.summary";
+      // A summary tag nested under the page tag gives the path "page.$~summary.$".
+      string strKey = "page.$~summary.$";
       if (objComments.ContainsKey(strKey))
       {
         this.Description = objComments[strKey];
