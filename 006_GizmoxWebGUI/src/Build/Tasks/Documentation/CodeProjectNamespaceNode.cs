@@ -58,9 +58,12 @@ namespace Gizmox.WebGUI.Build.Tasks.Documentation
             //Add all types
             foreach (Type objType in this.marrTypes)
             {
-                // Every type gets a child node, including ones that may later report themselves as
-                // not valid.
-                objNodes.Add(new CodeProjectTypeNode(this, objType, Console, Storage));
+                // Only types that report themselves as valid get a child node.
+                CodeProjectTypeNode objTypeNode = new CodeProjectTypeNode(this, objType, Console, Storage);
+                if (objTypeNode.IsValid)
+                {
+                    objNodes.Add(objTypeNode);
+                }
             }
             //Return nodes
             return objNodes.ToArray();
