@@ -24,7 +24,7 @@ namespace A
     internal static class ResourceDataCache
     {
         // Fields
-        private static Dictionary<string, ResourceData> mobjResourceDataByIdentifier = new Dictionary<string, ResourceData>();
+        private static volatile Dictionary<string, ResourceData> mobjResourceDataByIdentifier = new Dictionary<string, ResourceData>();
         private static object mobjLock = new object();
 
         // Methods
@@ -47,7 +47,8 @@ namespace A
                 {
                     throw new NotSupportedException(ED.B(0x9c49));
                 }
-                // The unlocked read assumes the dictionary is only written inside the lock below;
+                // The unlocked read assumes a published dictionary is never modified; inserts copy it
+                // and swap the reference inside the lock below;
                 // a hit skips locking entirely.
                 if (!mobjResourceDataByIdentifier.TryGetValue(uniqueIdentifier, out objResourceData))
                 {
@@ -64,7 +65,9 @@ namespace A
                         if (!mobjResourceDataByIdentifier.TryGetValue(uniqueIdentifier, out objResourceData))
                         {
                             objResourceData = ResourceData.Create(objResourceHandle);
-                            mobjResourceDataByIdentifier[uniqueIdentifier] = objResourceData;
+                            Dictionary<string, ResourceData> objNewDictionary = new Dictionary<string, ResourceData>(mobjResourceDataByIdentifier);
+                            objNewDictionary[uniqueIdentifier] = objResourceData;
+                            mobjResourceDataByIdentifier = objNewDictionary;
                         }
                     }
                     finally
