@@ -79,7 +79,23 @@ namespace Gizmox.WebGUI.Deployment.FileManipulation
 		{
 			
 			// Create another progress event handler for the per file extraction
-			FastZipEvents zipEvents = new FastZipEvents();
+			FastZipEvents zipEvents = null;
+			if (DirectoryFailureEvent != null || FileFailureEvent != null)
+			{
+				zipEvents = new FastZipEvents();
+				zipEvents.DirectoryFailure = delegate(object sender, ICSharpCode.SharpZipLib.Core.ScanFailureEventArgs e)
+				{
+					ScanFailureEventArgs objArgs = new ScanFailureEventArgs(e.Name, e.Exception);
+					if (DirectoryFailureEvent != null) DirectoryFailureEvent(this, objArgs);
+					e.ContinueRunning = objArgs.ContinueRunning;
+				};
+				zipEvents.FileFailure = delegate(object sender, ICSharpCode.SharpZipLib.Core.ScanFailureEventArgs e)
+				{
+					ScanFailureEventArgs objArgs = new ScanFailureEventArgs(e.Name, e.Exception);
+					if (FileFailureEvent != null) FileFailureEvent(this, objArgs);
+					e.ContinueRunning = objArgs.ContinueRunning;
+				};
+			}
 			//
 			// Create the fast zip object
 			FastZip fz	= new FastZip(zipEvents);
