@@ -52,14 +52,7 @@ namespace Gizmox.WebGUI.Deployment.FileManipulation
             objFS.Close();
             objFS.Dispose();
 
-            string strFilePath = mobjFileInfo.FullName;
-            // OpenWrite does not truncate. Deleting first keeps a shorter result from keeping
-            // trailing bytes of the old content.
-            mobjFileInfo.Delete();
-            mobjFileInfo = new FileInfo(strFilePath);
-
             mobjFileContent = mobjFileContent.Replace(strOldValue, strNewValue);
-            FileStream objFSWrite = mobjFileInfo.OpenWrite();
             byte[] arrByteContent = new byte[mobjFileContent.Length];
 
             for (int intIdx = 0; intIdx < mobjFileContent.Length; intIdx++)
@@ -67,6 +60,13 @@ namespace Gizmox.WebGUI.Deployment.FileManipulation
                 arrByteContent[intIdx] = Convert.ToByte(mobjFileContent[intIdx]);
             }
 
+            string strFilePath = mobjFileInfo.FullName;
+            // OpenWrite does not truncate. Deleting first keeps a shorter result from keeping
+            // trailing bytes of the old content.
+            mobjFileInfo.Delete();
+            mobjFileInfo = new FileInfo(strFilePath);
+
+            FileStream objFSWrite = mobjFileInfo.OpenWrite();
             objFSWrite.Write(arrByteContent, 0, arrByteContent.Length);
             objFSWrite.Close();
             objFSWrite.Dispose();
@@ -111,12 +111,7 @@ namespace Gizmox.WebGUI.Deployment.FileManipulation
                 }
 
                 FileStream objfs = mobjFileInfo.OpenWrite();
-                byte[] arrByteContent = new byte[mobjFileContent.Length];
-
-                for (int intIdx = 0; intIdx < mobjFileContent.Length; intIdx++)
-                {
-                    arrByteContent[intIdx] = Convert.ToByte(mobjFileContent[intIdx]);
-                }
+                byte[] arrByteContent = Encoding.UTF8.GetBytes(mobjFileContent.ToString());
 
                 objfs.Write(arrByteContent, 0, arrByteContent.Length);
                 // The file is not deleted here, so SetLength cuts off old bytes past the new
