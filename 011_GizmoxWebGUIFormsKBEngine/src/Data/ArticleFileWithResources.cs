@@ -95,6 +95,9 @@ namespace Gizmox.WebGUI.Forms.KB.Engine.Data {
 			        break;
 		        } 
 	        }
+	        if (objResourceToRemove == null){
+		        return;
+	        }
 	        if (File.Exists(objResourceToRemove.ResourceFile)){
 		        File.Delete(objResourceToRemove.ResourceFile);
 	        }
