@@ -142,7 +142,7 @@ namespace Gizmox.WebGUI.Forms.KB.Engine.Data.Elements
             // The URL box is prefilled only for links, so a resource code is never shown as a URL.
             if (this.ResourceElement.Type == ResourceType.Link)
             {
-                objWriter.WriteAttribute("value", this.ResourceElement.Resource);
+                objWriter.WriteAttribute("value", this.ResourceElement.Resource, true);
             }
             
             objWriter.Write("/>");
@@ -178,6 +178,7 @@ namespace Gizmox.WebGUI.Forms.KB.Engine.Data.Elements
             objWriter.Write(">");
             objWriter.WriteBeginTag("select");
             objWriter.WriteAttribute("id", "kb_field_resource");
+            objWriter.WriteAttribute("name", "kb_field_resource");
             objWriter.WriteAttribute("size", "10");
             objWriter.WriteAttribute("style", "width:100%;border:none;");
             objWriter.Write(">");
