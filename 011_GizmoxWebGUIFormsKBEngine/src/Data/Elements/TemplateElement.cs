@@ -217,7 +217,7 @@ namespace Gizmox.WebGUI.Forms.KB.Engine.Data.Elements
 						string strSkeletonArtcile =
 							string.Format("<a href='{0}'>{1}</a>",
 						System.Web.HttpUtility.HtmlAttributeEncode(StorageView.GetNavigationUrl(null, null, null, "w_" + Text, null, null)),
-						System.Web.HttpUtility.HtmlEncode(Text.Substring(3).Replace("Template", "")));
+						System.Web.HttpUtility.HtmlEncode((Text.Length >= 3 ? Text.Substring(3) : Text).Replace("Template", "")));
 
 						return string.Format(strText, strSkeletonArtcile);
 					}
@@ -225,7 +225,7 @@ namespace Gizmox.WebGUI.Forms.KB.Engine.Data.Elements
 
 				default:
 					{
-						return GetText(Template);
+						return System.Web.HttpUtility.HtmlEncode(GetText(Template));
 					}
 			}
 
@@ -286,9 +286,9 @@ namespace Gizmox.WebGUI.Forms.KB.Engine.Data.Elements
 				case "MsgBox":
 					return Text;
 				case "MsgNewSectionsAddedSoon":
-					return Text.Substring(3).Replace("Template", "");
+					return (Text.Length >= 3 ? Text.Substring(3) : Text).Replace("Template", "");
 			}
-			return GetText();
+			return GetText(Template);
 		}
 
 		internal void SetParameter(string parameter)
