@@ -295,7 +295,7 @@ namespace Gizmox.WebGUI.Forms.KB.Engine
 
 
             objWriter.WriteBeginTag("form");
-            objWriter.WriteAttribute("action", objRequest.Url.ToString());
+            objWriter.WriteAttribute("action", objRequest.Url.ToString(), true);
             objWriter.WriteAttribute("method", "post");
             objWriter.WriteAttribute("enctype", "multipart/form-data");
             objWriter.Write(">");
