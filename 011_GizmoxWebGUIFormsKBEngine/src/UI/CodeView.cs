@@ -42,7 +42,7 @@ namespace Gizmox.WebGUI.Forms.KB.Engine.UI
 			{
 				writer.WriteBeginTag("pre");
 				writer.Write(">");
-				writer.Write(strCode);
+				writer.Write(System.Web.HttpUtility.HtmlEncode(strCode));
 				writer.WriteEndTag("pre");
 			}
 		}
