@@ -50,7 +50,7 @@ namespace Gizmox.WebGUI.Forms.KB.Engine.UI
 				case "edit":
 					{
 						//Render editor
-						RenderEditorContainer(objWriter);
+						RenderEditorContainer(objWriter, null);
 						return;
 					}
 				case "submit":
@@ -60,8 +60,11 @@ namespace Gizmox.WebGUI.Forms.KB.Engine.UI
 						{
 							SumbitChanges(objArguments);
 						}
-						catch (System.Exception)
+						catch (System.Exception objException)
 						{
+							//Render editor again with the error so the user is notified
+							RenderEditorContainer(objWriter, objException.Message);
+							return;
 						}
 						//Render view
 						RenderEditableContainer(objWriter);
@@ -197,20 +200,29 @@ namespace Gizmox.WebGUI.Forms.KB.Engine.UI
 		/// <param name="objWriter">The writer.</param>
 		internal void RenderEditor(HtmlTextWriter objWriter)
 		{
-			RenderEditorContainer(objWriter);
+			RenderEditorContainer(objWriter, null);
 		}
 
 		/// <summary>
 		/// Renders the editor.
 		/// </summary>
 		/// <param name="objWriter">The writer.</param>
-		private void RenderEditorContainer(HtmlTextWriter objWriter)
+		/// <param name="strError">The error of the last submit, shown above the editor, or null.</param>
+		private void RenderEditorContainer(HtmlTextWriter objWriter, string strError)
 		{
 			objWriter.WriteBeginTag("div");
 			objWriter.WriteAttribute("style", "position:relative;");
 			objWriter.WriteAttribute("class", "VWGEditor");
 			objWriter.WriteAttribute("kbeditor", "true");
 			objWriter.Write(">");
+			if (strError != null)
+			{
+				objWriter.WriteBeginTag("div");
+				objWriter.WriteAttribute("class", "VWGError");
+				objWriter.Write(">");
+				objWriter.WriteEncodedText(strError);
+				objWriter.WriteEndTag("div");
+			}
 			//Render Toolbar
 			objWriter.WriteBeginTag("table");
 			objWriter.WriteAttribute("class", "VWGEditorToolbar");
