@@ -63,6 +63,18 @@ namespace Gizmox.WebGUI.Forms.KB.Engine.UI
 
                 SearchItem objSearchItem;
 
+                if (this.mobjSearchHeaderTemplate != null)
+                {
+                    objSearchItem = new SearchItem();
+                    this.mobjSearchHeaderTemplate.InstantiateIn(objSearchItem);
+                    this.Controls.Add(objSearchItem);
+                }
+                if (this.mobjCurrentSearchHeaderTemplate != null)
+                {
+                    objSearchItem = new SearchItem();
+                    this.mobjCurrentSearchHeaderTemplate.InstantiateIn(objSearchItem);
+                    this.Controls.Add(objSearchItem);
+                }
                 if (this.mobjSearchListHeaderTemplate != null)
                 {
                     objSearchItem = new SearchItem();
