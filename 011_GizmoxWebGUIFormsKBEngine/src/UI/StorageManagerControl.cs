@@ -40,7 +40,7 @@ namespace Gizmox.WebGUI.Forms.KB.Engine.UI {
                 if (user != null){ 
 				    mstrStorageAuthentication =  (String)mobjUserNameProperty.GetValue(user, null);
 				    if (String.IsNullOrEmpty(mstrStorageAuthentication)){ 
-					    mstrStorageAuthentication = Storage.Anonymous.Code;
+					    mstrStorageAuthentication = null;
 				    }
 			    }
             }
