@@ -266,8 +266,8 @@ namespace Gizmox.VSIntegration.Build
 
 		/// <summary>
 		/// Recursively adds an assembly and everything it transitively depends on to the list,
-		/// without duplicates. The recursion still re-walks entries that are already present. It
-		/// ends only because each dependency set is recorded once in ResolveAssemblyDependencies.
+		/// without duplicates. Dependencies that are already present are not walked again, so
+		/// cyclic references end the recursion.
 		/// </summary>
 		private void AddXAPAssemblyDepencies(string strXAPAssembly, List<string> objXAPAssemblies)
 		{
@@ -281,7 +281,10 @@ namespace Gizmox.VSIntegration.Build
 				string[] objDependentAssemblies = mobjAssembliesDependencies[strXAPAssembly];
 				foreach (string objDependentAssembly in objDependentAssemblies)
 				{
-					AddXAPAssemblyDepencies(objDependentAssembly, objXAPAssemblies);
+					if (!objXAPAssemblies.Contains(objDependentAssembly))
+					{
+						AddXAPAssemblyDepencies(objDependentAssembly, objXAPAssemblies);
+					}
 				}
 			}
 		}
@@ -356,7 +359,7 @@ namespace Gizmox.VSIntegration.Build
 
 		/// <summary>
 		/// Records each assembly's references once. The ContainsKey guard stops the recursion on
-		/// repeated or cyclic references, but the entry is stored only after the children are
+		/// repeated or cyclic references, because an entry is stored before the children are
 		/// walked.
 		/// </summary>
 		private void ResolveAssemblyDependencies(string strAssemblyName, System.Reflection.Assembly objAssembly)
@@ -366,6 +369,7 @@ namespace Gizmox.VSIntegration.Build
 				if (!mobjAssembliesDependencies.ContainsKey(strAssemblyName))
 				{
 					List<string> objReferencedAssemblies = new List<string>();
+					mobjAssembliesDependencies[strAssemblyName] = new string[0];
 
 					// Iterate all references and resolve.
 					foreach (System.Reflection.AssemblyName objReferencedAssemblyName in objAssembly.GetReferencedAssemblies())
