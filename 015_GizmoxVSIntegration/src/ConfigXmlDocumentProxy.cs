@@ -129,8 +129,8 @@ namespace Gizmox.VSIntegration
 			{
 				int pfCanceled;
 				string buff=string.Empty;
-				// SaveCopyAs is requested, and the returned name and cancel flag are not checked.
-				objPersist.SaveDocData(VSSAVEFLAGS.VSSAVE_SaveCopyAs,out buff, out pfCanceled);
+				// A plain save is requested, and the returned name and cancel flag are not checked.
+				objPersist.SaveDocData(VSSAVEFLAGS.VSSAVE_Save,out buff, out pfCanceled);
 			}
 		}
 		/// <summary>
@@ -320,8 +320,8 @@ namespace Gizmox.VSIntegration
 					if (persist != null) {
 						int dirty;
 						if (ErrorHandler.Succeeded(persist.IsDocDataDirty(out dirty))) {
-							// A zero flag is reported here as dirty.
-							return dirty == 0 ? true : false;
+							// A non-zero flag is reported here as dirty.
+							return dirty != 0 ? true : false;
 						}
 					}
 
@@ -371,6 +371,8 @@ namespace Gizmox.VSIntegration
 			if (!mblnDisposed)
 			{
 				mblnDisposed = true;
+				if (mobjDocData != null)
+					mobjDocData.Dispose();
 			}
 
 
