@@ -38,11 +38,18 @@ namespace Gizmox.VSIntegration.Controls
         void MobjObjectListView_ColumnClick(object sender, ColumnClickEventArgs e)
         {
             string strValue = string.Empty;
-            SortedList<string, object> objSortedList = new SortedList<string, object>();
+            SortedList<string, List<object>> objSortedList = new SortedList<string, List<object>>();
             int intCounter = 0;
 
-            // Every clicked column needs a Tag, since ToString on a null Tag throws.
-            string strSortBy = Columns[e.Column].Tag.ToString();
+            // Columns without a Tag are not sorted.
+            object objTag = Columns[e.Column].Tag;
+
+            if (objTag == null)
+            {
+                return;
+            }
+
+            string strSortBy = objTag.ToString();
 
             if (mobjObjects != null && mobjObjects.Length > 0)
             {
@@ -54,18 +61,27 @@ namespace Gizmox.VSIntegration.Controls
                 {
                     foreach (object objObject in mobjObjects)
                     {
-                        intCounter ++;
                         strValue = ConvertToString(objPropertyInfo.GetValue(objObject, null));
 
-                        // The running counter keeps keys unique, because SortedList.Add throws on
-                        // a duplicate key. Two objects showing "Foo" get the keys "Foo1" and
-                        // "Foo2".
-                        objSortedList.Add(string.Format("{0}{1}", strValue, intCounter.ToString()),  objObject);
+                        // Objects showing the same text share one key and keep their original
+                        // order within it, because SortedList.Add throws on a duplicate key.
+                        if (!objSortedList.ContainsKey(strValue))
+                        {
+                            objSortedList.Add(strValue, new List<object>());
+                        }
+
+                        objSortedList[strValue].Add(objObject);
                     }
 
                     // This writes the sorted order back into the same array that was passed to
                     // Objects, so the caller's array is reordered.
-                    objSortedList.Values.CopyTo(mobjObjects, 0);
+                    foreach (List<object> objGroup in objSortedList.Values)
+                    {
+                        foreach (object objGrouped in objGroup)
+                        {
+                            mobjObjects[intCounter++] = objGrouped;
+                        }
+                    }
 
                     // The map is keyed by column index. A stored false means the next click shows
                     // descending order. The value flips after every click, so clicks alternate
@@ -377,6 +393,8 @@ namespace Gizmox.VSIntegration.Controls
                                 // A null value gives false. A value that cannot be converted
                                 // throws here, since it is not caught.
                                 objItem.Checked = Convert.ToBoolean(objCheckBoxPropertyInfo.GetValue(objObject, null));
+
+                                objItem.IsChecked = objItem.Checked;
                             }                            
                         }
 
