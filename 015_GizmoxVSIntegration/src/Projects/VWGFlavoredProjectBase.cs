@@ -418,7 +418,13 @@ namespace Gizmox.VSIntegration.Projects
         protected void ShowAddNewDialog(string strSelect, string strFilter)
         {
             // Get the cs folder.
-            string strTemplateDir = @"D:\Program Files\Microsoft Visual Studio 9.0\Common7\IDE\ItemTemplatesCache\CSharp\1033";
+            string strTemplateDir = String.Empty;
+            IVsShell objVsShell = ((System.IServiceProvider)this).GetService(typeof(SVsShell)) as IVsShell;
+            object objInstallDir = null;
+            if (objVsShell != null && ErrorHandler.Succeeded(objVsShell.GetProperty((int)__VSSPROPID.VSSPROPID_InstallDirectory, out objInstallDir)) && objInstallDir is string)
+            {
+                strTemplateDir = System.IO.Path.Combine((string)objInstallDir, @"ItemTemplatesCache\CSharp\1033");
+            }//if
             string strLocationPath = String.Empty;
 
             // Get the Iproject interface to determine where the dialog will open in.
