@@ -58,8 +58,7 @@ namespace Gizmox.VSIntegration.PropertyPages
 			}
 
             mobjFolderBrowserDialog.SelectedPath = strFolder;
-			mobjFolderBrowserDialog.ShowDialog();
-			if (mobjFolderBrowserDialog.SelectedPath != string.Empty)
+			if (mobjFolderBrowserDialog.ShowDialog() == DialogResult.OK && mobjFolderBrowserDialog.SelectedPath != string.Empty)
 			{
 				string strFilePath = GetRelativePath(mobjFolderBrowserDialog.SelectedPath);
 				
