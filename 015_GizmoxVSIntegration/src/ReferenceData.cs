@@ -118,9 +118,12 @@ namespace Gizmox.VSIntegration
             Guid rguidSvc = typeof(SVSMDTypeResolutionService).GUID;
             Guid riid = rguidSvc;
             IntPtr ppvObject;
-            // The HRESULT is ignored; if the query fails, ppvObject may not be usable by the
-            // GetObjectForIUnknown below.
-            refVSServiceProvider.QueryService(ref rguidSvc, ref riid, out ppvObject);
+            // If the query fails, ppvObject is not usable by the GetObjectForIUnknown below,
+            // so the resolver is not tried.
+            int hr = refVSServiceProvider.QueryService(ref rguidSvc, ref riid, out ppvObject);
+            if (hr < 0 || ppvObject == IntPtr.Zero) {
+                return;
+            }
             IVSMDTypeResolutionService refVSTypeResolutionService = (IVSMDTypeResolutionService) Marshal.GetObjectForIUnknown(ppvObject);
             if (refVSTypeResolutionService != null) {
                 object objService;
