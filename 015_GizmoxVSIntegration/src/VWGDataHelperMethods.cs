@@ -79,10 +79,9 @@ namespace Gizmox.VSIntegration
             {
                 if (VWGDataHelperMethods.IsTypeOf(objControlType, "Gizmox.WebGUI.Forms", "Form"))
                 {
-                    // This excludes ILogonForm from the Forms.Authentication namespace, which is a
-                    // different namespace from the one GetLogonApplications checks; a form
-                    // implementing only the Common.Interfaces one is listed here as well.
-                    if (!VWGDataHelperMethods.IsInterface(objControlType, "Gizmox.WebGUI.Forms.Authentication", "ILogonForm"))
+                    // This excludes ILogonForm from the Common.Interfaces namespace, the same
+                    // namespace GetLogonApplications checks.
+                    if (!VWGDataHelperMethods.IsInterface(objControlType, "Gizmox.WebGUI.Common.Interfaces", "ILogonForm"))
                     {
                         objAppliactionData.Add(new ConfigApplicationData(objControlType));
                     }
