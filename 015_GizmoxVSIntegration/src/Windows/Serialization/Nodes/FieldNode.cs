@@ -147,15 +147,16 @@ namespace Gizmox.VSIntegration.Windows.Serialization.Nodes
             {
                 if (IsSerializableCode(objCodeVariable.Attributes) == false)
                 {
-                    // With a "using System" present the short attribute name is written; otherwise
-                    // the fully qualified name is used so the added code still compiles.
-                    if (this.HasUsing(objCodeVariable.ProjectItem.FileCodeModel, "System") == true)
+                    // The serializable attribute is only valid on types, so the field's type is
+                    // marked through its type node when that node is found.
+                    ReferenceNode objFieldTypeRef = this.FieldTypeNode;
+                    if (objFieldTypeRef != null)
                     {
-                        objCodeVariable.AddAttribute("Serializable", "", null);
-                    }
-                    else
-                    {
-                        objCodeVariable.AddAttribute("System.Serializable", "", null);
+                        TypeNode objFieldTypeNode = objFieldTypeRef.ReferencedNode as TypeNode;
+                        if (objFieldTypeNode != null)
+                        {
+                            objFieldTypeNode.MarkSerializable();
+                        }
                     }
                 }
                 return true;
@@ -164,8 +165,8 @@ namespace Gizmox.VSIntegration.Windows.Serialization.Nodes
         }
 
         /// <summary>
-        /// Same rules as MarkSerializable: no duplicate attribute, and the name form depends on
-        /// whether "using System" is present.
+        /// No duplicate attribute is added, and the name form depends on whether "using System"
+        /// is present.
         /// </summary>
         public override bool MarkNonSerialized()
         {
