@@ -28,18 +28,15 @@ namespace Gizmox.VSIntegration.Windows.Serialization.Nodes
 		{
 			TypeNode objTypeNode = null;
 
-			// Double checked creation: the lock is taken only on a miss, then the lookup is
-			// repeated inside it, so two callers cannot create two TypeNodes for one type.
-			if (this.mobjTypes.TryGetValue(objType, out objTypeNode) == false)
+			// Guarded creation: the lookup is made inside the lock, so two callers cannot
+			// create two TypeNodes for one type.
+			lock (this.mobjTypeCreationLock)
 			{
-				lock (this.mobjTypeCreationLock)
+				if (this.mobjTypes.TryGetValue(objType, out objTypeNode) == false)
 				{
-					if (this.mobjTypes.TryGetValue(objType, out objTypeNode) == false)
-					{
-						// The new TypeNode hangs under the assembly node of its defining assembly,
-						// or under the solution itself when that assembly is not loaded here.
-						this.mobjTypes[objType] = objTypeNode = new TypeNode(GetTypeParentNode(objType), objType);
-					}
+					// The new TypeNode hangs under the assembly node of its defining assembly,
+					// or under the solution itself when that assembly is not loaded here.
+					this.mobjTypes[objType] = objTypeNode = new TypeNode(GetTypeParentNode(objType), objType);
 				}
 			}
 
