@@ -70,18 +70,18 @@ namespace Gizmox.VSIntegration.Windows.Serialization.Nodes
 								if (mobjCodeType != null) {
 									if (arrNameParts.Length > 1) {
 										for (int intIndex = 1; arrNameParts.Length > intIndex; intIndex++) {
+											CodeType objFoundCodeType = null;
 											foreach (CodeElement objCodeChild in mobjCodeType.Children) {
 												CodeType objCodeTypeChild = objCodeChild as CodeType;
 												if (objCodeTypeChild != null) {
 													if (objCodeTypeChild.Name == arrNameParts[intIndex]) {
-														mobjCodeType = objCodeTypeChild;
+														objFoundCodeType = objCodeTypeChild;
 														break;
 													}
 												}
 											}
-											// If no child matches, the outer type stays as the
-											// result instead of null, because the break leaves
-											// mobjCodeType unchanged.
+											// If no child matches, the result is null.
+											mobjCodeType = objFoundCodeType;
 											if (mobjCodeType == null) {
 												break;
 											}
