@@ -141,6 +141,10 @@ namespace Gizmox.VSIntegration.Windows.Serialization.UI
 		/// <param name="sender">The sender.</param>
 		/// <param name="e">The <see cref="Gizmox.VSIntegration.Windows.Serialization.Nodes.ElementNodeArgs"/> instance containing the event data.</param>
 		private void OnNodeAdded(object sender, ElementNodeArgs e) {
+			// Children not loaded yet: the placeholder stays and LoadNodes picks up the new child.
+			if (this.Nodes.Count == 1 && this.Nodes[0] is ConsoleEmptyNode) {
+				return;
+			}
 			if (IsVisibleNode(e.Node, this.mblnShowUIOnly, this.mblnShowNonSerializableOnly)) {
 				// Unlike LoadNodes, this path ignores NodeVisibility and does not restore the
 				// expanded state of the new node.
