@@ -49,7 +49,7 @@ namespace App
 
         protected override string GetAppDomainAppId()
         {
-            return mstrAppDomain;
+            return mstrAppId;
         }
 
         protected override string GetAppDomainAppPath()
