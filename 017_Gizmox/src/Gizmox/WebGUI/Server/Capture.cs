@@ -45,8 +45,7 @@ namespace Gizmox.WebGUI.Server
 		/// <param name="objContext"></param>
 		public static void CreateCapture(HttpContext objHttpContext, Context objContext, string strCaptureName)
 		{
-			// Redirect requests leave the capture path empty, which the later check then has to
-			// handle.
+			// Redirect requests are not captured.
 			RequestType enumType = objContext.Request.Type;
 			string strCapturePath = string.Empty, strCaptureFileName = string.Empty;
 			string strCaptureDir = Path.Combine(Context.Config.GetDirectory("Capture"), strCaptureName);
@@ -81,7 +80,7 @@ namespace Gizmox.WebGUI.Server
 					}
 				case RequestType.Redirect:
 					{
-						break;
+						return;
 					}
 				default:
 					{
