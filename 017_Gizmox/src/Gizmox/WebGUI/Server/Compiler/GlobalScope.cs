@@ -456,8 +456,9 @@ namespace Gizmox.WebGUI.Server.Compiler
         protected override void PrecompileProject()
         {
             // Resets addresses and counters so a recompile starts numbering from 1 again; the
-            // defined-names list is not reset, so unobscured names keep growing ordinals.
+            // defined-names list is reset too, so unobscured names start without ordinals.
             m_objDefinitionsAddresses = new Hashtable();
+            m_objDefinedNames.Clear();
             intFunctionCount = 0;
             intVariableCount = 0;
             intFunctionParamCount = 0;
