@@ -516,9 +516,9 @@ namespace Gizmox.WebGUI.Server.Compiler.Resources
 
 							//Add function scope
 							ScriptFunction objFunction = new ScriptFunction(this, objMatch.Value, _objScriptResource);
-							// The returned match is discarded, so the enclosing function scans the
-							// nested function's content again.
-							objFunction.Index(objMatch);
+							// Index returns the nested function's closing brace match, so the
+							// enclosing function continues after the nested body.
+							objMatch = objFunction.Index(objMatch);
 							Scopes.Add(objFunction);
 						}
 					}
