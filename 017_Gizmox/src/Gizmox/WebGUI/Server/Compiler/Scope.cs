@@ -679,9 +679,9 @@ namespace Gizmox.WebGUI.Server.Compiler
 			/// </summary>
 			public static string XSLInstructionsExpression
 			{
-				// Without singleline mode and with a greedy .*, this spans from the first <? to
-				// the last ?> on the same line.
-				get { return "(?<instruction>\\<\\?.*\\?\\>)"; }
+				// The lazy .*? ends the match at the first ?> after the <?, whether or not an
+				// earlier alternative turned on singleline mode.
+				get { return "(?<instruction>\\<\\?.*?\\?\\>)"; }
 			}
 
 			/// <summary>
