@@ -48,8 +48,9 @@ namespace Gizmox.WebGUI.Server.Silverlight.Resources.Readers
         public override Stream ToStream()
         {
             MemoryStream objMemoryStream = new MemoryStream();
-            // The memory stream is returned positioned at its end; readers must rewind it first.
+            // The memory stream is returned positioned at its start.
             ImageResource.WriteImage(base.ToStream(), objMemoryStream);
+            objMemoryStream.Position = 0;
             return objMemoryStream;
         }
 
