@@ -114,6 +114,12 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 		{
 			base.OnMouseLeftButtonDown(e);
 
+			// an item that opens a sub-menu neither closes the menu nor raises a click
+			if (this.ParentContextMenu != null && this.ParentContextMenu.HasSubMenu(this))
+			{
+				return;
+			}
+
 			// close the menu
 			App.Popups.Items.Clear();
 
