@@ -107,10 +107,10 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 			switch (e.Key)
 			{
 				case Key.Delete:
-					// GetCurrentCellState can return null when no cell is current; the Parent
-					// lookup assumes a current cell.
+					// GetCurrentCellState can return null when no cell is current; the key is
+					// then left to the grid.
 					ComponentState objStateIN = GetCurrentCellState();
-					if (!objStateIN.Parent.GetAttribute("IN", false))
+					if (objStateIN != null && !objStateIN.Parent.GetAttribute("IN", false))
 					{
 						BindingManager.CreateEvent(this, "Delete", null, true, false);
 						BindingManager.RaiseEvents();
@@ -123,7 +123,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 				case Key.Right:
 				case Key.Down:
 					ComponentState objStateIN1 = GetCurrentCellState();
-					if (objStateIN1.Parent.GetAttribute("IN", false))
+					if (objStateIN1 != null && objStateIN1.Parent.GetAttribute("IN", false))
 					{
 						e.Handled = true;
 						EndEdit(true, true);
@@ -262,17 +262,16 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 		}
 
 		/// <summary>
-		/// Sets the editing flag so the current-cell and selection handlers stay quiet during the
-		/// edit. The original text is captured for the value-change comparison in CellEndEdit.
+		/// Sets the editing flag for TP "1" cells so the current-cell and selection handlers stay
+		/// quiet during the edit. The original text is captured for the value-change comparison in CellEndEdit.
 		/// </summary>
 		private void OnBeginningCellEdit(object sender, DataGridCellEditingCancelEventArgs e)
 		{
-			mblnCellEditing = true;
-
 			//Get state of current cell
 			ComponentState objState = GetCurrentCellState();
 			if (objState != null && objState.IsAttribute("TP", "1"))
 			{
+				mblnCellEditing = true;
 				mstrOriginalCellText = objState.GetAttribute("TX", "");
 				//Send click event
 				BindingManager.CreateEvent(objState, "CellBeginEdit", null, true, false);
