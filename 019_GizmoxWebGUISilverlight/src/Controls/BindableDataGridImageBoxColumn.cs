@@ -33,12 +33,13 @@ namespace Gizmox.WebGUI.Silverlight.Controls
         }
 
         /// <summary>
-        /// Each cell gets a plain Image. The bindings held by this column are applied only by
-        /// BindableDataGridImageBox.
+        /// Each cell gets a BindableDataGridImageBox, which applies the bindings held by this
+        /// column; its image source comes from the column's display binding.
         /// </summary>
         protected override FrameworkElement GenerateElement()
         {
-            Image objImage = new Image();
+            BindableDataGridImageBox objImage = new BindableDataGridImageBox(this);
+            objImage.SetBinding(BindableImageBox.SourceProperty, this.DisplayMemberBinding);
             return objImage;
         }
 
