@@ -88,7 +88,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
             {
                 mblnIgnoreSelection = false;
             }
-            else if (BindingManager.IsBinded(this) && !BindingManager.IsSuspended)
+            else if (BindingManager.IsBinded(this) && !BindingManager.IsSuspended && e.AddedDate.HasValue)
             {
                 // Picking a date implies a value, so the box is checked and the text box enabled
                 // before the event is sent.
