@@ -92,8 +92,10 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 
 					if (!blnArrange)
 					{
-						objChild.Measure(objSize);
+						objChild.Measure(new Size(double.IsNaN(objSize.Width) ? double.PositiveInfinity : objSize.Width, double.IsNaN(objSize.Height) ? double.PositiveInfinity : objSize.Height));
 					}
+					if (double.IsNaN(objSize.Width)) objSize.Width = objChild.DesiredSize.Width;
+					if (double.IsNaN(objSize.Height)) objSize.Height = objChild.DesiredSize.Height;
 
 					var objRect = new Rect(0, 0, objSize.Width, objSize.Height);
 
@@ -149,7 +151,9 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 					else
 					{
                         dblMaxBottomCoordinate = Math.Max(dblMaxBottomCoordinate, objRect.Y + objRect.Height);
-                        dblMaxRightCoordinate = Math.Max(dblMaxRightCoordinate, objRect.X + objRect.Width);
+                        // The row width used, not the right edge, so a right-to-left row measured
+                        // with an infinite width still reports a finite size.
+                        dblMaxRightCoordinate = Math.Max(dblMaxRightCoordinate, Math.Max(dblLeftSpace, objRect.Width));
 					}
 				}
 			}
@@ -160,8 +164,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 				return objArrangeSize;
 			}
 
-			// Only reached when DoLayout is called for measuring, which MeasureOverride does not
-			// do.
+			// Only reached when DoLayout is called for measuring, as MeasureOverride does.
 			return new Size(Math.Max(dblMaxRightCoordinate, 0), Math.Max(dblMaxBottomCoordinate,0));
 		}
 
@@ -172,30 +175,9 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 		/// <returns>The desired size of this element in layout.</returns>
 		protected override Size MeasureOverride(Size objConstraint)
 		{
-			UIElementCollection objChildren = this.Children;
-
-			int intChildCount = objChildren.Count;
-            
-			double dblMaxHeight = 0;
-            double dblMaxWidth = 0;
-            
-			for (int intChild = 0; intChild < intChildCount; intChild++)
-			{
-				var objChild = objChildren[intChild] as FrameworkElement;
-				if (objChild != null)
-				{
-					Size objSize = GetDesiredSize(objChild);
-
-					objChild.Measure(objSize);
-
-					// Reports the largest single child, not the wrapped extent; NaN (an unset
-					// Width or Height) is lost here, because Math.Max with NaN returns NaN.
-					dblMaxHeight = Math.Max(dblMaxHeight, objChild.Height);
-					dblMaxWidth = Math.Max(dblMaxWidth, objChild.Width);
-				}
-			}
-
-			return new Size(dblMaxWidth, dblMaxHeight);
+			// The measure pass uses the same wrapped walk as arrange, so the desired size
+			// covers every row.
+			return DoLayout(objConstraint, false);
 		}
         /// <summary>
         /// Gets the size of the desired.
