@@ -10,10 +10,10 @@ namespace Gizmox.WebGUI.Silverlight.Controls
     public class BindableHeaderedContentControl : ContentControl
     {
         public static readonly DependencyProperty HeaderProperty = DependencyProperty.Register("Header",
-                typeof(object), typeof(BindableHeaderedContentControl), new PropertyChangedCallback(OnHeaderPropertyChanged));
+                typeof(object), typeof(BindableHeaderedContentControl), new PropertyMetadata(new PropertyChangedCallback(OnHeaderPropertyChanged)));
 
         public static readonly DependencyProperty HeaderTemplateProperty = DependencyProperty.Register("HeaderTemplate",
-                typeof(DataTemplate), typeof(BindableHeaderedContentControl), new PropertyChangedCallback(OnHeaderTemplatePropertyChanged));
+                typeof(DataTemplate), typeof(BindableHeaderedContentControl), new PropertyMetadata(new PropertyChangedCallback(OnHeaderTemplatePropertyChanged)));
 
         static BindableHeaderedContentControl()
         {
