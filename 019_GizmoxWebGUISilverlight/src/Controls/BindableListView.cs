@@ -188,6 +188,12 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 							// Pop match event
 							OnPropertyChanged(strAttribute);
 							break;
+						case "C":
+							OnPropertyChanged("IsChecked");
+							break;
+						case "IM":
+							OnPropertyChanged("Image");
+							break;
 					}
 					base.OnAttributeChange(strAttribute);
 				}
@@ -485,12 +491,13 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 				base.OnAttributeChange(strAttribute);
 
 				// A new child list clears the column and row caches before notifying, so bindings
-				// re-read the new components. The selection cache is kept as is.
+				// re-read the new components. The selection cache is cleared too.
 				if (strAttribute == "Components")
 				{
 					//Clear the cache
 					mobjColumns = null;
 					mobjItems = null;
+					mobjSelectedItems = null;
 
 					//Update the component property
 					OnPropertyChanged("Columns");
@@ -673,8 +680,8 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 		/// <param name="newSelectionSource">The new value provided to the selection source dependency property</param>
 		protected virtual void OnSelectionSourceChanged(IEnumerable oldSelectionSource, IEnumerable newSelectionSource)
 		{
-			// Only the first SelectionChanged after this is suppressed, even if several adds and
-			// removes follow.
+			// Every SelectionChanged raised while the server selection is applied here is
+			// suppressed.
 			mblnIgnoreSelection = true;
 
 			// When multi selection item is available
@@ -735,6 +742,8 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 					this.SelectedItem = null;
 				}
 			}
+
+			mblnIgnoreSelection = false;
 		}
 
 		/// <summary>
@@ -841,7 +850,6 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 
 			if (mblnIgnoreSelection)
 			{
-				mblnIgnoreSelection = false;
 				return;
 			}
 
