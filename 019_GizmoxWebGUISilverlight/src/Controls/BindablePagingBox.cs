@@ -148,7 +148,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
         /// Each button is optional in the template. A missing one gets no handler, and
         /// UpdateVisuals then leaves all buttons untouched.
         /// </summary>
-        protected override void OnApplyTemplate()
+        public override void OnApplyTemplate()
         {
             base.OnApplyTemplate();
             mobjButtonFirst = GetTemplateChild("ELEMENT_ButtonFirst") as Button;
