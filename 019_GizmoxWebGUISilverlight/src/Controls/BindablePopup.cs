@@ -153,8 +153,12 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 		private void CloseAfterDelay(object sender, EventArgs e)
 		{
 			// The timer is stopped before closing so it ticks only once.
-			mobjTimer.Stop();
-			mobjTimer = null;
+			DispatcherTimer objTimer = (DispatcherTimer)sender;
+			objTimer.Stop();
+			if (objTimer == mobjTimer)
+			{
+				mobjTimer = null;
+			}
 			Close();
 		}
 
