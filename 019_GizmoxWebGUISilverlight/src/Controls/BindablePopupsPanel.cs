@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -196,9 +197,8 @@ namespace Gizmox.WebGUI.Silverlight.Controls
         public bool HasActivePopup(FrameworkElement objTarget)
         {   
 
-            // Every item is cast to BindablePopup, so a non-popup item here throws
-            // InvalidCastException.
-            foreach (BindablePopup objPopup in Items) 
+            // Only BindablePopup items are considered; other items are skipped.
+            foreach (BindablePopup objPopup in Items.OfType<BindablePopup>()) 
             {
                 if (objPopup.PlacementTarget == objTarget)
                 {
@@ -211,7 +211,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
         }
         internal BindablePopup GetActivePopup(FrameworkElement objPlacementTarget)
         {
-            foreach (BindablePopup objPopup in Items) 
+            foreach (BindablePopup objPopup in Items.OfType<BindablePopup>()) 
             {
                 if (objPopup.PlacementTarget == objPlacementTarget)
                 { 
