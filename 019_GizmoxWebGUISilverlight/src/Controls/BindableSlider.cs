@@ -30,6 +30,9 @@ namespace Gizmox.WebGUI.Silverlight.Controls
                     // VLB gives the slider value and defaults to 0.0 when it is absent.
                     return (double)this.GetValue("VLB", 0.0);
                 }
+                // Ignores writes back from the two-way binding; a user change goes to the server
+                // as a ValueChange event.
+                set { }
             }
 
         }
@@ -46,7 +49,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
             base.Maximum = 100.0;
 
             base.SetBinding(Slider.OrientationProperty, new Binding("Delegate.Orientation") );
-            base.SetBinding(Slider.ValueProperty, new Binding("Delegate.Value"));
+            base.SetBinding(Slider.ValueProperty, new Binding("Delegate.Value") { Mode = BindingMode.TwoWay });
         }
 
         public override void OnApplyTemplate()
