@@ -74,6 +74,12 @@ namespace Gizmox.WebGUI.Silverlight.Controls
         protected override void ClearContainerForItemOverride(DependencyObject element, object item)
         {
             base.ClearContainerForItemOverride(element, item);
+
+            var objTabItem = element as BindableTabItem;
+            if (objTabItem != null && mobjHeadersPanel != null)
+            {
+                mobjHeadersPanel.Children.Remove(objTabItem.HeaderElement);
+            }
         }
 
 
