@@ -51,6 +51,9 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 			mobjTextBox = GetTemplateChild("ElementText") as TextBox;
 			if (mobjTextBox != null)
 			{
+				string strStoredText = (string)(GetValue(BindableUpDownBase.TextProperty));
+				if (strStoredText != null)
+					mobjTextBox.Text = strStoredText;
 				mobjTextBox.TextChanged += new TextChangedEventHandler(OnTextChanged);
 				mobjTextBox.LostFocus += new RoutedEventHandler(OnTextBoxLostFocus);
 				mobjTextBox.KeyDown += new System.Windows.Input.KeyEventHandler(OnTextBoxKeyDown);
