@@ -31,7 +31,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 		{
 			// The change callback is static, so it forwards to the instance method through a type
 			// check.
-			SourceProperty = DependencyProperty .Register("Source", typeof(Uri), typeof(BindableXamlBox), new PropertyChangedCallback(BindableXamlBox.OnSourcePropertyChanged));
+			SourceProperty = DependencyProperty .Register("Source", typeof(Uri), typeof(BindableXamlBox), new PropertyMetadata(new PropertyChangedCallback(BindableXamlBox.OnSourcePropertyChanged)));
 		}
 		
 		/// <summary>
