@@ -37,6 +37,11 @@ namespace Gizmox.WebGUI.Silverlight
         private bool mblnIsPressed;
 
         /// <summary>
+        /// Holds a value indicating whether the element holds the mouse capture from a press.
+        /// </summary>
+        private bool mblnIsMouseCaptured;
+
+        /// <summary>
         /// Occurs when the element is clicked.
         /// </summary>
         public event RoutedEventHandler Click;
@@ -116,6 +121,7 @@ namespace Gizmox.WebGUI.Silverlight
                         // Released on every qualifying mouse-up, even when no click fired, so the
                         // element never keeps the capture.
                         this.mobjElement.ReleaseMouseCapture();
+                        this.mblnIsMouseCaptured = false;
                         IsPressed = false;
                     }
                 }
@@ -141,7 +147,7 @@ namespace Gizmox.WebGUI.Silverlight
             //Check if not handled
             if (!e.Handled &&
                 //The mouse button should be pressed
-                this.IsPressed &&
+                this.mblnIsMouseCaptured &&
                 //Check if element is enabled
                 IsEnabled &&
                 //We also need to handle the release mouse behavior for unpressed mode
@@ -192,6 +198,7 @@ namespace Gizmox.WebGUI.Silverlight
                         {
                             //Set the pressed as true
                             IsPressed = true;
+                            this.mblnIsMouseCaptured = true;
                         }
                     }
                     finally
@@ -286,7 +293,7 @@ namespace Gizmox.WebGUI.Silverlight
             get
             {
                 //Check if element is Control
-                ContentControl objControl = this.mobjElement as ContentControl;
+                Control objControl = this.mobjElement as Control;
                 //Current simlulation mechanism to disallow controls to be enabled if one of its containers is disabled. 
                 return objControl == null || objControl.IsEnabled;
             }
