@@ -5,6 +5,7 @@ using System.Windows.Controls;
 using System.Windows.Browser;
 using System.Windows.Input;
 using System.Collections.Generic;
+using System.Globalization;
 using Gizmox.WebGUI.Silverlight.Controls;
 using Gizmox.WebGUI.Silverlight.State;
 
@@ -217,7 +218,7 @@ namespace Gizmox.WebGUI.Silverlight
 							objEvent.SetProperty("KS", intKeyState.ToString());
 							// The client position is sent as "X,Y" relative to this control, for
 							// example "120,45".
-							objEvent.SetProperty("CPS", e.GetPosition(this).X.ToString() + "," + e.GetPosition(this).Y.ToString());
+							objEvent.SetProperty("CPS", e.GetPosition(this).X.ToString(CultureInfo.InvariantCulture) + "," + e.GetPosition(this).Y.ToString(CultureInfo.InvariantCulture));
 							BindingManager.RaiseEvents();
 							break;
 						}
@@ -368,13 +369,17 @@ namespace Gizmox.WebGUI.Silverlight
 				bool blnDevelopmentMode = (HtmlPage.Window.GetProperty("VWGDBGMODE").ToString() == "1");
 
 				//Initialize the url
-				var strUrl = HtmlPage.Document.DocumentUri.AbsoluteUri;
+				var strUrl = HtmlPage.Document.DocumentUri.AbsolutePath;
 
 				//Get the aspx page name
 				string strPageName = strUrl.Substring(strUrl.LastIndexOf("/") + 1);
 				// The page name is the last URL segment up to its final dot, for example
 				// "Form1.wgx" gives "Form1".
-				strPageName = strPageName.Substring(0,strPageName.LastIndexOf("."));
+				int intDotIndex = strPageName.LastIndexOf(".");
+				if (intDotIndex >= 0)
+				{
+					strPageName = strPageName.Substring(0, intDotIndex);
+				}
 
 				//Check if we're dealing with a post page
 				if(strPageName.StartsWith("post.",StringComparison.InvariantCultureIgnoreCase))
