@@ -30,7 +30,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 			SetBinding(IsEnabledProperty, new Binding("Delegate.IsEnabled"));
 			SetBinding(FirstDayOfWeekProperty, new Binding("Delegate.FirstDayOfWeek"));
 
-			// Both selection and navigation report a date to the server.
+			// Selection reports a date to the server; navigation only reports the selected date itself.
 			this.SelectedDatesChanged += new EventHandler<SelectionChangedEventArgs>(OnDateSelected);
             this.DisplayDateChanged += new EventHandler<CalendarDateChangedEventArgs>(OnDisplayDateChanged);
 		}
@@ -70,9 +70,12 @@ namespace Gizmox.WebGUI.Silverlight.Controls
         /// <param name="e">The <see cref="System.Windows.Controls.CalendarDateChangedEventArgs"/> instance containing the event data.</param>
         private void OnDisplayDateChanged(object sender, CalendarDateChangedEventArgs e)
         {
-            // Paging the displayed month is also reported as a date change.
-            DateTime SelectedDate = (DateTime)e.AddedDate;
-            RaiseDateSelected(SelectedDate);
+            // Paging the displayed month is not a date change; only the selected date itself is reported.
+            if (e.AddedDate.HasValue && this.SelectedDate.HasValue && e.AddedDate.Value.Date == this.SelectedDate.Value.Date)
+            {
+                DateTime SelectedDate = (DateTime)e.AddedDate;
+                RaiseDateSelected(SelectedDate);
+            }
         }
 
         /// <summary>
