@@ -430,6 +430,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
                     if (mobjPopup != null)
                     {
                         mobjPopup.Close();
+                        mobjPopup = null;
                     }
                     e.Handled = true;
                 }
@@ -945,7 +946,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
             /// <param name="strAttribute">The changed attribute.</param>
             internal virtual void OnAttributeChangeInternal(string strAttribute)
             {
-                // VLB and TX both refresh only "Text". Attributes not listed here raise no
+                // VLB refreshes "SelectedItem" and "Text"; TX refreshes only "Text". Attributes not listed here raise no
                 // property change beyond the base handling.
                 if (strAttribute == "Elements")
                 {
@@ -955,6 +956,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
                 else if (strAttribute == "VLB")
                 {
                     //  Raise the selection index change.
+                    OnPropertyChanged("SelectedItem");
                     OnPropertyChanged("Text");
                 }
                 else if (strAttribute == "TX")
@@ -988,7 +990,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
             /// <summary>
             /// Holds the collection of logical childern.
             /// </summary>
-            private static List<FrameworkElement> mobjLogicalChildren = new List<FrameworkElement>();
+            private List<FrameworkElement> mobjLogicalChildren = new List<FrameworkElement>();
             #endregion
 
             /// <summary>
@@ -1079,8 +1081,8 @@ namespace Gizmox.WebGUI.Silverlight.Controls
                 FrameworkElement objFrameworkElement = element as FrameworkElement;
                 if (objFrameworkElement != null)
                 {
-                    // This list is static, so it collects containers from every ComboBoxList
-                    // instance, not only this one. Entries are removed again in
+                    // This list belongs to this ComboBoxList instance and collects only its own
+                    // containers. Entries are removed again in
                     // ClearContainerForItemOverride.
                     mobjLogicalChildren.Add(objFrameworkElement);
                 }
