@@ -153,7 +153,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 					// Delete is reported only for rows without the IN attribute. On rows that have
 					// it, Enter and the Left, Right and Down keys commit the cell edit and are
 					// marked handled.
-					if (!objState.Parent.GetAttribute("IN", false))
+					if (objState != null && !objState.Parent.GetAttribute("IN", false))
 					{
 						BindingManager.CreateEvent((FrameworkElement)this, "Delete", null, true, false);
 						BindingManager.RaiseEvents();
@@ -164,7 +164,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 				case Key.Right:
 				case Key.Down:
 					ComponentState objEdit = GetCurrentCellState();
-					if (objEdit.Parent.GetAttribute("IN", false))
+					if (objEdit != null && objEdit.Parent.GetAttribute("IN", false))
 					{
 						e.Handled = true;
 						CommitEdit(DataGridEditingUnit.Cell, true);
@@ -273,7 +273,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 
 		private void OnBeginningCellEdit(object sender, DataGridBeginningEditEventArgs e)
 		{
-			mblnCellEditing = true;
+			mblnCellEditing = (e.Column != this.CurrentColumn) || (e.Row == null) || (e.Row.DataContext != this.CurrentItem);
 			ComponentState objState = GetCurrentCellState();
 			if (objState != null)
 			{
@@ -372,6 +372,16 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 		/// </summary>
 		protected virtual void OnColumnsSourceChanged(object oldColumnsSource, object newColumnsSource)
 		{
+			INotifyCollectionChanged objOldNotify = oldColumnsSource as INotifyCollectionChanged;
+			if (objOldNotify != null)
+			{
+				objOldNotify.CollectionChanged -= OnColumnsCollectionChanged;
+			}
+			INotifyCollectionChanged objNewNotify = newColumnsSource as INotifyCollectionChanged;
+			if (objNewNotify != null)
+			{
+				objNewNotify.CollectionChanged += OnColumnsCollectionChanged;
+			}
 			// Clear current columns
 			this.Columns.Clear();
 			var objColumns = newColumnsSource as IEnumerable<ComponentState>;
@@ -388,6 +398,11 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 			{
 				this.Columns.Clear();
 			}
+		}
+
+		private void OnColumnsCollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
+		{
+			OnColumnsSourceChanged(sender, sender);
 		}
 
 		#endregion
@@ -408,6 +423,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 		{
 			// Marks the next current-cell change as server-driven, so OnCurrentCellChanged skips
 			// it.
+			object objCurrentItem = this.CurrentItem;
 			mblnIgnoreSelection = true;
 			if (this.SelectionMode == DataGridSelectionMode.Extended)
 			{
@@ -468,6 +484,11 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 				{
 					SelectedItem = null;
 				}
+			}
+
+			if (this.CurrentItem == objCurrentItem)
+			{
+				mblnIgnoreSelection = false;
 			}
 		}
 
