@@ -54,7 +54,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 				BindingManager.RaiseEvents();
 			}
 			objEvent = Session.Current.CreateEvent(objCellState, "CellClick", true);
-			if (objCellState.IsCriticalEvent(EventTypes.Client))
+			if (objCellState.IsCriticalEvent(EventTypes.CellClick))
 			{
 				BindingManager.RaiseEvents();
 			}
