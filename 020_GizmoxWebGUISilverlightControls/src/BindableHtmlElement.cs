@@ -615,11 +615,18 @@ namespace Gizmox.WebGUI.Silverlight.Controls
         /// </summary>
         private void DiscoverContainers()
         {
-            // The walk runs again while no window has been found. Each run makes a new list and
-            // adds the handlers to the containers again, so a container can end up with duplicate
-            // handlers.
+            // The walk runs again while no window has been found. Each run drops the handlers of
+            // the previous list before making a new list and adding the handlers again.
             if (mobjOwnerWindowControl == null)
             {
+                if (mobjOverlayContainers != null)
+                {
+                    foreach (IOverlayContainer objPreviousContainer in mobjOverlayContainers)
+                    {
+                        objPreviousContainer.VisibleChanged -= OnOverlayContainerVisiblityChanged;
+                    }
+                }
+
                 mobjOverlayContainers = new List<IOverlayContainer>();
 
                 //Cycle through parent containers until we hit a window (or reach the top of the tree)
