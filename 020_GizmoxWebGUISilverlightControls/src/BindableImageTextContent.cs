@@ -32,7 +32,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 			"Layout",
 			typeof(BindableTextImageRelation),
 			typeof(BindableImageTextContent),
-			null);
+			new PropertyMetadata(OnLayoutPropertyChanged));
 
 		/// <summary>
 		/// Identifies the TextHorizontalAlignment property
@@ -41,7 +41,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 			"TextHorizontalAlignment",
 			typeof(HorizontalAlignment),
 			typeof(BindableImageTextContent),
-			null);
+			new PropertyMetadata(OnLayoutPropertyChanged));
 
 
 		/// <summary>
@@ -51,7 +51,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 			"TextVerticalAlignment",
 			typeof(VerticalAlignment),
 			typeof(BindableImageTextContent),
-			null);
+			new PropertyMetadata(OnLayoutPropertyChanged));
 
 		/// <summary>
 		/// Identifies the ImageHorizontalAlignment property
@@ -218,7 +218,10 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 			{
 				// Each layout puts image and text in separate cells of a two-by-two grid, except
 				// Overlay, which puts both in cell (0,0) and lets the image span both rows and
-				// both columns so the text sits on top of it.
+				// both columns so the text sits on top of it. The spans of an earlier layout are
+				// cleared first, as this runs again whenever the layout changes.
+				Grid.SetRowSpan(mobjImage, 1);
+				Grid.SetColumnSpan(mobjImage, 1);
 				switch (this.Layout)
 				{
 					case BindableTextImageRelation.ImageAboveText:
@@ -274,6 +277,12 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 				// effect.
 				if ((mobjSecondColumn !=null) && (mobjSecondRow != null))
 				{
+					// Sizes of an earlier layout or alignment are set back to a star first.
+					mobjFirstRow.Height = new GridLength(1, GridUnitType.Star);
+					mobjSecondRow.Height = new GridLength(1, GridUnitType.Star);
+					mobjFirstColumn.Width = new GridLength(1, GridUnitType.Star);
+					mobjSecondColumn.Width = new GridLength(1, GridUnitType.Star);
+
 					switch (this.VerticalTextAlignment)
 					{
 							case VerticalAlignment.Bottom :
