@@ -16,7 +16,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
     /// Holds an instance of <see cref="BindableListBox"/> 
     /// </summary>
     [TemplateTheme("ListBoxStyle")]
-    public class BindableListBox : BindableListBoxBase, IBindableControl, ITabableControl
+    public partial class BindableListBox : BindableListBoxBase, IBindableControl, ITabableControl
     {
         /// <summary>
         /// Whether the first selection should be ignored on initialization
