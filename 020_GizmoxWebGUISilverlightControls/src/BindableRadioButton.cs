@@ -82,9 +82,9 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 			{
 				Event objEvent = BindingManager.CreateEvent(this, "ValueChange", true);
 				
-                // The reported code is the reverse of the delegate's: checked sends "0", unchecked
-                // sends "1", indeterminate sends "2".
-                objEvent.SetProperty("Checked", IsChecked == true ? "0" : (IsChecked == false ? "1" : "2"));
+                // The reported code matches the delegate's: checked sends "1", unchecked
+                // sends "0", indeterminate sends "2".
+                objEvent.SetProperty("Checked", IsChecked == true ? "1" : (IsChecked == false ? "0" : "2"));
 
                 //If no question has caused the ruling of this event, then it is time to raise it.
                 if (BindingManager.IsCriticalEvent(this, EventTypes.Selection))
