@@ -114,7 +114,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
                 mobjControlState.PropertyChanged += new PropertyChangedEventHandler(OnControlStatePropertyChanged);
             }
 
-            if (IsVerticalChange)
+            if (mobjControlState == null || IsVerticalChange)
             {
                 this.Cursor = System.Windows.Input.Cursors.SizeNS;    
             }
