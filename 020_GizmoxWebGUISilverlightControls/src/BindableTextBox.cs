@@ -346,7 +346,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
                     strMaskText = mobjMaskController.ValueText;
 
                 // check if text has been changed
-                if (strMaskText != BindingManager.GetAttribute(this, "TX"))
+                if (strMaskText.Replace("\r", "\n") != BindingManager.GetAttribute(this, "TX"))
                 {
                     State.Event objEvent = BindingManager.CreateEvent(this, "ValueChange", true);
                     // Carriage returns become line feeds before storing and sending, e.g. "a\rb"
