@@ -166,7 +166,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
         #endregion
         static BindableToolBar()
         {
-            AppearanceProperty = DependencyProperty.Register("Appearance", typeof(BindableToolBarAppearance), typeof(BindableToolBar), null);
+            AppearanceProperty = DependencyProperty.Register("Appearance", typeof(BindableToolBarAppearance), typeof(BindableToolBar), new PropertyMetadata(default(BindableToolBarAppearance), (d, e) => ((BindableToolBar)d).ChangeVisualStates(true)));
         }
     }
 }
