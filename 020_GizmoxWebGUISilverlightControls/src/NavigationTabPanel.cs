@@ -39,16 +39,18 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 		protected override Size MeasureOverride(Size availableSize)
 		{
 			double dblHeight = 0;
+			double dblWidth = 0;
 			
             foreach (UIElement objChild in this.Children)
 			{
-				// Every child is measured with the full available size; heights add up and width
-				// is ignored.
+				// Every child is measured with the full available size; heights add up and the
+				// widest child is kept.
 				objChild.Measure(availableSize);
 				dblHeight = dblHeight + objChild.DesiredSize.Height;
+				dblWidth = System.Math.Max(dblWidth, objChild.DesiredSize.Width);
 			}
-			// An infinite available width is passed straight through here.
-			return new Size(availableSize.Width, dblHeight);
+			// An infinite available width is replaced by the widest child.
+			return new Size(double.IsInfinity(availableSize.Width) ? dblWidth : availableSize.Width, dblHeight);
 		}
 	}
 }
