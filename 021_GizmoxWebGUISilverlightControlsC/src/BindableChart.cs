@@ -51,6 +51,11 @@ namespace Gizmox.WebGUI.Silverlight.Controls.Charts
 
         private void w_DownloadStringCompleted(object sender, DownloadStringCompletedEventArgs e)
         {
+            if (e.Cancelled || e.Error != null)
+            {
+                return;
+            }
+
             var chart = XamlReader.Load(e.Result) as Chart;
             if (chart != null)
             {
