@@ -50,7 +50,7 @@ namespace Gizmox.WebGUI.Silverlight.Packaging.Configuration
 			get
 			{
 				
-					return System.IO.Path.GetDirectoryName(mstrApplicationPath);
+					return string.IsNullOrEmpty(mstrApplicationPath) ? null : System.IO.Path.GetDirectoryName(mstrApplicationPath);
 				
 			}
 		}
