@@ -59,16 +59,16 @@ namespace Gizmox.WebGUI.Silverlight.Packaging.ToolConfiguration
 
 						if (objPackages != null)
 						{
-								foreach (System.Xml.XmlElement objXElem in objPackages.ChildNodes)
+								foreach (System.Xml.XmlElement objXElem in objPackages.SelectNodes("*"))
 								{
 										objPackage = (System.Xml.XmlElement)objXElem;
 										// Type names are matched ignoring case; an unknown or
 										// missing type makes Enum.Parse throw and stops
 										// construction.
 										objPack = new Package(objPackage.GetAttribute("name"), (PackageType)Enum.Parse(typeof(PackageType), objPackage.GetAttribute("type"), true));
-										// Every child of a package is taken as an assembly
-										// element; a comment node here fails the cast.
-										foreach (System.Xml.XmlElement objXassembly in objPackage.ChildNodes)
+										// Every child element of a package is taken as an
+										// assembly element; other nodes are skipped.
+										foreach (System.Xml.XmlElement objXassembly in objPackage.SelectNodes("*"))
 										{
 												objAssembly = new Configuration.Assembly(objXassembly.GetAttribute("name"), objXassembly.GetAttribute("path"), (AssemblyType)Enum.Parse(typeof(AssemblyType), objXassembly.GetAttribute("type"), true));
 												objPack.Assemblies.Add(objAssembly);
