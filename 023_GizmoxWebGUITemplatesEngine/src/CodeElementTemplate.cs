@@ -115,6 +115,7 @@ namespace Gizmox.WebGUI.Templates.Engine
     /// </summary>
     internal void Save(TextWriter objOutput, ITemplateResolver objResolver)
     {
+      this.mobjLastResolver = objResolver;
       TextReader objTemplate = GetTemplate(objResolver);
 
       if (objTemplate != null)
