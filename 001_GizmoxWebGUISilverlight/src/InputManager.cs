@@ -70,12 +70,11 @@ namespace Gizmox.WebGUI.Silverlight
         {
             get
             {
-                ContentControl objContentControl = mobjElement as ContentControl;
-                if (objContentControl != null)
+                Control objControl = mobjElement as Control;
+                if (objControl != null)
                 {
-                    // Only ContentControl elements can report disabled; all other elements always
-                    // count as enabled.
-                    return objContentControl.IsEnabled;
+                    // Any Control can report disabled; other elements always count as enabled.
+                    return objControl.IsEnabled;
                 }
 
                 return true;
