@@ -401,11 +401,12 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 
 		/// <summary>
 		/// Applies server selection without reporting it back: mblnIgnoreSelection suppresses the
-		/// next current-cell event. In Extended mode new items are added before stale ones are
-		/// removed, so the selection is never emptied partway.
+		/// next current-cell event, if the current item changes. In Extended mode new items are
+		/// added before stale ones are removed, so the selection is never emptied partway.
 		/// </summary>
 		protected virtual void OnSelectionSourceChanged(IEnumerable oldSelectionSource, IEnumerable newSelectionSource)
 		{
+			object objCurrentItem = CurrentItem;
 			mblnIgnoreSelection = true;
 			if (SelectionMode == DataGridSelectionMode.Extended)
 			{
@@ -461,6 +462,11 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 				{
 					SelectedItem = null;
 				}
+			}
+
+			if (CurrentItem == objCurrentItem)
+			{
+				mblnIgnoreSelection = false;
 			}
 		}
 
