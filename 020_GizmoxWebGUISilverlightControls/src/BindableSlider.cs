@@ -64,7 +64,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
             // The delegate must be set before the bindings, since both paths start at "Delegate".
             BindingManager.SetDelegate(this, typeof(BindableSliderDelegate));
             this.SetBinding(Slider.OrientationProperty, new System.Windows.Data.Binding("Delegate.Orientation"));
-            this.SetBinding(Slider.ValueProperty, new System.Windows.Data.Binding("Delegate.Value"));
+            this.SetBinding(Slider.ValueProperty, new System.Windows.Data.Binding("Delegate.Value") { Mode = System.Windows.Data.BindingMode.TwoWay });
         }
 
         #endregion
@@ -90,6 +90,9 @@ namespace Gizmox.WebGUI.Silverlight.Controls
                     // Falls back to 0 when the server sent no "VLB" value.
                     return (double)this.GetValue("VLB", 0d);
                 }
+                // Ignores writes back from the two-way binding; a user change goes to the server
+                // as a ValueChange event.
+                set { }
             }
         }
 
