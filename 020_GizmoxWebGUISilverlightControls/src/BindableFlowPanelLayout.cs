@@ -92,9 +92,11 @@ namespace Gizmox.WebGUI.Silverlight.Controls
                     // If this is a measure layout
                     if (!blnArrange)
                     {
-                        // Pass a measure operation to the child
-                        objChild.Measure(objDesiredSize);
+                        // Pass a measure operation to the child; an unset size leaves it free
+                        objChild.Measure(new Size(double.IsNaN(objDesiredSize.Width) ? double.PositiveInfinity : objDesiredSize.Width, double.IsNaN(objDesiredSize.Height) ? double.PositiveInfinity : objDesiredSize.Height));
                     }
+                    if (double.IsNaN(objDesiredSize.Width)) objDesiredSize.Width = objChild.DesiredSize.Width;
+                    if (double.IsNaN(objDesiredSize.Height)) objDesiredSize.Height = objChild.DesiredSize.Height;
 
                     // This is the place of the child.
                     Rect objChildRect = new Rect(0, 0, objDesiredSize.Width, objDesiredSize.Height);
@@ -195,9 +197,10 @@ namespace Gizmox.WebGUI.Silverlight.Controls
                     }
                     else
                     {
-                        // Track the max line and column width for measuring the panel desired size.
-                        dblMaxY = Math.Max(dblMaxY, objChildRect.Y + objChildRect.Height);
-                        dblMaxX = Math.Max(dblMaxX, objChildRect.X + objChildRect.Width);
+                        // Track the max line and column width for measuring the panel desired size,
+                        // from the space used, so an infinite available size still gives a finite one.
+                        dblMaxY = Math.Max(dblMaxY, dblY + dblColumnHeight);
+                        dblMaxX = Math.Max(dblMaxX, dblX + dblColumnWidth);
                     }
                 }
             }
@@ -225,35 +228,9 @@ namespace Gizmox.WebGUI.Silverlight.Controls
         ///                 </returns>
         protected override Size MeasureOverride(Size objConstraint)
         {
-            // Measure does not run the flow; it reports the largest single child size, so the
-            // panel asks for only enough room to hold its biggest child.
-            UIElementCollection objChildren = this.Children;
-            int intCount = objChildren.Count;
-
-            double dblMaxHeight = 0;
-            double dblMaxWidth = 0;
-
-            // Iterate children and delegate the measure to each child.
-            for (int intIndex = 0; intIndex < intCount; intIndex++)
-            {
-                FrameworkElement objChild = objChildren[intIndex] as FrameworkElement;
-                if (objChild != null)
-                {
-                    // This is the size this child is required to have according to his metadata or actual size.
-                    Size objDesiredSize = GetDesiredSize(objChild);
-
-                    // Do the measurement.
-                    objChild.Measure(objDesiredSize);
-
-                    // Track the maximum row or column.
-                    dblMaxHeight = Math.Max(dblMaxHeight, objDesiredSize.Height);
-                    dblMaxWidth = Math.Max(dblMaxWidth, objDesiredSize.Width);
-                }
-            }
-
-
-            // Add the components to the accumulated at the end.
-            return new Size(dblMaxWidth, dblMaxHeight);
+            // The measure pass runs the same flow as arrange, so the desired size covers every
+            // row or column.
+            return this.DoLayout(objConstraint, false);
         }
 
         /// <summary>
