@@ -42,8 +42,8 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 
 			//Register to the update events
 			this.DateSelected += OnDateSelected;
-			// Navigating months also reports a date, so paging the calendar sends the added date
-			// to the server just like a click.
+			// Paging the months is not a date change; only a display date equal to the selected
+			// date is reported.
 			this.DisplayDateChanged += OnDisplayDateChanged;
 		}
 		#endregion
@@ -51,7 +51,10 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 
 		private void OnDisplayDateChanged(object sender, CalendarDateChangedEventArgs e)
 		{
-			RaiseDateSelected(sender, e);
+			if (e.AddedDate.HasValue && this.SelectedDate.HasValue && e.AddedDate.Value.Date == this.SelectedDate.Value.Date)
+			{
+				RaiseDateSelected(sender, e);
+			}
 		}
 
 		private void OnDateSelected(object sender, CalendarDateChangedEventArgs e)
