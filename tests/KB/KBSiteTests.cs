@@ -76,6 +76,16 @@ namespace Gizmox.Tests.KB
         }
 
         [Fact]
+        public void CodeWithoutFormatterIsShownAsText()
+        {
+            string strCode = mobjSite.Submit("controls.forms", "Python");
+            string strEdit = Edit(strCode);
+            mobjSite.Callback(strEdit, "KBView$last_placeholder", "action=submit&KBView_last_placeholder_option=code");
+            mobjSite.Callback(strEdit, "KBView$CodeElement1", "action=submit&kb_field_code=" + Uri.EscapeDataString("if a<b: print(a)") + "&kb_field_language=python");
+            Assert.Contains("<pre>if a&lt;b: print(a)</pre>", mobjSite.Get("KB.aspx?article=" + strCode));
+        }
+
+        [Fact]
         public void UploadedFileIsViewedAndDownloaded()
         {
             string strCode = mobjSite.Submit("controls.forms", "Upload");
