@@ -99,6 +99,12 @@ namespace Gizmox.WebGUI.Forms.KB.Engine.UI
                         {
                             this.CreateChildControlsComments(objCurrentArticle);	
                         }
+                        if (this.mobjArticleFooterTemplate != null)
+                        {
+                            ArticleItem objFooterItem = new ArticleItem(objCurrentArticle);
+                            this.mobjArticleFooterTemplate.InstantiateIn(objFooterItem);
+                            this.Controls.Add(objFooterItem);
+                        }
                     }
                 }
             }
