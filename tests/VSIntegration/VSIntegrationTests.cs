@@ -310,6 +310,70 @@ namespace Gizmox.Tests.VSIntegration
         }
 
         [Fact]
+        public void SilverlightPackagerPacksAssembliesThatReferenceEachOther()
+        {
+            SampleProject objProject = new SampleProject();
+            string strSilverlight = Path.Combine(objProject.Folder, "Silverlight");
+            Directory.CreateDirectory(strSilverlight);
+            string strName = "Cycle" + Guid.NewGuid().ToString("N");
+            // A first build of A, then B referencing it, then A again referencing B.
+            string strFirstA = Compile(Path.Combine(objProject.Folder, strName + "A.dll"), "public class A { }");
+            string strB = Compile(Path.Combine(strSilverlight, strName + "B.dll"), "public class B : A { }", strFirstA);
+            File.Delete(strFirstA);
+            Compile(Path.Combine(strSilverlight, strName + "A.dll"), "public class A { public B Next; }", strB);
+            File.WriteAllText(Path.Combine(objProject.Folder, "web.config"), objProject.Config.Replace("ICSharpCode.SharpZipLib", strName + "A"));
+            BuildContext objContext = new BuildContext(objProject);
+            objContext.AddTask(new SilverlightPackager());
+            objContext.ExecuteTasks();
+            using (ICSharpCode.SharpZipLib.Zip.ZipFile objXap = new ICSharpCode.SharpZipLib.Zip.ZipFile(Path.Combine(objProject.Folder, "ClientBin", "Controls.xap")))
+            {
+                Assert.NotNull(objXap.GetEntry(strName + "A.dll"));
+                Assert.NotNull(objXap.GetEntry(strName + "B.dll"));
+            }
+        }
+
+        private static string Compile(string strOutput, string strCode, params string[] arrReferences)
+        {
+            CompilerParameters objParameters = new CompilerParameters(arrReferences, strOutput);
+            CompilerResults objResults = CodeDomProvider.CreateProvider("CSharp").CompileAssemblyFromSource(objParameters, strCode);
+            Assert.False(objResults.Errors.HasErrors, string.Join("\n", objResults.Errors.Cast<CompilerError>().Select(objError => objError.ToString())));
+            return strOutput;
+        }
+
+        [Fact]
+        public void AvailableApplicationsLeaveOutTheLogonForm()
+        {
+            using (ConfigData objConfig = new ConfigData(new SampleProject()))
+            {
+                Assert.Contains(objConfig.AvailableApplications, objApplication => ((ConfigApplicationData)objApplication).Name == "SampleMainForm");
+                Assert.DoesNotContain(objConfig.AvailableApplications, objApplication => ((ConfigApplicationData)objApplication).Name == "SampleLogonForm");
+            }
+        }
+
+        private class SortableListView : ExtendedListView
+        {
+            public void ClickColumn(int intColumn)
+            {
+                OnColumnClick(new ColumnClickEventArgs(intColumn));
+            }
+        }
+
+        [Fact]
+        public void ListViewSortsANameBeforeItsLongerVariantAndIgnoresUntaggedColumns()
+        {
+            using (SortableListView objList = new SortableListView())
+            {
+                objList.UseVirtualList = false;
+                objList.Columns.Add(new ColumnHeader() { Text = "Name", Tag = "Name" });
+                objList.Columns.Add(new ColumnHeader() { Text = "Notes" });
+                objList.Objects = new object[] { new ConfigThemeData() { Name = "Vista1" }, new ConfigThemeData() { Name = "Vista" } };
+                objList.ClickColumn(1);
+                objList.ClickColumn(0);
+                Assert.Equal(new string[] { "Vista", "Vista1" }, objList.Objects.Select(objTheme => ((ConfigThemeData)objTheme).Name).ToArray());
+            }
+        }
+
+        [Fact]
         public void SerializationExplorerListsANonSerializableFieldInTheFixFormAndReport()
         {
             CompilerParameters objParameters = new CompilerParameters();
