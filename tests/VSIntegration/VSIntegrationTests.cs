@@ -374,6 +374,23 @@ namespace Gizmox.Tests.VSIntegration
         }
 
         [Fact]
+        public void SerializationTreeShowsAnAssemblyAddedBeforeTheSolutionIsExpanded()
+        {
+            SolutionNode objSolution = new SolutionNode();
+            objSolution.Add(Assembly.LoadFrom(Compile(Path.Combine(Path.GetTempPath(), "First" + Guid.NewGuid().ToString("N") + ".dll"), "public class First { }")), null, new Assembly[0]);
+            using (SerializationTree objTree = new SerializationTree())
+            {
+                SerializationNode objNode = new SerializationNode(objSolution, false, false, false);
+                objTree.Nodes.Add(objNode);
+                objSolution.Add(Assembly.LoadFrom(Compile(Path.Combine(Path.GetTempPath(), "Second" + Guid.NewGuid().ToString("N") + ".dll"), "public class Second { }")), null, new Assembly[0]);
+                objNode.Expand();
+                // Both assemblies, and no placeholder left.
+                Assert.Equal(2, objNode.Nodes.Cast<TreeNode>().OfType<SerializationNode>().Count());
+                Assert.Equal(2, objNode.Nodes.Count);
+            }
+        }
+
+        [Fact]
         public void SerializationExplorerListsANonSerializableFieldInTheFixFormAndReport()
         {
             CompilerParameters objParameters = new CompilerParameters();
