@@ -69,6 +69,38 @@ namespace Gizmox.Tests.Deployment
         }
 
         [Fact]
+        public void ExtractFilesFailsWhereAFileCannotBeWritten()
+        {
+            string strSource = MakeTree(Path.Combine(mstrRoot, "Site"));
+            string strZip = Path.Combine(mstrRoot, "Site.zip");
+            // A folder where the archive puts a file: extracting that entry fails.
+            Directory.CreateDirectory(Path.Combine(mstrRoot, "out", "one.txt"));
+
+            using (CompressionElement objCompression = new CompressionElement())
+            {
+                objCompression.CompressFolder(strSource, strZip);
+                Assert.ThrowsAny<Exception>(() => objCompression.ExtractFiles(strZip, Path.Combine(mstrRoot, "out")));
+            }
+        }
+
+        [Fact]
+        public void FileElementKeepsUtf8TextAndTheFileOnAFailedReplace()
+        {
+            string strFile = Path.Combine(mstrRoot, "web.config");
+            Directory.CreateDirectory(mstrRoot);
+            File.WriteAllText(strFile, "<add name=\"Caf\u00e9\" version=\"1.0\" />");
+
+            FileElement objFile = new FileElement(strFile);
+            objFile.RegExReplaceText("version=\"[^\"]*\"", "\"[^\"]*\"", "2.0");
+            Assert.Equal("<add name=\"Caf\u00e9\" version=\"2.0\" />", File.ReadAllText(strFile));
+
+            // A character the byte-wise replace cannot write leaves the file as it was.
+            File.WriteAllText(strFile, "<add name=\"Site\" />");
+            Assert.ThrowsAny<Exception>(() => new FileElement(strFile).ReplaceText("Site", "\u20ac"));
+            Assert.Equal("<add name=\"Site\" />", File.ReadAllText(strFile));
+        }
+
+        [Fact]
         public void DirectoryElementCopiesTrees()
         {
             string strSource = MakeTree(Path.Combine(mstrRoot, "src"));
