@@ -84,6 +84,8 @@ namespace Gizmox.Tests.BuildTasks
 				Assert.Contains("Draws a button.", File.ReadAllText(Path.Combine(strType, "Resources", "Button.xslt.Members", "tplButton.htm")));
 				Assert.Contains("The look of a button.", File.ReadAllText(Path.Combine(strType, "Classes.htm")));
 				Assert.True(File.Exists(Path.Combine(strType, "Resources", "Button.css")));
+				// A resource is listed with its page summary.
+				Assert.Contains("<td>The scripts of the sample button.</td>", File.ReadAllText(Path.Combine(strType, "Resources.htm")));
 
 				using (ZipArchive objHelp = ZipFile.OpenRead(Path.Combine(strHelp, "SampleHelp.hxs")))
 				{

@@ -1,3 +1,4 @@
+/// <page><summary>The scripts of the sample button.</summary></page>
 /// <method name="Button_Click">
 /// <summary>Raises the click of a button.</summary>
 /// <param name="objEvent">The browser event.</param>
