@@ -104,6 +104,12 @@ namespace Gizmox.Tests.Packaging
         {
             Run("SaveKeepsThePrimaryPackageChosenInWebConfig");
         }
+
+        [Fact]
+        public void ToolSettingsWithCommentsInThePackagesLoad()
+        {
+            Run("ToolSettingsWithCommentsInThePackagesLoad");
+        }
     }
 
     public class PackagerJobs : IDisposable
@@ -291,6 +297,16 @@ namespace Gizmox.Tests.Packaging
             Invoke(Packager, "mobjProjectTree_DoubleClick", Tree, EventArgs.Empty);
             Assert.Equal(4, objMain.Nodes.Count);
             Assert.Single(Unpacked.Items);
+        }
+
+        public void ToolSettingsWithCommentsInThePackagesLoad()
+        {
+            XmlDocument objSection = new XmlDocument();
+            objSection.LoadXml("<WebGUIPackager><Directories gizmox_silverlight=\"\" windows_silverlight=\"\" /><Packages><!-- the main package -->"
+                + "<Package name=\"Main\" type=\"Primary\"><!-- the client --><Assembly name=\"Client\" path=\"Lib\" type=\"Dll\" /></Package></Packages></WebGUIPackager>");
+            Gizmox.WebGUI.Silverlight.Packaging.ToolConfiguration.ToolConfig objTool = new Gizmox.WebGUI.Silverlight.Packaging.ToolConfiguration.ToolConfig(objSection.DocumentElement);
+            Assert.Equal("Main", objTool.DefaultPackages.Single().Name);
+            Assert.Equal("Client", objTool.DefaultPackages.Single().Assemblies.Single().Name);
         }
 
         public void SaveKeepsThePrimaryPackageChosenInWebConfig()
