@@ -22,7 +22,7 @@ namespace Gizmox.WebGUI.Deployment.FileManipulation
 			//
 			// Setting the default code page.
 			//
-			ZipConstants.DefaultCodePage = 862;
+			ZipConstants.DefaultCodePage = FileCompressor.ZIP_DEFAULT_CODE_PAGE;
 		}
 
 		public FileDecompressor(string strCompressedFilePath) : this()
@@ -48,7 +48,7 @@ namespace Gizmox.WebGUI.Deployment.FileManipulation
 
 				int intDecompressedByteCount = 0;
 
-				byte[] arrDecompressionBuffer = new byte[2048];
+				byte[] arrDecompressionBuffer = new byte[FileCompressor.CHUNK_BYTES_AMOUNT];
 
 				// Keeps reading after a match, so the stream is always at its end on return. If
 				// names repeat, the last match wins.
