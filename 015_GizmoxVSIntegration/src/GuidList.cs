@@ -10,8 +10,6 @@ namespace Gizmox.VSIntegration
     /// </summary>
     public static class GuidList
     {
-        public const string guidVWGPkgString = "c232bd22-8f67-4eb4-8f47-e09d983d6f06";
-
         public static readonly Guid VWG_COMMANDSET_GUID = new Guid("9c1f2d4a-5b7e-4c83-a0d6-3e8f71b2c945");
 
         public static readonly Guid guidVSStd2K = VSConstants.VSStd2K;
