@@ -30,14 +30,14 @@ namespace Gizmox.WebGUI.Silverlight.Packaging.ToolConfiguration
 				/// <summary>
 				/// Constructor
 				/// </summary>
-				public ToolConfig(System.Xml.XmlElement mobjSection)
+				public ToolConfig(System.Xml.XmlElement objSection)
 				{
 						// directories
-						System.Xml.XmlElement objDirectories = mobjSection.SelectSingleNode("Directories") as System.Xml.XmlElement;
+						System.Xml.XmlElement objDirectories = objSection.SelectSingleNode("Directories") as System.Xml.XmlElement;
 
 
 						//packages
-						System.Xml.XmlElement objPackages = mobjSection.SelectSingleNode("Packages") as System.Xml.XmlElement;
+						System.Xml.XmlElement objPackages = objSection.SelectSingleNode("Packages") as System.Xml.XmlElement;
 						System.Xml.XmlElement objPackage;
 						Package objPack;
 						Configuration.Assembly objAssembly;
