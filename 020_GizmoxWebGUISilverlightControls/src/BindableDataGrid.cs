@@ -432,25 +432,22 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 				var olditems = new List<object>();
 				foreach (object objItem in this.SelectedItems)
 				{
-					object objValue = objItem;
-					olditems.Add(objValue);
+					olditems.Add(objItem);
 				}
 
 				var items = new List<object>();
 				foreach (object objItem in newSelectionSource)
 				{
-					object objValue = (object)objItem;
-					items.Add(objValue);
+					items.Add(objItem);
 				}
 
 				// New items are added before stale ones are removed. A failing Add is shown as a
 				// message and the remaining items are still processed.
 				foreach (object objItem in items)
 				{
-					object objNewValue = (object)objItem;
 					try
 					{
-						this.SelectedItems.Add(objNewValue);
+						this.SelectedItems.Add(objItem);
 					}
 					catch (Exception e)
 					{
@@ -474,9 +471,8 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 				bool blnIsFound = false;
 				foreach (object objItem in newSelectionSource)
 				{
-					object objValue = (object)objItem;
 					blnIsFound = true;
-					SelectedItem = objValue;
+					SelectedItem = objItem;
 					break;
 				}
 
