@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Serialization;
@@ -37,10 +38,6 @@ namespace Gizmox.VSIntegration.Controls
 
         void MobjObjectListView_ColumnClick(object sender, ColumnClickEventArgs e)
         {
-            string strValue = string.Empty;
-            SortedList<string, List<object>> objSortedList = new SortedList<string, List<object>>();
-            int intCounter = 0;
-
             // Columns without a Tag are not sorted.
             object objTag = Columns[e.Column].Tag;
 
@@ -59,29 +56,13 @@ namespace Gizmox.VSIntegration.Controls
 
                 if (objPropertyInfo != null)
                 {
-                    foreach (object objObject in mobjObjects)
-                    {
-                        strValue = ConvertToString(objPropertyInfo.GetValue(objObject, null));
-
-                        // Objects showing the same text share one key and keep their original
-                        // order within it, because SortedList.Add throws on a duplicate key.
-                        if (!objSortedList.ContainsKey(strValue))
-                        {
-                            objSortedList.Add(strValue, new List<object>());
-                        }
-
-                        objSortedList[strValue].Add(objObject);
-                    }
+                    // The sort is stable, so objects showing the same text keep their original
+                    // order.
+                    object[] arrSorted = mobjObjects.OrderBy(objObject => ConvertToString(objPropertyInfo.GetValue(objObject, null))).ToArray();
 
                     // This writes the sorted order back into the same array that was passed to
                     // Objects, so the caller's array is reordered.
-                    foreach (List<object> objGroup in objSortedList.Values)
-                    {
-                        foreach (object objGrouped in objGroup)
-                        {
-                            mobjObjects[intCounter++] = objGrouped;
-                        }
-                    }
+                    arrSorted.CopyTo(mobjObjects, 0);
 
                     // The map is keyed by column index. A stored false means the next click shows
                     // descending order. The value flips after every click, so clicks alternate
