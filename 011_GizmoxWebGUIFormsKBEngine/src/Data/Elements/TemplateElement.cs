@@ -217,7 +217,7 @@ namespace Gizmox.WebGUI.Forms.KB.Engine.Data.Elements
 						string strSkeletonArtcile =
 							string.Format("<a href='{0}'>{1}</a>",
 						System.Web.HttpUtility.HtmlAttributeEncode(StorageView.GetNavigationUrl(null, null, null, "w_" + Text, null, null)),
-						System.Web.HttpUtility.HtmlEncode((Text.Length >= 3 ? Text.Substring(3) : Text).Replace("Template", "")));
+						System.Web.HttpUtility.HtmlEncode(GetParameter()));
 
 						return string.Format(strText, strSkeletonArtcile);
 					}
