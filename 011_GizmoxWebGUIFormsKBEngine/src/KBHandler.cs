@@ -266,7 +266,10 @@ namespace Gizmox.WebGUI.Forms.KB.Engine
                     if (objAuthor != null)
                     {
                         ArticleFileWithResources objResourceContainer = GetResourceContainer(objStorage, objRequest);
-                        if (objResourceContainer != null)
+                        // An article takes files from those who may edit it; an author's file from
+                        // that author alone.
+                        Article objArticle = objResourceContainer as Article;
+                        if (objResourceContainer != null && (objArticle != null ? objArticle.CanEdit(objAuthor) : objResourceContainer == objAuthor))
                         {
                             HttpPostedFile objFile = objRequest.Files["kb_file"];
                             if (objFile != null)

@@ -1,6 +1,8 @@
 using System;
+using System.IO;
 using System.Net.Http;
 using System.Text.RegularExpressions;
+using Gizmox.WebGUI.Forms.KB.Engine.Data;
 using Xunit;
 
 namespace Gizmox.Tests.KB
@@ -105,6 +107,26 @@ namespace Gizmox.Tests.KB
             string strEdit = Edit(strCode);
             mobjSite.Callback(strEdit, "KBView$last_placeholder", "action=submit&KBView_last_placeholder_option=image");
             Assert.Contains("res=data.bin", mobjSite.Callback(strEdit, "KBView$ImageElement1", "action=submit&kb_field_type=Resource&kb_field_resource=data.bin"));
+        }
+
+        [Fact]
+        public void UploadIsTakenOnlyFromAnAuthorWhoMayEditTheArticle()
+        {
+            ArticleStorage objStorage = KBStorageTests.NewStorage();
+            objStorage.CreateArticle(objStorage.Anonymous, "shared", "Shared");
+            objStorage.CreateAuthor(null, "reader");
+            // Everyone may create articles, but edit only their own.
+            string strGroup = Path.Combine(objStorage.StoragePath, "Groups", "everyone", "group.dat");
+            File.WriteAllText(strGroup, File.ReadAllText(strGroup).Replace("<Permission Code=\"articles.edit\" />", "").Replace("<Permission Code=\"articles.publish\" />", ""));
+
+            string strQuery = "KB.ashx?action=upload&type=Articles&code=shared&storage=" + Uri.EscapeDataString(objStorage.StoragePath) + "&author=";
+            foreach (string strAuthor in new string[] { "reader", "anonymous" })
+            {
+                MultipartFormDataContent objForm = new MultipartFormDataContent();
+                objForm.Add(new ByteArrayContent(new byte[] { 1 }), "kb_file", strAuthor + ".bin");
+                string strAnswer = mobjSite.Send(objForm, strQuery + strAuthor).Content.ReadAsStringAsync().Result;
+                Assert.Equal(strAuthor == "anonymous", strAnswer.Contains("alert('" + strAuthor + ".bin')"));
+            }
         }
 
         [Fact]

@@ -15,7 +15,7 @@ namespace Gizmox.Tests.KB
         /// <summary>
         /// Copies the seed storage into a new folder whose name has capitals.
         /// </summary>
-        private static ArticleStorage NewStorage()
+        internal static ArticleStorage NewStorage()
         {
             string strSeed = AppDomain.CurrentDomain.BaseDirectory;
             while (!Directory.Exists(Path.Combine(strSeed, "011_GizmoxWebGUIFormsKBEngine")))
