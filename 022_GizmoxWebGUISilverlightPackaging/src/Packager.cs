@@ -411,9 +411,8 @@ namespace Gizmox.WebGUI.Silverlight.Packaging
 					}
 					if (blnUsed)
 					{
-						// Hashtable.Add throws on a duplicate key, so the same assembly name in
-						// two packages stops the tree from loading.
-						objUsedAssemblies.Add(objAssembly.Name, objAssembly);
+						// The same assembly name may stand in two packages; it is marked used once.
+						objUsedAssemblies[objAssembly.Name] = objAssembly;
 						TreeNode objAssemblyNode = objPackageNode.Nodes.Add(objAssembly.Name, objAssembly.Name, GetIconIndex(objAssembly), GetIconIndex(objAssembly));
 						objAssemblyNode.Tag = objAssembly;
 					}
@@ -480,68 +479,74 @@ namespace Gizmox.WebGUI.Silverlight.Packaging
 							String strPath = strLine.Substring(intCFrom, intdFrom - intCFrom);
 							strPath = string.Format(@"{0}\{1}", Path.GetDirectoryName(Context.Configuration.SolutionPath), strPath);
 							
-							//Here we will check if the project is a VWGApplication or library
-							XmlDocument objProjectXml = null;
-							FileStream objFileStream = null;
-							objFileStream = File.OpenRead(strPath);
-							objProjectXml = new XmlDocument();
-							objProjectXml.XmlResolver = null;
-							objProjectXml.Load(objFileStream);
-							objFileStream.Close();
-							if (CheckIfTheProjectIsVWGLibrary(objProjectXml))
+							// Solution folders stand in the solution like projects, but have no project file.
+							if (File.Exists(strPath))
 							{
-								int m = strLine.IndexOf("{", intdFrom);
-								int n = strLine.IndexOf("}", intdFrom);
-								string strGUID = strLine.Substring(m, n - m + 1);
-
-								// The type is told by the project's own folder, before strPath becomes the
-								// output folder.
-								AssemblyType objIsThemeProject = GetAssemblyType(strPath);
-
-                //that section find the destination path of the current configuration
-								XmlNodeList objPropertyGroupElements = objProjectXml.GetElementsByTagName("PropertyGroup");
-								foreach (XmlNode objPropertyGroup in objPropertyGroupElements)
+								//Here we will check if the project is a VWGApplication or library
+								XmlDocument objProjectXml = null;
+								FileStream objFileStream = null;
+								objFileStream = File.OpenRead(strPath);
+								objProjectXml = new XmlDocument();
+								objProjectXml.XmlResolver = null;
+								objProjectXml.Load(objFileStream);
+								objFileStream.Close();
+								if (CheckIfTheProjectIsVWGLibrary(objProjectXml))
 								{
-									// Only the first PropertyGroup whose Condition contains
-									// "Configuration|Platform" at a position after 0 is used.
-									// Within it, only the first OutputPath counts.
-									if (objPropertyGroup.Attributes.Count > 0 && objPropertyGroup.Attributes["Condition"].InnerText.IndexOf(Program.ConfigurationName + "|" + Program.PlatformName) > 0)
+									int m = strLine.IndexOf("{", intdFrom);
+									int n = strLine.IndexOf("}", intdFrom);
+									string strGUID = strLine.Substring(m, n - m + 1);
+
+									// The type is told by the project's own folder, before strPath becomes the
+									// output folder.
+									AssemblyType objIsThemeProject = GetAssemblyType(strPath);
+
+	                //that section find the destination path of the current configuration
+									XmlNodeList objPropertyGroupElements = objProjectXml.GetElementsByTagName("PropertyGroup");
+									foreach (XmlNode objPropertyGroup in objPropertyGroupElements)
 									{
-										foreach (XmlNode objPropertyNode in objPropertyGroup.ChildNodes)
+										// Only the first PropertyGroup whose Condition contains
+										// "Configuration|Platform" at a position after 0 is used.
+										// Within it, only the first OutputPath counts.
+										if (objPropertyGroup.Attributes.Count > 0 && objPropertyGroup.Attributes["Condition"].InnerText.IndexOf(Program.ConfigurationName + "|" + Program.PlatformName) > 0)
 										{
-											if (objPropertyNode.Name == "OutputPath")
+											foreach (XmlNode objPropertyNode in objPropertyGroup.ChildNodes)
 											{
-												// An OutputPath containing ':' is taken as absolute.
-												if (objPropertyNode.InnerText.Contains(":"))
+												if (objPropertyNode.Name == "OutputPath")
 												{
-													strPath = objPropertyNode.InnerText;
+													// An OutputPath containing ':' is taken as absolute.
+													if (objPropertyNode.InnerText.Contains(":"))
+													{
+														strPath = objPropertyNode.InnerText;
+													}
+													else if (objPropertyNode.InnerText.Contains(".."))
+													{
+														// Joined to the project's folder like a plain relative path, then
+														// the parent-folder segments are resolved.
+														strPath = Path.GetFullPath(strPath.Remove(strPath.LastIndexOf("\\")) + "\\" + objPropertyNode.InnerText);
+													}
+													else
+													{
+														// A relative OutputPath is joined to the project's
+														// folder. For example, "C:\S\Lib\Lib.csproj" with
+														// "bin\Debug\" gives "C:\S\Lib\bin\Debug\".
+														strPath = strPath.Remove(strPath.LastIndexOf("\\"), strPath.Length - strPath.LastIndexOf("\\")) + "\\" + objPropertyNode.InnerText;
+													}
+													break;
 												}
-												else if (objPropertyNode.InnerText.Contains(".."))
-												{
-													strPath = Path.GetFullPath(strPath); 
-												}
-												else
-												{
-													// A relative OutputPath is joined to the project's
-													// folder. For example, "C:\S\Lib\Lib.csproj" with
-													// "bin\Debug\" gives "C:\S\Lib\bin\Debug\".
-													strPath = strPath.Remove(strPath.LastIndexOf("\\"), strPath.Length - strPath.LastIndexOf("\\")) + "\\" + objPropertyNode.InnerText;
-												}
-												break;
 											}
+											break;
 										}
-										break;
 									}
-								}
 								
-								Gizmox.WebGUI.Silverlight.Packaging.Configuration.Assembly objAssembly = new Gizmox.WebGUI.Silverlight.Packaging.Configuration.Assembly(strName, strPath, objIsThemeProject);//add new assembly node to the unpacked assemblies list
+									Gizmox.WebGUI.Silverlight.Packaging.Configuration.Assembly objAssembly = new Gizmox.WebGUI.Silverlight.Packaging.Configuration.Assembly(strName, strPath, objIsThemeProject);//add new assembly node to the unpacked assemblies list
 
-								// A project is offered only when its built dll exists at
-								// Path\Name.dll, so projects that have not been built are left
-								// out.
-								if (File.Exists(objAssembly.Path + "\\" + objAssembly.Name +".dll"))
-								{
-									mobjUnpackedAssemblies.Items.Add(CreateUnpackedListViewItem(objAssembly));
+									// A project is offered only when its built dll exists at
+									// Path\Name.dll, so projects that have not been built are left
+									// out.
+									if (File.Exists(objAssembly.Path + "\\" + objAssembly.Name +".dll"))
+									{
+										mobjUnpackedAssemblies.Items.Add(CreateUnpackedListViewItem(objAssembly));
+									}
 								}
 							}
 						}

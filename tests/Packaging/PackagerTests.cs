@@ -110,6 +110,12 @@ namespace Gizmox.Tests.Packaging
         {
             Run("ToolSettingsWithCommentsInThePackagesLoad");
         }
+
+        [Fact]
+        public void OpenTakesSolutionFoldersParentOutputPathsAndSharedDlls()
+        {
+            Run("OpenTakesSolutionFoldersParentOutputPathsAndSharedDlls");
+        }
     }
 
     public class PackagerJobs : IDisposable
@@ -307,6 +313,29 @@ namespace Gizmox.Tests.Packaging
             Gizmox.WebGUI.Silverlight.Packaging.ToolConfiguration.ToolConfig objTool = new Gizmox.WebGUI.Silverlight.Packaging.ToolConfiguration.ToolConfig(objSection.DocumentElement);
             Assert.Equal("Main", objTool.DefaultPackages.Single().Name);
             Assert.Equal("Client", objTool.DefaultPackages.Single().Assemblies.Single().Name);
+        }
+
+        public void OpenTakesSolutionFoldersParentOutputPathsAndSharedDlls()
+        {
+            // A solution folder, and the controls built to a path through their parent folder.
+            File.AppendAllText(Path.Combine(mstrRoot, "Sample.sln"), "Project(\"{2150E333-8FDC-42A3-9474-1A3956D46DE8}\") = \"Docs\", \"Docs\", \"{6A1F0C53-9B6E-4C1B-8D0D-2B1A6D6F0A04}\"\r\nEndProject\r\n");
+            string strControls = Path.Combine(mstrRoot, "SampleControls", "SampleControls.csproj");
+            File.WriteAllText(strControls, File.ReadAllText(strControls).Replace("<OutputPath>bin\\Debug\\</OutputPath>", "<OutputPath>..\\SampleControls\\bin\\Debug\\</OutputPath>"));
+            Open();
+            TreeNode objMain = Tree.Nodes[0].Nodes[0].Nodes[0];
+            Assert.NotNull(objMain.Nodes["SampleControls"]);
+
+            // The same dll in two packages, saved and opened again.
+            Tree.SelectedNode = objMain;
+            mobjAnswers.Enqueue(Web("Lib/Sample.Charts.dll"));
+            Click(Packager, "mobjAddDllToolStripMenuItem");
+            AddPackage("Extra");
+            Tree.SelectedNode = Tree.Nodes[0].Nodes[0].Nodes["Extra"];
+            mobjAnswers.Enqueue(Web("Lib/Sample.Charts.dll"));
+            Click(Packager, "mobjAddDllToolStripMenuItem");
+            Click(mobjForm, "mobjButtonOK");
+            Reopen();
+            Assert.NotNull(Tree.Nodes[0].Nodes[0].Nodes["Extra"].Nodes["Sample.Charts"]);
         }
 
         public void SaveKeepsThePrimaryPackageChosenInWebConfig()
