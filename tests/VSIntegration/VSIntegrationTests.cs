@@ -366,11 +366,32 @@ namespace Gizmox.Tests.VSIntegration
                 objList.UseVirtualList = false;
                 objList.Columns.Add(new ColumnHeader() { Text = "Name", Tag = "Name" });
                 objList.Columns.Add(new ColumnHeader() { Text = "Notes" });
-                objList.Objects = new object[] { new ConfigThemeData() { Name = "Vista1" }, new ConfigThemeData() { Name = "Vista" } };
+                objList.Objects = new object[] { new ConfigThemeData() { Name = "Vista1", Type = "Vista1" }, new ConfigThemeData() { Name = "Vista", Type = "Vista" } };
+                objList.CheckBoxes = true;
+                object objChecked = objList.Objects[1];
+                objList.CheckedObjects = new object[] { objChecked };
                 objList.ClickColumn(1);
                 objList.ClickColumn(0);
                 Assert.Equal(new string[] { "Vista", "Vista1" }, objList.Objects.Select(objTheme => ((ConfigThemeData)objTheme).Name).ToArray());
+                // The user's check marks stay through the sort.
+                Assert.Equal(new object[] { objChecked }, objList.CheckedObjects);
             }
+        }
+
+        [Fact]
+        public void ARefreshedNamespaceNoLongerFollowsItsFormerTypeReferences()
+        {
+            SolutionNode objSolution = new SolutionNode();
+            objSolution.Add(Assembly.LoadFrom(Compile(Path.Combine(Path.GetTempPath(), "Shop" + Guid.NewGuid().ToString("N") + ".dll"),
+                "namespace Gizmox.WebGUI.Common.Interfaces { public interface IRegisteredComponent { } } " +
+                "namespace Shop { public class Order : Gizmox.WebGUI.Common.Interfaces.IRegisteredComponent { } }")), null, new Assembly[0]);
+            ElementNode objNamespace = objSolution.Nodes.First().Nodes.OfType<NamespaceNode>().Single();
+            ReferenceNode objReference = (ReferenceNode)objNamespace.Nodes.Single();
+            objNamespace.Refresh();
+            int intRefreshed = 0;
+            objNamespace.NodeStateRefreshed += delegate { intRefreshed++; };
+            objReference.ReferencedNode.RefreshState();
+            Assert.Equal(1, intRefreshed);
         }
 
         [Fact]

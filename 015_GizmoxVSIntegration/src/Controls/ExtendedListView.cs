@@ -89,9 +89,12 @@ namespace Gizmox.VSIntegration.Controls
 
                     mobjSortOrder[e.Column.ToString()] = !mobjSortOrder[e.Column.ToString()];
 
-                    // Items are rebuilt from scratch. Their check state comes again from
-                    // CheckBoxBindingProperty.
+                    // Items are rebuilt from scratch; the check marks the user set are put back.
+                    object[] arrCheckedObjects = CheckedObjects;
+
                     Bind();
+
+                    CheckedObjects = arrCheckedObjects;
 
                     Refresh();
                 }

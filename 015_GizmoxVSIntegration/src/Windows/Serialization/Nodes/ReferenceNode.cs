@@ -15,7 +15,7 @@ namespace Gizmox.VSIntegration.Windows.Serialization.Nodes
 
         /// <summary>
         /// The name is copied from the referenced node when the node is built. The event
-        /// subscription keeps this node reachable for as long as the referenced node is.
+        /// subscription keeps this node reachable until its parent removes it.
         /// </summary>
         public ReferenceNode(ElementNode objParent, ElementNode objReference)
             : base(objParent, objReference.Name)
@@ -24,6 +24,22 @@ namespace Gizmox.VSIntegration.Windows.Serialization.Nodes
             if (mobjReference != null)
             {
                 mobjReference.NodeStateRefreshed += new EventHandler<ElementNodeArgs>(OnReferenceStateRefreshed);
+            }
+            if (objParent != null)
+            {
+                objParent.NodeRemoved += new EventHandler<ElementNodeArgs>(OnParentNodeRemoved);
+            }
+        }
+
+        /// <summary>
+        /// A node removed from its parent's children stops following the referenced node.
+        /// </summary>
+        private void OnParentNodeRemoved(object sender, ElementNodeArgs e)
+        {
+            if (e.Node == this)
+            {
+                mobjReference.NodeStateRefreshed -= new EventHandler<ElementNodeArgs>(OnReferenceStateRefreshed);
+                this.Parent.NodeRemoved -= new EventHandler<ElementNodeArgs>(OnParentNodeRemoved);
             }
         }
 
