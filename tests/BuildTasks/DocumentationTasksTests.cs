@@ -1,9 +1,12 @@
 using System;
+using System.Collections;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.IO.Compression;
+using Gizmox.WebGUI.Build.Tasks;
 using Gizmox.WebGUI.Build.Tasks.Documentation;
+using Microsoft.Build.Framework;
 using Xunit;
 
 namespace Gizmox.Tests.BuildTasks
@@ -93,6 +96,45 @@ namespace Gizmox.Tests.BuildTasks
 					// Each page once, though member pages are reached from their type and their resource.
 					Assert.Equal(objHelp.Entries.Count, objHelp.Entries.Select(objEntry => objEntry.FullName).Distinct().Count());
 				}
+			}
+			finally
+			{
+				if (Directory.Exists(strHelp)) Directory.Delete(strHelp, true);
+			}
+		}
+
+		/// <summary>Takes the log of a task run in the test itself.</summary>
+		private class BuildEngine : IBuildEngine
+		{
+			public bool ContinueOnError { get { return false; } }
+			public int LineNumberOfTaskNode { get { return 0; } }
+			public int ColumnNumberOfTaskNode { get { return 0; } }
+			public string ProjectFileOfTaskNode { get { return string.Empty; } }
+			public bool BuildProjectFile(string strProject, string[] arrTargets, IDictionary objProperties, IDictionary objOutputs) { return false; }
+			public void LogErrorEvent(BuildErrorEventArgs objArgs) { }
+			public void LogWarningEvent(BuildWarningEventArgs objArgs) { }
+			public void LogMessageEvent(BuildMessageEventArgs objArgs) { }
+			public void LogCustomEvent(CustomBuildEventArgs objArgs) { }
+		}
+
+		[Fact]
+		public void HelpLoadsTheDocumentedAssembliesInItsSandboxOnly()
+		{
+			string strHelp = Path.Combine(Path.GetTempPath(), "vwg-help-" + Guid.NewGuid().ToString("N"));
+			try
+			{
+				string strOutput;
+				Assert.True(XBuild("/t:Skins \"/p:HelpFolder=" + strHelp + "\"", out strOutput) == 0, strOutput);
+
+				CompileDocumentationHelpVWG objTask = new CompileDocumentationHelpVWG();
+				objTask.BuildEngine = new BuildEngine();
+				objTask.OutputPath = strHelp;
+				objTask.OutputName = "SampleHelp";
+				objTask.AssembliesPath = Path.Combine(strHelp, "assemblies");
+				objTask.Constants = "VWGCompileClientDocumentation";
+				Assert.True(objTask.Execute());
+				Assert.True(File.Exists(Path.Combine(strHelp, "SampleHelp.HxC")));
+				Assert.DoesNotContain(AppDomain.CurrentDomain.GetAssemblies(), objAssembly => objAssembly.GetName().Name == "Sample.Skins");
 			}
 			finally
 			{

@@ -154,7 +154,7 @@ namespace Gizmox.WebGUI.Build.Tasks
 
 
 		[Serializable]
-		public class WorkingTask 
+		public class WorkingTask : MarshalByRefObject
 		{
 			#region Members
 
@@ -208,7 +208,7 @@ namespace Gizmox.WebGUI.Build.Tasks
 		}
 
 		[Serializable]
-		public class WorkingDelegate : IReflectorConsole
+		public class WorkingDelegate : MarshalByRefObject, IReflectorConsole
 		{
 			private string mstrBinDirectory;
 			private CompileDocumentationHelpVWG mobjInstance = null;

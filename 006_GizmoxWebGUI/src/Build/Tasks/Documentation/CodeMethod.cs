@@ -97,8 +97,7 @@ namespace Gizmox.WebGUI.Build.Tasks.Documentation
 
             if (!string.IsNullOrEmpty(this.Returns))
             {
-                // Consumers of this XML must look for this exact element name.
-                objWriter.WriteStartElement("retuns");
+                objWriter.WriteStartElement("returns");
                 objWriter.WriteString(this.Returns);
                 objWriter.WriteEndElement();
             }
