@@ -26,9 +26,9 @@ namespace Gizmox.WebGUI.Templates.Engine
   }
 
   /// <summary>
-  /// Holds FileTemplate items, not FiledTemplate items.
+  /// Holds the field member templates of a code file.
   /// </summary>
-  public class FiledTemplates : CodeElements<FileTemplate>
+  public class FiledTemplates : CodeElements<FiledTemplate>
   {
   }
 }

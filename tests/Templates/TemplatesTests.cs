@@ -48,5 +48,14 @@ namespace Gizmox.Tests.Templates
             Assert.Contains("Inherits Tests.App.MainForm", strDesigner);
             Directory.Delete(strDir, true);
         }
+
+        [Fact]
+        public void FieldTemplatesAreHeldByTheirFile()
+        {
+            InheritedTemplate objTemplate = new InheritedTemplate();
+            FiledTemplate objField = new FiledTemplate(objTemplate);
+            objTemplate.Fields.Add(objField);
+            Assert.Same(objField, objTemplate.Fields[objField.CodeElementKey]);
+        }
     }
 }
