@@ -123,9 +123,9 @@ namespace Gizmox.WebGUI.Deployment.FileManipulation
 				//
 				try
 				{
-					DirectorySecurity objDirectorySecurity = new DirectorySecurity(objDirectory.FullName, AccessControlSections.All);
+					DirectorySecurity objDirectorySecurity = new DirectorySecurity(objDirectory.FullName, AccessControlSections.Access);
 					//
-					// Apply all security information deposited in the objDirectorySecurity
+					// Apply the access rules deposited in the objDirectorySecurity
 					// object to the directory objDirectory
 					//
 					objDirectory.SetAccessControl(objDirectorySecurity); 
