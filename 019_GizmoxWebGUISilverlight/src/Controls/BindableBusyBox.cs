@@ -196,7 +196,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 			}
 		}
 
-		protected override void OnApplyTemplate()
+		public override void OnApplyTemplate()
 		{
 			base.OnApplyTemplate();
 

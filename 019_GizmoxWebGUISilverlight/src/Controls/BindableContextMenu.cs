@@ -106,7 +106,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 			mblnIsOpen = false;
 		}
 
-		protected override void OnApplyTemplate()
+		public override void OnApplyTemplate()
 		{
 			base.OnApplyTemplate();
 		}			

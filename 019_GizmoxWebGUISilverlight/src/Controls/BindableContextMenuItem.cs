@@ -48,7 +48,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 			SetBinding(IsCheckedProperty, new Binding("Delegate.IsChecked"));
 		}
 
-		protected override void OnApplyTemplate()
+		public override void OnApplyTemplate()
 		{
 			base.OnApplyTemplate();
 

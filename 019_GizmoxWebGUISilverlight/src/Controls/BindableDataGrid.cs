@@ -289,7 +289,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 		/// Header sizes are copied from the internal bound properties after the template loads, so
 		/// the bound values are applied once the grid's parts exist.
 		/// </summary>
-		protected override void OnApplyTemplate()
+		public override void OnApplyTemplate()
 		{
 			base.OnApplyTemplate();
 			ColumnHeadersHeight = InternalColumnHeadersHeight;

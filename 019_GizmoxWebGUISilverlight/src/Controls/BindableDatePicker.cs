@@ -43,7 +43,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
             CheckBoxesProperty =
                 DependencyProperty.Register("CheckBoxes", typeof(bool), typeof(BindableDatePicker), null);
         }
-        protected override void OnApplyTemplate()
+        public override void OnApplyTemplate()
         {
             base.OnApplyTemplate();
             mobjCheckBox = GetTemplateChild("ELEMENT_CheckBox") as CheckBox;

@@ -29,7 +29,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 			base.SetBinding(BindableHeaderedContentControl.HeaderProperty, new Binding("Text"));
 			RTLSupport.SetIsLayout(this);
 		}
-		protected override void OnApplyTemplate()
+		public override void OnApplyTemplate()
 		{
 			base.OnApplyTemplate();
 			FrameworkElement frameworkElement = base.GetTemplateChild("ELEMENT_Header") as FrameworkElement;

@@ -98,7 +98,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
         /// <summary>
         /// Invoked when the control template is applied.
         /// </summary>
-        protected override void OnApplyTemplate()
+        public override void OnApplyTemplate()
         {
             base.OnApplyTemplate();
 

@@ -801,7 +801,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 		#region Methods
 
 
-		protected override void OnApplyTemplate()
+		public override void OnApplyTemplate()
 		{
 			base.OnApplyTemplate();
 			// Header style is themed after the template applies, replacing any style set before.

@@ -109,7 +109,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
         /// Builds the visual tree for the 
         /// <see cref="T:System.Windows.Controls.ContentControl"/> when a new template is applied.
         /// </summary>
-        protected override void OnApplyTemplate()
+        public override void OnApplyTemplate()
         {
             base.OnApplyTemplate();
 

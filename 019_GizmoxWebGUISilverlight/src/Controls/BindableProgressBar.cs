@@ -19,7 +19,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
             // the attribute handled in OnAttributeChange.
             this.SetBinding(ValueProperty, new Binding("Delegate.Precent"));
         }
-        protected override void OnApplyTemplate()
+        public override void OnApplyTemplate()
         {
             base.OnApplyTemplate();
             mobjProgress = GetTemplateChild("ELEMENT_Progress") as FrameworkElement;

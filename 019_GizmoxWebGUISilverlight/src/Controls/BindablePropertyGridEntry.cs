@@ -631,7 +631,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
         /// Called when entry getting ready for rendering.
         /// For better performence some elements must quarantee to get initialized only once. e.g. binding elements.
         /// </summary>
-        protected override void OnApplyTemplate()
+        public override void OnApplyTemplate()
         {
             base.OnApplyTemplate();
 

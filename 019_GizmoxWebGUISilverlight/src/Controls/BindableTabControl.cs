@@ -85,7 +85,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 
         private Panel mobjHeadersPanel;
         private TextBlock mobjHeaderText;
-        protected override void OnApplyTemplate()
+        public override void OnApplyTemplate()
         {
             base.OnApplyTemplate();
 

@@ -106,7 +106,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
 		/// Builds the visual tree for every 
 		/// <see cref="T:System.Windows.Controls.Control"/> instance.
 		/// </summary>
-		protected override void OnApplyTemplate()
+		public override void OnApplyTemplate()
 		{
 			base.OnApplyTemplate();			
 

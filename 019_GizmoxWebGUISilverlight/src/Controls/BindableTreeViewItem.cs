@@ -187,7 +187,7 @@ namespace Gizmox.WebGUI.Silverlight.Controls
         /// this means the method is called just before a UI element displays in an application. 
         /// For more information, see Remarks.
         /// </summary>
-        protected override void OnApplyTemplate()
+        public override void OnApplyTemplate()
         {
             base.OnApplyTemplate();
             // Each template part is optional, so a theme without a part only loses that behaviour.
